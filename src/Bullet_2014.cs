@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves straight along the line from its target to itself each frame and removes itself once the
+/// target is gone.
+/// </summary>
+public class Bullet_2014 : MonoBehaviour {
+
+	public Transform target;
+	public float speed;
+    public bool isRun;
+
+	void Start() {
+        isRun = true;
+	}
+
+	void Update() {
+        if (isRun) {
+            if (target == null) {
+                Destroy(gameObject);
+                return;
+            }
+            Vector3 dir = getDirectionToTarget();
+
+            transform.position += new Vector3(dir.x, dir.y, 0) * speed * Time.deltaTime;
+        }
+	}
+
+	Vector3 getDirectionToTarget() {
+		// Subtracts target from own position, so the unit vector points away from the target.
+		Vector3 pos = transform.position - target.position;
+		Vector3 normalPos = pos.normalized;
+		return normalPos;
+	}
+
+	void OnTriggerEnter2D(Collider2D coll) {
+		// Layer 13 is the only layer that triggers the hit animation and the AddHP call on the
+		// target.
+		if (coll.gameObject.layer == 13) {
+			GetComponent<Animator> ().SetTrigger ("hit");
+			target.gameObject.GetComponent<MMHPPlayer> ().AddHP ((int)GetComponent<MMDamage> ().damage.Damage);
+		}
+	}
+
+	void destroyAfter() {
+		Destroy (gameObject);
+	}
+}

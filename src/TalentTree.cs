@@ -1,0 +1,148 @@
+using UnityEngine;
+
+/// <summary>
+/// Reads each talent's saved level and returns that level's value from the character's talent
+/// table; a level of -1 means the talent is unset and the base MMInfoTalent value is used instead.
+/// </summary>
+public class TalentTree : MMInfoTalent
+{
+    public const int INCREASE_DAMAGE_A = 0;
+    public const int INCREASE_HP = 1;
+    public const int INCREASE_ARMOR = 2;
+    public const int HEAL_PER_5_SEC = 3;
+
+    public const int INCREASE_ARMOR_BREAK = 4;
+    public const int ADD_POINT_R = 5;
+    public const int INCREASE_PERCENT_HP = 6;
+    public const int DECREASE_PERCENT_BOSS_DAMAGE_TAKEN = 7;
+    public const int INCREASE_PERCENT_ATTACK_SPEED = 8;
+    /// <summary>
+    /// Shares index 8 with INCREASE_PERCENT_ATTACK_SPEED, so both read the same saved level and the
+    /// same talent table entry.
+    /// </summary>
+    public const int INCREASE_PERCENT_DOUBLE_SHOOT = 8;
+
+    void Awake()
+    {
+        characterTalent = Config.GetCharacterTalent(int.Parse(GetComponent<MMInfoCharacter>().characterID));
+        for (int i = 0; i < currentLevel.Length; i++)
+        {
+            // Missing keys default to -1, the "not learned" marker every getter checks. Saved
+            // levels are 1-based: level 1 reads value[0].
+            currentLevel[i] = PlayerPrefs.GetInt(Config.CURRENT_HERO + "TalentLevel" + i, -1);
+        }
+    }
+
+    public override float GetAdd_Attack_A()
+    {
+        if (currentLevel[0] != -1)
+        {
+            // Level 0 is not treated as unset, so a stored 0 would index value[-1] and throw.
+            float add =	characterTalent.listTalent [0].value [currentLevel [0] - 1];
+            return add;
+        }
+        else
+            return base.GetAdd_Attack_A();
+    }
+
+    public override float GetAdd_HP()
+    {
+        if (currentLevel[1] != -1)
+        {
+            float add = characterTalent.listTalent[1].value[currentLevel[1] - 1];
+            return add;
+        }
+        else
+            return base.GetAdd_HP();
+    }
+
+    public override float GetAdd_Armor()
+    {
+        if (currentLevel[2] != -1)
+        {
+            float add = characterTalent.listTalent[2].value[currentLevel[2] - 1];
+            return add;
+        }
+        else
+            return base.GetAdd_Armor();
+    }
+
+    public override float GetHeal_HP_5S()
+    {
+        if (currentLevel[3] != -1)
+        {
+            float add = characterTalent.listTalent[3].value[currentLevel[3] - 1];
+            return add;
+        }
+        else
+            return base.GetHeal_HP_5S();
+    }
+
+    public override float GetAdd_Break_Armor()
+    {
+        if (currentLevel[4] != -1)
+        {
+            float add = characterTalent.listTalent[4].value[currentLevel[4] - 1];
+            return add;
+        }
+        else
+            return base.GetAdd_Break_Armor();
+    }
+
+    public override float GetAdd_Point_R()
+    {
+        if (currentLevel[5] != -1)
+        {
+            float arr_add_Point_R = characterTalent.listTalent[5].value[currentLevel[5] - 1];
+            return arr_add_Point_R;
+        }
+        else
+            return base.GetAdd_Point_R();
+    }
+
+    public override float GetAdd_Percent_HP()
+    {
+        if (currentLevel[6] != -1)
+        {
+            float add = characterTalent.listTalent[6].value[currentLevel[6] - 1];
+            return add;
+        }
+        else
+            return base.GetAdd_Percent_HP();
+    }
+
+    public override float GetSub_Percent_Damage_Boss()
+    {
+        if (currentLevel[7] != -1)
+        {
+            float add = characterTalent.listTalent[7].value[currentLevel[7] - 1];
+            return add;
+        }
+        else
+            return base.GetSub_Percent_Damage_Boss();
+    }
+
+    public override float Get_Percent_Increase_Attack_Speed()
+    {
+        if (currentLevel[8] != -1)
+        {
+            float add = characterTalent.listTalent[8].value[currentLevel[8] - 1];
+            return add;
+        }
+        else
+            return base.Get_Percent_Increase_Attack_Speed();
+    }
+
+    public float Get_Percent_Double_hit()
+    {
+        if (currentLevel[8] != -1)
+        {
+            // Logs the raw level on every call.
+            Debug.Log(currentLevel[8]);
+            float add = characterTalent.listTalent[8].value[currentLevel[8] - 1];
+            return add;
+        }
+        else
+            return 0;
+    }
+}
