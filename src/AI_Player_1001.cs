@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using MMPlayer_Animation;
+using static MMPlayer_Animation;
 
 public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
 {

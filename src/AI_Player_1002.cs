@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using MiniGames.ColorSwitcher;
-using MMPlayer_Animation;
+using static MMPlayer_Animation;
 using UnityEngine;
 
 /// <summary>

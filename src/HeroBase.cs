@@ -1,4 +1,3 @@
-using MoreMountains.InventoryEngine;
 using UnityEngine;
 
 /// <summary>

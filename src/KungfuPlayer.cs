@@ -1,4 +1,5 @@
 using UnityEngine;
+using static MMPlayer_Animation;
 
 /// <summary>
 /// Hero controller: turns button input into movement and skill animator states, and applies

@@ -121,7 +121,7 @@ public class LoadScene : MonoBehaviour
     public IEnumerator GetVersionBundle()
     {
         Debug.Log("Start GetVersionBundle");
-        string url = "http://203.0.113.10/resources/dataversion5.json";
+        string url = Config.SERVER + "/resources/dataversion5.json";
         WWW www = new WWW(url);
         yield return www;
         if (www.isDone && string.IsNullOrEmpty(www.error))

@@ -1,5 +1,4 @@
-using MiniGames.ColorSwitcher;
-using MMPlayer_Animation;
+using static MMPlayer_Animation;
 using UnityEngine;
 
 /// <summary>

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Sons.Gui;
 using UnityEngine.Purchasing;
-using ObriBexGameContants;
 public class ShopPopup : MonoBehaviour {
 	private static ShopPopup instance;
 	private float timeOpen = 0;
