@@ -16,6 +16,7 @@ public class ConfigGame : MonoBehaviour
     public const int STATE_LOSE = 11;
     public const int STATE_PAUSE = 12;
     public const int STATE_NEXTFLOOR = 13;
+    public enum StateGame { END_GAME = STATE_WIN }
 
     /// <summary>
     /// Starts as STATE_PLAYING, so touch input works before any state change.

@@ -125,14 +125,14 @@ public class Damage_1006 : MMDamage ,ISetDamage
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_W_2:
-			// W_2 and W_3 both use rate index 1 and share the W upgrade slot.
+			// W_2 and W_3 share the W upgrade slot.
 			float dame3 =damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[1]*(1+skillUpdate_percent[1])+skillUpdate_dame[1] ;
 			damage = new ItemDamage (dame3, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(3, 0);
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_W_3:
-			float dame4 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[1]*(1+skillUpdate_percent[1])+skillUpdate_dame[1];
+			float dame4 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[2]*(1+skillUpdate_percent[1])+skillUpdate_dame[1];
 			damage = new ItemDamage (dame4, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(3, 6);
 			SetDamage (damage, force);

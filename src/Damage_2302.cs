@@ -12,7 +12,7 @@ public class Damage_2302 : MMDamage {
 	}
 
 	void Start () {
-		damage = new ItemDamage (_mmInfoCharacter.GetDamage()
+		damage = damage_Base = new ItemDamage (_mmInfoCharacter.GetDamage()
 			, _mmInfoCharacter.GetArmor()
 			, _mmInfoCharacter.GetBreakArmor()
 			, _mmInfoCharacter.GetBaoKich()

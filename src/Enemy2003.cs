@@ -263,15 +263,14 @@ public class Enemy2003 : MonoBehaviour, ICanTakeDamage
             effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0);
 
 
-            // The knockback x is flipped only when the effect option is on, so that the push
-            // points away from the player.
+        }
+            // The knockback x is flipped so that the push points away from the player.
             if (transform.position.x < Player.transform.position.x)
             {
                 _force.x *= -1;
 
             }
 
-        }
 
 		mmHpPlayer.SubHP(infoDamage.damage);
 

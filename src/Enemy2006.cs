@@ -200,14 +200,13 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
             _subHpEffect.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,
                 gameObject.transform.localPosition.y, 0);
 
-            // The knockback is only mirrored toward the player's far side inside the effect
-            // branch, so this depends on isShowEffect_Effup_Enemy.
+        }
+            // The knockback is mirrored so that it points away from the player.
             if (transform.position.x < Player.transform.position.x)
             {
                 _force.x *= -1;    
             }
             
-        }
 
         mmHpPlayer.SubHP(_infoDamage.damage);
         int _host = mmInfoCharacter.infoCharacter.addPoint_attack;

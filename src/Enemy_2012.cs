@@ -172,12 +172,11 @@ public class Enemy_2012 : MonoBehaviour, ICanTakeDamage {
 			_effup.InitEffup();
 			_effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			_effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,gameObject.transform.localPosition.y,0);
-			// Only inside the effect branch: the push is flipped on x when the enemy is left of
-			// the player.
+		}
+			// The push is flipped on x when the enemy is left of the player.
 			if(transform.position.x < Player.transform.position.x){
 				_force.x *= -1;
 			}
-		}
 
 		mmHpPlayer.SubHP(_infoDamage.damage);
 		int _addPoint = mmInfoCharacter.infoCharacter.addPoint_attack;

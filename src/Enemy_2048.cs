@@ -221,8 +221,8 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 
 	void Fall()
 	{
-		// Upper bound is exclusive, so this is always 7.
-		int rdom = Random.Range(7,8);
+		// Upper bound is exclusive, so this is 7 or 8.
+		int rdom = Random.Range(7,9);
 		setState (rdom);
 		Invoke ("WakeUp", 2f);
 	}

@@ -108,14 +108,12 @@ public class Enemy_2049 : MonoBehaviour, ICanTakeDamage {
 			mEffup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			mEffup.gameObject.transform.localPosition = new Vector3(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y , 0f);
 
-			// Knockback is mirrored only while the health-bar effect is shown; otherwise the
-			// incoming force keeps its sign.
+		}
+			// Knockback is mirrored when the enemy is left of the player.
 			if (this.transform.position.x < Player.transform.position.x) {
 				_force.x *= -1;
 			}
-		}
 		mmHpPlayer.SubHP (mInfoDamage.damage);
-		// Rage gain is computed but never handed to anything in this class.
 		int pointRageGain = mmInfoCharacter.infoCharacter.addPoint_attack;
 		// The isDie flag keeps a second hit in the same frame from granting experience and rewards
 		// twice.
@@ -160,6 +158,7 @@ public class Enemy_2049 : MonoBehaviour, ICanTakeDamage {
 				Fall ();
 			}
 		}
+		ButtonController.Instance.AddPoint_R (pointRageGain);
 	}
 
 

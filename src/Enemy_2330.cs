@@ -148,13 +148,12 @@ public class Enemy_2330 : MonoBehaviour, ICanTakeDamage
             effect_effup.InitEffup();
             effect_effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             effect_effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0);
-            // The force is mirrored here so it points away from the player, but only when the
-            // effect flag is on.
+        }
+            // The force is mirrored here so it points away from the player.
             if (transform.position.x < Player.transform.position.x)
             {
                 _force.x *= -1;
             }
-        }
 
 
         mmHpPlayer.SubHP(_info.damage);

@@ -80,6 +80,9 @@ public class FirebaseDatabaseClient : MonoBehaviour {
     }
     public void clickAddEventAnalytic(string nameEvent, string data)
     {
+        itemEventAnalytic = new ItemEventAnalytic();
+        itemEventAnalytic.setInfo(SystemInfo.deviceUniqueIdentifier, DateTimeOffset.UtcNow.ToUnixTimeSeconds(), nameEvent, data);
+        FirebaseDatabase.DefaultInstance.GetReference(strParent).Push().SetRawJsonValueAsync(JsonUtility.ToJson(itemEventAnalytic));
     }
 
     /// <summary>

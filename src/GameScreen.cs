@@ -177,10 +177,8 @@ public class GameScreen : MonoBehaviour
         }
         GameScreen.instance = this;
 
-        // Integer division: both operands are int, so the ratio is truncated before comparing with
-        // RATIO (16:9). A 2340x1080 screen yields 2, not 2.17, and any ratio below 2:1 yields 1,
-        // so only screens at least twice as wide as tall match height.
-        if (UnityEngine.Screen.width / UnityEngine.Screen.height <= this.RATIO)
+        // Screens up to RATIO (16:9) wide match width; wider ones match height.
+        if ((float)UnityEngine.Screen.width / UnityEngine.Screen.height <= this.RATIO)
         {
             this.canvasScaler.matchWidthOrHeight = 0f;
         }
@@ -604,11 +602,10 @@ public class GameScreen : MonoBehaviour
         this.cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<global::Com.LuisPedroFonseca.ProCamera2D.ProCamera2DNumericBoundaries>();
         if (Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][indexLevel]["checkpoint"][_currentCheckPoint]["width"] != null)
         {
-            // width is cast to int before halving, so integer division drops the half: a width of
-            // 9 gives 4, not 4.5.
-            cam.LeftBoundary = x - (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][indexLevel]["checkpoint"][_currentCheckPoint]["width"] / 2 - 1.85f;
+            // The bounds sit 1.85 outside the arena walls at x ± width/2.
+            cam.LeftBoundary = x - (float)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][indexLevel]["checkpoint"][_currentCheckPoint]["width"] / 2 - 1.85f;
 
-            cam.RightBoundary = x + (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][indexLevel]["checkpoint"][_currentCheckPoint]["width"] / 2 +1.85f;
+            cam.RightBoundary = x + (float)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][indexLevel]["checkpoint"][_currentCheckPoint]["width"] / 2 +1.85f;
         }
         else
         {
@@ -1242,7 +1239,7 @@ public class GameScreen : MonoBehaviour
                         {
                             infoRewards[i].item.rank += 2;
                         }
-                        else if (Config.CURRENT_DIFFICULT == Config.CURRENT_DIFFICULT_INSANE)
+                        else if (Config.CURRENT_DIFFICULT == "Hell")
                         {
                             infoRewards[i].item.rank += 3;
                         }

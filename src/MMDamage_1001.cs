@@ -161,7 +161,7 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 		}
 		else if (_skillType == SkillType.SKILL_W_2)
 		{
-			float num7 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_W.rateDamge[0] * (1f + skillUpdate_percent[1]) + skillUpdate_dame[1];
+			float num7 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_W.rateDamge[1] * (1f + skillUpdate_percent[1]) + skillUpdate_dame[1];
 			damage = new ItemDamage(num7, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(2f, 6f);
 			SetDamage(damage, force);

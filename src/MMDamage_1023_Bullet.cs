@@ -18,9 +18,8 @@ public class MMDamage_1023_Bullet : MMDamage, ISetDamage
 
     void Start()
     {
-        // Only damage is filled here, while SetDamgeSkillType reads damage_Base, which this class
-        // never sets.
-        damage = new ItemDamage(_mmInfoCharacter.GetDamage(), _mmInfoCharacter.GetArmor(), _mmInfoCharacter.GetBreakArmor(),_mmInfoCharacter.GetBaoKich(), _mmInfoCharacter.GetKhangBaoKich());
+        // damage_Base keeps these stats for SetDamgeSkillType.
+        damage = damage_Base = new ItemDamage(_mmInfoCharacter.GetDamage(), _mmInfoCharacter.GetArmor(), _mmInfoCharacter.GetBreakArmor(),_mmInfoCharacter.GetBaoKich(), _mmInfoCharacter.GetKhangBaoKich());
     }
 
     // Update is called once per frame

@@ -21,6 +21,7 @@ public class MMPlayer_Animation : MonoBehaviour
 			ANIMATOR_BEATTACK = 10,
 			ANIMATOR_FAIL = 11,
 			ANIMATOR_GETUP = 12,
+			ANIMATOR_STAND = ANIMATOR_IDLE,
 		}
 
 

@@ -601,8 +601,9 @@ public class MMTutorial : MonoBehaviour
 
     public void SetTut_9()
     {
-        if (indexTutorial == 8)
+        if (indexTutorial <= 8)
         {
+            indexTutorial = 8;
             indexHoiThoaiTut = 0;
             infoTutorial_Cur = infoTutorial.tut_9;
 

@@ -22,8 +22,8 @@ public class MMTutorial_Touch_CanSkip : MonoBehaviour
     {
         touchObjectTranform.localPosition = _pos;
 
-        // Hides itself five seconds later. Calling SetTouch again queues another timer and leaves
-        // the earlier one running.
+        // Hides itself five seconds after the latest SetTouch.
+        CancelInvoke("Finish_TouchCanSkip");
         Invoke("Finish_TouchCanSkip", 5.0f);
     }
 

@@ -37,6 +37,7 @@ public class MMTypeWriter : MonoBehaviour
 
         // Adds one character every 0.01 s after a 0.2 s delay. A 50-character message is fully
         // shown at about 0.7 s.
+        CancelInvoke("ShowMessage");
         InvokeRepeating("ShowMessage", 0.2f, 0.01f);
 	}
 

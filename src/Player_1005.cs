@@ -689,7 +689,7 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
                 return true;
             }
         }
-        else if (_buttonTypeSkill == SkillType.ATTACH_A)
+        else if (_buttonTypeSkill == SkillType.SKILL_A)
         {
             if (state <= 13)
             {

@@ -48,7 +48,7 @@ public class PvPPopup : MonoBehaviour
     public Sprite imgReward_3;
 
 
-    public MMItemPvP itemPvPPrefab;
+    public MMItemRank itemPvPPrefab;
     public ScrollRect scrollView;
     public Transform listPvPScrollViewPos;
 
@@ -325,7 +325,7 @@ public class PvPPopup : MonoBehaviour
     {
         long dateTimeLong = (long)(DateTime.UtcNow.Subtract(new System.DateTime(1970, 1, 1))).TotalSeconds;
 
-        if (dateTimeLong > FirebaseRemoteConfig.Instance.pvp_start_time + FirebaseRemoteConfig.Instance.pvp_end_time)
+        if (FirebaseRemoteConfig.Instance.pvp_start_time != 0 && dateTimeLong > FirebaseRemoteConfig.Instance.pvp_start_time + FirebaseRemoteConfig.Instance.pvp_end_time)
         {
             ThongBao.Instance.ShowInfo(LanguageManager.GetText("PvPTimeExpired"));
             return;
@@ -442,8 +442,8 @@ public class PvPPopup : MonoBehaviour
     {
         if (Config.GetPVP_Win_Add() > 0)
         {
-            if (heroPvPRankPoint >= Config.GetPVP_Win_Add() * 50 + currPlayerRankPoint
-                && heroPvPRankPoint <= Config.GetPVP_Win_Add() * 15 + currPlayerRankPoint)
+            if (heroPvPRankPoint >= Config.GetPVP_Win_Add() * 15 + currPlayerRankPoint
+                && heroPvPRankPoint <= Config.GetPVP_Win_Add() * 50 + currPlayerRankPoint)
             {
                 return true;
             }
@@ -539,13 +539,13 @@ public class PvPPopup : MonoBehaviour
         {
             if (listPvPs[i].user != null)
             {
-                MMItemPvP mmItemPvP = Instantiate(itemPvPPrefab);
+                MMItemRank mmItemPvP = Instantiate(itemPvPPrefab);
                 mmItemPvP.transform.parent = listPvPScrollViewPos;
                 mmItemPvP.transform.localPosition = Vector3.zero;
                 mmItemPvP.transform.localScale = Vector3.one;
                 mmItemPvP.gameObject.SetActive(true);
 
-                mmItemPvP.SetInfoPvP(i + 1, listPvPs[i]);
+                mmItemPvP.SetInfoRankPvP(i + 1, listPvPs[i]);
             }
 
         }

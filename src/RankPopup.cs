@@ -143,7 +143,7 @@ public class RankPopup : MonoBehaviour
     public IEnumerator RequestRank_MyRank()
     {
         var json = "{ \"username\": \"testuser\"}";
-        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/getTop", "POST");
+        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/getMyRank", "POST");
         byte[] jsonToSend = new UTF8Encoding().GetBytes(json);
         www.uploadHandler = new UploadHandlerRaw(jsonToSend);
         www.downloadHandler = new DownloadHandlerBuffer();
@@ -165,7 +165,7 @@ public class RankPopup : MonoBehaviour
     public IEnumerator RequestRank_AddScore()
     {
         var json = "{ \"username\": \"testuser\",\"score\":100}";
-        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/getTop", "POST");
+        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/addScore", "POST");
         byte[] jsonToSend = new UTF8Encoding().GetBytes(json);
         www.uploadHandler = new UploadHandlerRaw(jsonToSend);
         www.downloadHandler = new DownloadHandlerBuffer();

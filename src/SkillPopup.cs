@@ -110,7 +110,7 @@ public class SkillPopup : MonoBehaviour
         if (percent >= characterSkillUpdate.listSkill[i].percentMax
             && dame >= characterSkillUpdate.listSkill[i].dameMax
             && cooldown >= characterSkillUpdate.listSkill[i].cooldownMax
-            && lastHit >= characterSkillUpdate.listSkill[i].lastHit
+            && lastHit >= characterSkillUpdate.listSkill[i].lastHitMax
             )
         {
 
@@ -188,7 +188,7 @@ public class SkillPopup : MonoBehaviour
         if (i == 3)
         {
             // Prices grow by the configured step per level. For example, with a step of 100, a
-            // normal skill at level 3 costs 500 + 300 = 800. UpdateOne, ClickUpdateByGem and
+            // normal skill at level 3 costs 500 + 300 = 800. UpdateOne, UpdateAll, ClickUpdateByGem and
             // ReHint repeat these formulas, so they must change together.
             priceUpgrade.text = (1000 + EnergyCount.Instance.configUI.priceSkillUtilGold * currentLevel[i]) + "";
             priceGemUpgrade.text = (4 + EnergyCount.Instance.configUI.priceSkillUtilGem * currentLevel[i]) + "";
@@ -315,19 +315,18 @@ public class SkillPopup : MonoBehaviour
                 int value;
                 if (i == 3)
                 {
-                    // For example, the level 2 slot 3 skill costs 1000 + 140 * 2 = 1280.
-                    value = 1000 + 140 * currentLevel[i];
+                    value = 1000 + EnergyCount.Instance.configUI.priceSkillUtilGold * currentLevel[i];
                 }
                 else
                 {
-                    value = 500 + 100 * currentLevel[i];
+                    value = 500 + EnergyCount.Instance.configUI.priceSkillGold * currentLevel[i];
                 }
 
                 //Neu max roi thi thoi
                 if ((percent >= characterSkillUpdate.listSkill[i].percentMax
                     && dame >= characterSkillUpdate.listSkill[i].dameMax
                     && cooldown >= characterSkillUpdate.listSkill[i].cooldownMax
-                    && lastHit >= characterSkillUpdate.listSkill[i].lastHit
+                    && lastHit >= characterSkillUpdate.listSkill[i].lastHitMax
                     ) || Config.GOLD < value || currentLevel[i] >= level)
                 {
                     a[i] = true;

@@ -136,7 +136,8 @@ public enum SkillType
     SKILL_R_3,
     SKILL_R_4,
     SKILL_R_5,
-    SKILL_R_6
+    SKILL_R_6,
+    SKILL_NONE
 
 
 }

@@ -108,9 +108,8 @@ public class TowerPopup : MonoBehaviour
 
                     Config.SetTicketTower(currTicket);
 
-                    // The clock restarts at now, so seconds left over from a partial period are
-                    // dropped; with 2500 seconds and a period of 1000, 500 are lost.
-                    lastCount = currentGMTTimeInSeconds;
+                    // The clock advances by whole periods, so a partial period carries over.
+                    lastCount += numTicket * infoTower.timeTicket;
 
                     PlayerPrefs.SetString(TOWER_TICKET_LASTTIME, lastCount + string.Empty);
                 }

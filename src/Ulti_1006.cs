@@ -37,8 +37,8 @@ public class Ulti_1006 : MonoBehaviour {
         // faces the same way.
         int dir = gameObject.transform.localScale.x <= 0 ? -1 : 1;
         instance.transform.localEulerAngles = new Vector3(0, 0, dir * instance.transform.localEulerAngles.z);
-        // Stops after the eighth projectile; this checks the literal 8, not maxCount.
-        if (count >= 8)
+        // Stops after maxCount projectiles.
+        if (count >= maxCount)
         {
             CancelInvoke();
         }

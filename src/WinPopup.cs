@@ -307,7 +307,7 @@ public class WinPopup : MonoBehaviour
     public void SetReplay()
     {
         Time.timeScale = 1;
-        if (EnergyCount.energy >= 5 + Config.GetCurrentIndexDifficult() && Config.CURRENT_LEVEL < 9)
+        if (EnergyCount.energy >= 5 + Config.GetCurrentIndexDifficult() && Config.CURRENT_LEVEL < 10)
         {
             EnergyCount.Instance.MinusEnergy(5 + Config.GetCurrentIndexDifficult());
             SceneManager.LoadScene("LoadingGame");

@@ -1,13 +1,16 @@
 // Stand-in for Unity's UnityEngine.Events.UnityEvent classes (the engine is not available here).
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
 {
     [Serializable]
     public abstract class UnityEventBase
     {
-        protected readonly List<Delegate> calls = new List<Delegate>();
+        // Listeners added at run time are not copied by Instantiate, as in Unity.
+        static readonly ConditionalWeakTable<UnityEventBase, List<Delegate>> listeners = new ConditionalWeakTable<UnityEventBase, List<Delegate>>();
+        List<Delegate> calls => listeners.GetOrCreateValue(this);
         public void RemoveAllListeners() => calls.Clear();
         public int GetListenerCount() => calls.Count;
         protected void Add(Delegate d) { if (d != null) calls.Add(d); }

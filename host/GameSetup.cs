@@ -1,0 +1,142 @@
+// The game's scenes as the host registers them, and the typed commands (shared by the start and the tests).
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+public static class GameSetup
+{
+    public const string FirstScene = "LoadScene";
+
+    static SceneObject O(string name, params string[] components) => new SceneObject(name, components);
+    static SceneObject Popup(string type) => new SceneObject(type, type) { active = false };
+    static SceneObject Camera(params string[] extra) => new SceneObject("Main Camera", new[] { "Camera" }.Concat(extra).ToArray()) { tag = "MainCamera" };
+
+    public static void RegisterScenes()
+    {
+        // The first scene holds the start-up and the services that live on (DontDestroyOnLoad).
+        SceneRegistry.Register(FirstScene,
+            Camera(),
+            O("LoadScene", "LoadScene", "AudioSource"),
+            O("LoadScene_AllLayer", "LoadScene_AllLayer"),
+            O("FirebaseDatabaseClient", "FirebaseDatabaseClient"),
+            O("AnalyticsClient", "AnalyticsClient"),
+            O("FirebaseRemoteConfig", "FirebaseRemoteConfig"),
+            O("LanguageController", "LanguageController"),
+            O("SoundManager", "SoundManager"),
+            O("AdsManager", "AdsManager"),
+            O("Purchaser", "Purchaser"),
+            O("EnergyCount", "EnergyCount"),
+            O("MMTutorial", "MMTutorial"),
+            O("ShopPopup", "ShopPopup"),
+            O("Rate5Popup", "Rate5Popup"),
+            O("ThongBao", "ThongBao"),
+            O("Toast", "Toast"),
+            O("CanvasMask", "CanvasMask", "CanvasScaler"));
+        SceneRegistry.Register("Story1",
+            Camera(),
+            O("Story1Screen", "Story1Screen"),
+            O("Footer", "Footer"),
+            Popup("TowerPopup"), Popup("PvPPopup"), Popup("RankPopup"), Popup("DailyRewardPopup"),
+            Popup("OnlineRewardPopup"), Popup("InfoPlayerPopup"), Popup("RemoveAdsPopup"), Popup("DonateNextHeroPopup"),
+            Popup("SelectCharacterDetailPopup"), Popup("BuyEnergy"));
+        SceneRegistry.Register("LoadingGame",
+            Camera(),
+            O("LoadingScreen", "LoadingScreen"));
+        SceneRegistry.Register("Game",
+            Camera("ProCamera2D", "ProCamera2DNumericBoundaries", "ProCamera2DShake"),
+            O("GameScreen", "GameScreen"),
+            O("ButtonController", "ButtonController"),
+            O("MMDataMission", "MMDataMission"),
+            O("HitsEffect", "HitsEffect"),
+            O("GogoEffect", "GogoEffect"));
+    }
+
+    // Registers the scenes, loads the first one and runs a few frames so Awake and Start happen.
+    public static void Start()
+    {
+        RegisterScenes();
+        SceneManager.LoadScene(FirstScene);
+        Engine.Run(0.1f);
+    }
+
+    public static void End() => PlayerPrefs.Save();
+
+    // One typed command; false when the game should end.
+    public static bool Command(string line)
+    {
+        var parts = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        switch (parts[0])
+        {
+            case "tap" when parts.Length > 1: Tap(parts[1], parts.Skip(2).ToArray()); break;
+            case "wait" when parts.Length > 1:
+                float s = float.Parse(parts[1], CultureInfo.InvariantCulture);
+                for (int i = 0; i < s / Engine.FrameTime && !Engine.QuitRequested; i++) Engine.Step();
+                break;
+            case "show": Console.Write(Show()); break;
+            case "quit": return false;
+            default: Console.WriteLine("Commands: tap [name/]Type.Method [args] | wait S | show | quit"); break;
+        }
+        return !Engine.QuitRequested;
+    }
+
+    // Calls a public method on the active component of a type (or of the named object), as a button or animation event would.
+    public static bool Tap(string target, params string[] args)
+    {
+        string objName = null;
+        int slash = target.LastIndexOf('/'), dot = target.LastIndexOf('.');
+        if (slash >= 0) { objName = target.Substring(0, slash); target = target.Substring(slash + 1); dot = target.LastIndexOf('.'); }
+        if (dot < 0) { Console.WriteLine("tap: expected Type.Method"); return false; }
+        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        var type = Engine.FindType(typeName);
+        if (type == null) return false;
+        var comp = Object.FindObjectsOfType(type).Cast<Component>()
+            .Where(c => objName == null || c.name == objName || c.transform.root.name + "/" + c.name == objName)
+            .OrderBy(c => c is Behaviour b && !b.isActiveAndEnabled).FirstOrDefault();
+        if (comp == null) { Console.WriteLine("tap: no active " + typeName + (objName != null ? " named " + objName : "")); return false; }
+        var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        if (m == null) { Console.WriteLine("tap: " + typeName + " has no public " + method + " with " + args.Length + " argument(s)"); return false; }
+        object[] values;
+        try { values = m.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray(); }
+        catch (Exception e) { Console.WriteLine("tap: bad argument: " + e.Message); return false; }
+        try { m.Invoke(comp, values); }
+        catch (TargetInvocationException e) { Console.WriteLine("[frame " + Time.frameCount + "] Exception in " + typeName + "." + method + ": " + e.InnerException); }
+        Engine.Step();
+        return true;
+    }
+
+    static object Arg(Type t, string s)
+    {
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (t == typeof(string)) return s;
+        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    // The stand-in's screen: the active objects of the scene as a tree, with the text they show.
+    public static string Show()
+    {
+        var sb = new StringBuilder("Scene " + SceneManager.GetActiveScene().name + " (t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s)\n");
+        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Tree(t, 1, sb);
+        return sb.ToString();
+    }
+
+    static void Tree(Transform t, int depth, StringBuilder sb)
+    {
+        var comps = t.GetComponents<Component>().Where(c => !(c is Transform)).ToArray();
+        sb.Append(new string(' ', depth * 2)).Append(t.name);
+        if (comps.Length > 0) sb.Append(" [").Append(string.Join(", ", comps.Select(c => c.GetType().Name))).Append(']');
+        foreach (var c in comps)
+        {
+            var p = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
+            if (p != null && p.PropertyType == typeof(string) && p.GetValue(c) is string s && s.Length > 0)
+                sb.Append(" \"").Append(s.Replace("\n", "\\n")).Append('"');
+        }
+        sb.Append('\n');
+        foreach (Transform ch in t) if (ch.gameObject.activeSelf) Tree(ch, depth + 1, sb);
+    }
+}

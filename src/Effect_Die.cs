@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Death effect shown where an enemy dies.
+/// </summary>
+public class Effect_Die : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class InfoItemBundle
+{
+    public string name;
+    public int version;
+    public string link;
+}

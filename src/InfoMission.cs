@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class InfoMission
+{
+    public int id;
+    public int value;
+}

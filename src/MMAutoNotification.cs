@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MMAutoNotification : MonoBehaviour
+{
+    public void SetNotif(bool isAuto)
+    {
+        gameObject.SetActive(isAuto);
+    }
+}

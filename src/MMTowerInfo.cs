@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MMTowerInfo : MonoBehaviour
+{
+    public Text txtTower;
+
+    public void ShowInfoTower(int tower)
+    {
+        txtTower.text = LanguageManager.GetText("Tower") + " " + tower;
+    }
+}

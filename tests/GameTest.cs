@@ -1,0 +1,77 @@
+// Test helpers: a fresh game (new data folder, engine and statics as at a new start) started as the host starts it,
+// and the stand-in server, started once for the run when a test needs it.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    static Process server;
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        Restart(false);
+    }
+
+    // As a new process on the same phone: engine and the game's statics afresh, the data folder kept.
+    protected void Restart(bool start = true)
+    {
+        Engine.Reset();
+        foreach (var t in typeof(Config).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.TypeInitializer != null))
+            t.TypeInitializer.Invoke(null, null);
+        if (start) GameSetup.Start();
+    }
+
+    // Runs start-up against the stand-in server up to Story1, as job 1 does.
+    protected void StartToMenu()
+    {
+        EnsureServer();
+        GameSetup.Start();
+        Tap("LoadScene_AllLayer.Finish_AllLayer_Animation");
+        WaitUntil(() => Find<LoadScene>()?.touchToStart.activeSelf == true, 20);
+        Tap("LoadScene.TouchToStart");
+        Wait(2);
+    }
+
+    protected static void EnsureServer()
+    {
+        if (server != null || Listening()) return;
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "stubs/server/server.py"))) root = Path.GetDirectoryName(root);
+        server = Process.Start(new ProcessStartInfo("python3", "stubs/server/server.py 8085") { WorkingDirectory = root, UseShellExecute = false });
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+        for (int i = 0; i < 100 && !Listening(); i++) System.Threading.Thread.Sleep(100);
+    }
+
+    static bool Listening()
+    {
+        try { using var c = new TcpClient("127.0.0.1", 8085); return true; } catch (SocketException) { return false; }
+    }
+
+    protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+    protected static void Tap(string call) => GameSetup.Command("tap " + call);
+    protected static void Wait(float seconds) => Engine.Run(seconds);
+
+    // Steps frames (each lets a web request on another thread progress) until the condition holds.
+    protected static void WaitUntil(Func<bool> condition, float seconds)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!condition() && clock.Elapsed.TotalSeconds < seconds) { Engine.Step(); System.Threading.Thread.Sleep(1); }
+        Assert.True(condition(), "timed out");
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        try { Directory.Delete(dataPath, true); } catch (IOException) { }
+    }
+}
