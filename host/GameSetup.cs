@@ -14,42 +14,40 @@ public static class GameSetup
 
     static SceneObject O(string name, params string[] components) => new SceneObject(name, components);
     static SceneObject Popup(string type) => new SceneObject(type, type) { active = false };
-    static SceneObject Camera(params string[] extra) => new SceneObject("Main Camera", new[] { "Camera" }.Concat(extra).ToArray()) { tag = "MainCamera" };
+    static SceneObject Camera(params string[] extra) => new SceneObject("Camera/Main Camera", new[] { "Camera" }.Concat(extra).ToArray()) { tag = "MainCamera" };
 
     public static void RegisterScenes()
     {
-        // The first scene holds the start-up and the services that live on (DontDestroyOnLoad).
+        // The first scene holds the start-up and the services that live on (DontDestroyOnLoad; the analytics and
+        // remote config sit on the database client's object, which keeps them). Purchaser and BuyEnergy are inspector
+        // fields of ShopPopup and EnergyCount, so they are made under them and live on with them.
         SceneRegistry.Register(FirstScene,
             Camera(),
             O("LoadScene", "LoadScene", "AudioSource"),
             O("LoadScene_AllLayer", "LoadScene_AllLayer"),
-            O("FirebaseDatabaseClient", "FirebaseDatabaseClient"),
-            O("AnalyticsClient", "AnalyticsClient"),
-            O("FirebaseRemoteConfig", "FirebaseRemoteConfig"),
+            O("Firebase", "FirebaseDatabaseClient", "AnalyticsClient", "FirebaseRemoteConfig"),
             O("LanguageController", "LanguageController"),
             O("SoundManager", "SoundManager"),
             O("AdsManager", "AdsManager"),
-            O("Purchaser", "Purchaser"),
             O("EnergyCount", "EnergyCount"),
             O("MMTutorial", "MMTutorial"),
-            O("ShopPopup", "ShopPopup"),
+            new SceneObject("ShopPopup", "ShopPopup") { sizes = new[] { "ShopPopup.listIconItemCanGet=8", "ShopPopup.listPercentItemCanGet=8", "ShopPopup.listTypeItemCanGet=8" } },
             O("Rate5Popup", "Rate5Popup"),
             O("ThongBao", "ThongBao"),
             O("Toast", "Toast"),
             O("CanvasMask", "CanvasMask", "CanvasScaler"));
         SceneRegistry.Register("Story1",
             Camera(),
-            O("Story1Screen", "Story1Screen"),
+            new SceneObject("Story1Screen", "Story1Screen") { sizes = new[] { "Story1Screen.listChapterLock=1", "Story1Screen.star=2" } },
             O("Footer", "Footer"),
             Popup("TowerPopup"), Popup("PvPPopup"), Popup("RankPopup"), Popup("DailyRewardPopup"),
-            Popup("OnlineRewardPopup"), Popup("InfoPlayerPopup"), Popup("RemoveAdsPopup"), Popup("DonateNextHeroPopup"),
-            Popup("SelectCharacterDetailPopup"), Popup("BuyEnergy"));
+            Popup("OnlineRewardPopup"), Popup("InfoPlayerPopup"), Popup("RemoveAdsPopup"), Popup("DonateNextHeroPopup"));
         SceneRegistry.Register("LoadingGame",
             Camera(),
-            O("LoadingScreen", "LoadingScreen"));
+            new SceneObject("LoadingScreen", "LoadingScreen") { sizes = new[] { "LoadingScreen.listBG=3" } });
         SceneRegistry.Register("Game",
             Camera("ProCamera2D", "ProCamera2DNumericBoundaries", "ProCamera2DShake"),
-            O("GameScreen", "GameScreen"),
+            new SceneObject("GameScreen", "GameScreen") { sizes = new[] { "WinPopup.listCodisions=3", "WinPopup.listStars=3", "WinPopup.listItemWinRewards=6" } },
             O("ButtonController", "ButtonController"),
             O("MMDataMission", "MMDataMission"),
             O("HitsEffect", "HitsEffect"),
@@ -133,7 +131,8 @@ public static class GameSetup
         foreach (var c in comps)
         {
             var p = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
-            if (p != null && p.PropertyType == typeof(string) && p.GetValue(c) is string s && s.Length > 0)
+            var f = c.GetType().GetField("text", BindingFlags.Public | BindingFlags.Instance);
+            if ((p != null ? p.GetValue(c) : f?.GetValue(c)) is string s && s.Length > 0)
                 sb.Append(" \"").Append(s.Replace("\n", "\\n")).Append('"');
         }
         sb.Append('\n');

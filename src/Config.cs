@@ -66,10 +66,7 @@ public static class Config
         return Resources.Load<TextAsset>("data/" + path).text;
     }
 
-    static long Now()
-    {
-        return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
-    }
+    static long Now() => (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 
     static void SetInt(string key, int value)
     {
@@ -84,41 +81,16 @@ public static class Config
     }
 
     #region Currencies and selections
-    public static int GOLD
-    {
-        get { return PlayerPrefs.GetInt("Gold", 5000); }
-        set { SetInt("Gold", value); }
-    }
+    public static int GOLD { get => PlayerPrefs.GetInt("Gold", 5000); set => SetInt("Gold", value); }
+    public static int GEM { get => PlayerPrefs.GetInt("Gem", 100); set => SetInt("Gem", value); }
+    public static int STEEL { get => PlayerPrefs.GetInt("Steel", 50); set => SetInt("Steel", value); }
+    public static int CURRENT_HERO { get => PlayerPrefs.GetInt("CurrentHero", 1001); set => SetInt("CurrentHero", value); }
 
-    public static int GEM
-    {
-        get { return PlayerPrefs.GetInt("Gem", 100); }
-        set { SetInt("Gem", value); }
-    }
-
-    public static int STEEL
-    {
-        get { return PlayerPrefs.GetInt("Steel", 50); }
-        set { SetInt("Steel", value); }
-    }
-
-    public static int CURRENT_HERO
-    {
-        get { return PlayerPrefs.GetInt("CurrentHero", 1001); }
-        set { SetInt("CurrentHero", value); }
-    }
-
-    public static void AddDonate_IAP_Ingame_Point(int point)
-    {
-        SetInt("DonatePoint", PlayerPrefs.GetInt("DonatePoint", 0) + point);
-    }
+    public static void AddDonate_IAP_Ingame_Point(int point) => SetInt("DonatePoint", PlayerPrefs.GetInt("DonatePoint", 0) + point);
     #endregion
 
     #region Heroes
-    public static int GetLevelHero()
-    {
-        return GetLevelHero(CURRENT_HERO);
-    }
+    public static int GetLevelHero() => GetLevelHero(CURRENT_HERO);
 
     /// <summary>
     /// EXP curve: going from level L to L + 1 costs 100 * L EXP, so level L starts at
@@ -142,10 +114,7 @@ public static class Config
     }
 
     /// <summary>EXP won in a match waits here until SaveCurrentHeroEXP or NotSaveCurrentHeroEXP.</summary>
-    public static void AddToCurrentHeroEXP(int exp)
-    {
-        pendingExp += exp;
-    }
+    public static void AddToCurrentHeroEXP(int exp) => pendingExp += exp;
 
     public static void SaveCurrentHeroEXP()
     {
@@ -153,10 +122,7 @@ public static class Config
         pendingExp = 0;
     }
 
-    public static void NotSaveCurrentHeroEXP()
-    {
-        pendingExp = 0;
-    }
+    public static void NotSaveCurrentHeroEXP() => pendingExp = 0;
 
     /// <summary>The player level is the highest level of the player's heroes.</summary>
     public static int GetLevelPlayer()
@@ -169,10 +135,7 @@ public static class Config
         return level;
     }
 
-    public static int GetCombatPointHero(int heroId)
-    {
-        return GetCombatPoint(GetInfoCharacter(heroId), GetLevelHero(heroId), HeroEquipment(heroId));
-    }
+    public static int GetCombatPointHero(int heroId) => GetCombatPoint(GetInfoCharacter(heroId), GetLevelHero(heroId), HeroEquipment(heroId));
 
     /// <summary>
     /// Combat points = hp / 10 + damage + armor + armor break + 10 * (crit + crit resist), each stat
@@ -203,26 +166,12 @@ public static class Config
     }
 
     /// <summary>Hero 1001 is owned from the start.</summary>
-    public static bool GetHeroUnlock(string heroId)
-    {
-        return heroId == "1001" || PlayerPrefs.GetInt("HeroUnlock" + heroId, 0) == 1;
-    }
-
-    public static void SetHeroUnlock(string heroId)
-    {
-        SetInt("HeroUnlock" + heroId, 1);
-    }
-
-    public static InfoCharacter GetInfoCharacter()
-    {
-        return GetInfoCharacter(CURRENT_HERO);
-    }
+    public static bool GetHeroUnlock(string heroId) => heroId == "1001" || PlayerPrefs.GetInt("HeroUnlock" + heroId, 0) == 1;
+    public static void SetHeroUnlock(string heroId) => SetInt("HeroUnlock" + heroId, 1);
+    public static InfoCharacter GetInfoCharacter() => GetInfoCharacter(CURRENT_HERO);
 
     /// <summary>A new copy each call, so a caller may change it.</summary>
-    public static InfoCharacter GetInfoCharacter(int id)
-    {
-        return JsonUtility.FromJson<InfoCharacter>(LoadData("Character/" + id));
-    }
+    public static InfoCharacter GetInfoCharacter(int id) => JsonUtility.FromJson<InfoCharacter>(LoadData("Character/" + id));
 
     public static InfoHeroUnlock GetInfoHeroUnlock(string heroId)
     {
@@ -238,25 +187,10 @@ public static class Config
         return none;
     }
 
-    public static CharacterSkillUpdate GetCharacterSkillUpdate()
-    {
-        return GetCharacterSkillUpdate(CURRENT_HERO);
-    }
-
-    public static CharacterSkillUpdate GetCharacterSkillUpdate(int heroId)
-    {
-        return JsonUtility.FromJson<CharacterSkillUpdate>(LoadData("SkillUpdate/" + heroId));
-    }
-
-    public static CharacterTalent GetCharacterTalent(int heroId)
-    {
-        return JsonUtility.FromJson<CharacterTalent>(LoadData("Talent/" + heroId));
-    }
-
-    public static void LoadHeroEquipment()
-    {
-        HERO_EQUIPMENT = HeroEquipment(HERO_TRY != 0 ? HERO_TRY : CURRENT_HERO);
-    }
+    public static CharacterSkillUpdate GetCharacterSkillUpdate() => GetCharacterSkillUpdate(CURRENT_HERO);
+    public static CharacterSkillUpdate GetCharacterSkillUpdate(int heroId) => JsonUtility.FromJson<CharacterSkillUpdate>(LoadData("SkillUpdate/" + heroId));
+    public static CharacterTalent GetCharacterTalent(int heroId) => JsonUtility.FromJson<CharacterTalent>(LoadData("Talent/" + heroId));
+    public static void LoadHeroEquipment() => HERO_EQUIPMENT = HeroEquipment(HERO_TRY != 0 ? HERO_TRY : CURRENT_HERO);
 
     /// <summary>
     /// Sum of the stats of the hero's equipped items (PlayerPrefs hero + "Equiped"); item i grows by
@@ -311,15 +245,8 @@ public static class Config
         }
     }
 
-    public static int GetCurrentIndexDifficult()
-    {
-        return Mathf.Max(0, Array.IndexOf(DIFFICULTS, CURRENT_DIFFICULT));
-    }
-
-    public static string GetCurrentStringDifficult(int index)
-    {
-        return DIFFICULTS[index];
-    }
+    public static int GetCurrentIndexDifficult() => Mathf.Max(0, Array.IndexOf(DIFFICULTS, CURRENT_DIFFICULT));
+    public static string GetCurrentStringDifficult(int index) => DIFFICULTS[index];
 
     /// <summary>Whether stage listPage[page] of chapter (from 0) is won on that difficulty.</summary>
     public static bool GetUnlockChapter(string difficult, int chapter, int page)
@@ -373,10 +300,7 @@ public static class Config
         return null;
     }
 
-    public static Sprite GetSpriteItemPrototype(int prototypeId)
-    {
-        return Resources.Load<Sprite>("Item/" + prototypeId);
-    }
+    public static Sprite GetSpriteItemPrototype(int prototypeId) => Resources.Load<Sprite>("Item/" + prototypeId);
 
     /// <summary>The inventory is PlayerPrefs "Equipment" (default Resources "data/chest").</summary>
     public static void AddItemToInventory(Item[] newItems)
@@ -386,25 +310,10 @@ public static class Config
         SetString("Equipment", JsonHelper.ToJson(list.ToArray()));
     }
 
-    public static void AddItemToInventory(Item item)
-    {
-        AddItemToInventory(new Item[] { item });
-    }
-
-    public static void OpenGoldChest()
-    {
-        OpenChest("chest_gold");
-    }
-
-    public static void OpenOrangeChest()
-    {
-        OpenChest("chest_orange");
-    }
-
-    public static void OpenPurpleChest()
-    {
-        OpenChest("chest_purple");
-    }
+    public static void AddItemToInventory(Item item) => AddItemToInventory(new Item[] { item });
+    public static void OpenGoldChest() => OpenChest("chest_gold");
+    public static void OpenOrangeChest() => OpenChest("chest_orange");
+    public static void OpenPurpleChest() => OpenChest("chest_purple");
 
     /// <summary>The same weighted roll as ChestGame.OpenChest, on the shop chest with that SKU.</summary>
     static void OpenChest(string sku)
@@ -463,10 +372,7 @@ public static class Config
     #endregion
 
     #region Asset bundles
-    public static GameObject GetEnemy_AssetBundle(string name)
-    {
-        return assetBundle_Enemy != null ? assetBundle_Enemy.LoadAsset<GameObject>(name) : Resources.Load<GameObject>("Enemy/" + name);
-    }
+    public static GameObject GetEnemy_AssetBundle(string name) => assetBundle_Enemy != null ? assetBundle_Enemy.LoadAsset<GameObject>(name) : Resources.Load<GameObject>("Enemy/" + name);
 
     public static GameObject GetPlayer_AssetBundle(int heroId)
     {
@@ -476,32 +382,14 @@ public static class Config
         return bundle != null ? bundle.LoadAsset<GameObject>("Player_" + heroId) : Resources.Load<GameObject>("Player/Player_" + heroId);
     }
 
-    public static int GetBundleVersion()
-    {
-        return PlayerPrefs.GetInt("BundleVersion", 0);
-    }
-
-    public static void SetBundleVersion(int version)
-    {
-        SetInt("BundleVersion", version);
-    }
-
-    public static int GetBundleItemVersion(string bundle)
-    {
-        return PlayerPrefs.GetInt("BundleVersion_" + bundle, 0);
-    }
-
-    public static void SetBundleItemVersion(string bundle, int version)
-    {
-        SetInt("BundleVersion_" + bundle, version);
-    }
+    public static int GetBundleVersion() => PlayerPrefs.GetInt("BundleVersion", 0);
+    public static void SetBundleVersion(int version) => SetInt("BundleVersion", version);
+    public static int GetBundleItemVersion(string bundle) => PlayerPrefs.GetInt("BundleVersion_" + bundle, 0);
+    public static void SetBundleItemVersion(string bundle, int version) => SetInt("BundleVersion_" + bundle, version);
     #endregion
 
     #region Settings and profile
-    public static bool GetSound()
-    {
-        return PlayerPrefs.GetInt("Sound", 1) == 1;
-    }
+    public static bool GetSound() => PlayerPrefs.GetInt("Sound", 1) == 1;
 
     public static void SetSound(bool on)
     {
@@ -509,10 +397,7 @@ public static class Config
         SetInt("Sound", on ? 1 : 0);
     }
 
-    public static bool GetMusic()
-    {
-        return PlayerPrefs.GetInt("Music", 1) == 1;
-    }
+    public static bool GetMusic() => PlayerPrefs.GetInt("Music", 1) == 1;
 
     public static void SetMusic(bool on)
     {
@@ -527,44 +412,19 @@ public static class Config
         return Enum.TryParse(PlayerPrefs.GetString("Language", "zz"), out language) ? language : LANGUAGE_ENUM.zz;
     }
 
-    public static void SetLanguage(LANGUAGE_ENUM language)
-    {
-        SetString("Language", language.ToString());
-    }
+    public static void SetLanguage(LANGUAGE_ENUM language) => SetString("Language", language.ToString());
 
     /// <summary>The name the player chose; empty until then.</summary>
-    public static string GetPlayerName()
-    {
-        return PlayerPrefs.GetString("PlayerName", string.Empty);
-    }
-
-    public static string GetDefaultPlayerName()
-    {
-        return GetPlayerName();
-    }
-
-    public static void SetPlayerName(string playerName)
-    {
-        SetString("PlayerName", playerName);
-    }
-
-    public static string GetInfoNotify()
-    {
-        return LanguageManager.GetText("Notify");
-    }
+    public static string GetPlayerName() => PlayerPrefs.GetString("PlayerName", string.Empty);
+    public static string GetDefaultPlayerName() => GetPlayerName();
+    public static void SetPlayerName(string playerName) => SetString("PlayerName", playerName);
+    public static string GetInfoNotify() => LanguageManager.GetText("Notify");
     #endregion
 
     #region Daily reward and ads
     /// <summary>Days claimed in the current 7-day round (0..6).</summary>
-    public static int GetDailyReward()
-    {
-        return PlayerPrefs.GetInt("DailyReward", 0) % 7;
-    }
-
-    public static void SetDailyReward(int day)
-    {
-        SetInt("DailyReward", day);
-    }
+    public static int GetDailyReward() => PlayerPrefs.GetInt("DailyReward", 0) % 7;
+    public static void SetDailyReward(int day) => SetInt("DailyReward", day);
 
     /// <summary>True when nothing was claimed yet today (UTC).</summary>
     public static bool CheckDailyRewardLastTime()
@@ -573,10 +433,7 @@ public static class Config
         return last == 0 || new DateTime(1970, 1, 1).AddSeconds(last).Date < DateTime.UtcNow.Date;
     }
 
-    public static void SetDailyRewardLastTime()
-    {
-        SetString("DailyRewardLastTime", Now() + string.Empty);
-    }
+    public static void SetDailyRewardLastTime() => SetString("DailyRewardLastTime", Now() + string.Empty);
 
     /// <summary>Ads stay removed for 30 days after the purchase.</summary>
     public static bool CheckDayRemoveAds()
@@ -585,107 +442,37 @@ public static class Config
         return day != 0 && Now() - day < 30 * 24 * 3600;
     }
 
-    public static void SetDayRemoveAds()
-    {
-        SetString("DayRemoveAds", Now() + string.Empty);
-    }
+    public static void SetDayRemoveAds() => SetString("DayRemoveAds", Now() + string.Empty);
     #endregion
 
     #region Tower
-    public static InfoTower GetInfoTower()
-    {
-        return JsonUtility.FromJson<InfoTower>(LoadData("tower"));
-    }
-
-    public static int GetTicketTower()
-    {
-        return PlayerPrefs.GetInt("Tower_Ticket", GetInfoTower().maxTicket);
-    }
-
-    public static void SetTicketTower(int ticket)
-    {
-        SetInt("Tower_Ticket", ticket);
-    }
+    public static InfoTower GetInfoTower() => JsonUtility.FromJson<InfoTower>(LoadData("tower"));
+    public static int GetTicketTower() => PlayerPrefs.GetInt("Tower_Ticket", GetInfoTower().maxTicket);
+    public static void SetTicketTower(int ticket) => SetInt("Tower_Ticket", ticket);
 
     /// <summary>The highest floor reached in the current tower run.</summary>
-    public static int GetTower()
-    {
-        return PlayerPrefs.GetInt("Tower", 0);
-    }
-
-    public static void SetTower(int floor)
-    {
-        SetInt("Tower", floor);
-    }
+    public static int GetTower() => PlayerPrefs.GetInt("Tower", 0);
+    public static void SetTower(int floor) => SetInt("Tower", floor);
     #endregion
 
     #region PvP
-    public static long GetPlayerRankPoint()
-    {
-        return PlayerPrefs.GetInt("PvP_RankPoint", 4000);
-    }
-
-    public static void SetPlayerRankPoint(long rankPoint)
-    {
-        SetInt("PvP_RankPoint", (int)rankPoint);
-    }
+    public static long GetPlayerRankPoint() => PlayerPrefs.GetInt("PvP_RankPoint", 4000);
+    public static void SetPlayerRankPoint(long rankPoint) => SetInt("PvP_RankPoint", (int)rankPoint);
 
     /// <summary>Ten rank rewards, every 100 points from 4100; -1 once all are taken.</summary>
-    public static int GetPvPRankPointNextReward()
-    {
-        return GetPvPReward() < 10 ? 4100 + 100 * GetPvPReward() : -1;
-    }
-
-    public static int GetPvPReward()
-    {
-        return PlayerPrefs.GetInt("PvP_Reward", 0);
-    }
-
-    public static void SetPvPReward(int count)
-    {
-        SetInt("PvP_Reward", count);
-    }
-
-    public static int GetPVP_Win_Add()
-    {
-        return PlayerPrefs.GetInt("PvP_Win_Add", 0);
-    }
-
-    public static void SetPVP_Win_Add(int value)
-    {
-        SetInt("PvP_Win_Add", value);
-    }
-
-    public static int GetPVP_Lose_Add()
-    {
-        return PlayerPrefs.GetInt("PvP_Lose_Add", 0);
-    }
-
-    public static void SetPVP_Lose_Add(int value)
-    {
-        SetInt("PvP_Lose_Add", value);
-    }
-
-    public static void SetPVPWinCount(int count)
-    {
-        SetInt("PvP_WinCount", count);
-    }
-
-    public static void SetPVPLoseCount(int count)
-    {
-        SetInt("PvP_LoseCount", count);
-    }
+    public static int GetPvPRankPointNextReward() => GetPvPReward() < 10 ? 4100 + 100 * GetPvPReward() : -1;
+    public static int GetPvPReward() => PlayerPrefs.GetInt("PvP_Reward", 0);
+    public static void SetPvPReward(int count) => SetInt("PvP_Reward", count);
+    public static int GetPVP_Win_Add() => PlayerPrefs.GetInt("PvP_Win_Add", 0);
+    public static void SetPVP_Win_Add(int value) => SetInt("PvP_Win_Add", value);
+    public static int GetPVP_Lose_Add() => PlayerPrefs.GetInt("PvP_Lose_Add", 0);
+    public static void SetPVP_Lose_Add(int value) => SetInt("PvP_Lose_Add", value);
+    public static void SetPVPWinCount(int count) => SetInt("PvP_WinCount", count);
+    public static void SetPVPLoseCount(int count) => SetInt("PvP_LoseCount", count);
 
     /// <summary>Start time (Unix seconds) of the season the saved PvP values belong to.</summary>
-    public static long Get_PvPUnitTime()
-    {
-        return long.Parse(PlayerPrefs.GetString("PvP_UnitTime", "0"));
-    }
-
-    public static void Set_PvPUnitTime(long time)
-    {
-        SetString("PvP_UnitTime", time + string.Empty);
-    }
+    public static long Get_PvPUnitTime() => long.Parse(PlayerPrefs.GetString("PvP_UnitTime", "0"));
+    public static void Set_PvPUnitTime(long time) => SetString("PvP_UnitTime", time + string.Empty);
 
     /// <summary>The level of the user's main hero.</summary>
     public static int GetPvPUserLevel(User user)
@@ -718,10 +505,7 @@ public static class Config
         return NewUser(GetPlayerName(), CURRENT_HERO, GetPlayerRankPoint(), heroes.ToArray());
     }
 
-    public static User GetUserBotDataJson(int index)
-    {
-        return GetUserBotDataJson_PVP(index, 1 + index / 6);
-    }
+    public static User GetUserBotDataJson(int index) => GetUserBotDataJson_PVP(index, 1 + index / 6);
 
     /// <summary>Bot index plays hero HERO_IDS[index % 6] at that level, unequipped.</summary>
     public static User GetUserBotDataJson_PVP(int index, int level)

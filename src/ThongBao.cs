@@ -58,6 +58,7 @@ public class ThongBao : MonoBehaviour
     public void TouchClose()
     {
         onOk = null;
+        txtInfo.text = string.Empty;
         popup.SetActive(false);
     }
 }

@@ -38,6 +38,7 @@ public class Toast : MonoBehaviour
                 return;
             }
             panel.SetActive(false);
+            txtToast.text = string.Empty;
         }
         if (queue.Count > 0)
         {

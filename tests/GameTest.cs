@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -19,6 +20,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference("").RemoveValueAsync();
         Restart(false);
     }
 
@@ -26,8 +28,12 @@ public abstract class GameTest : IDisposable
     protected void Restart(bool start = true)
     {
         Engine.Reset();
-        foreach (var t in typeof(Config).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.TypeInitializer != null))
-            t.TypeInitializer.Invoke(null, null);
+        foreach (var t in typeof(Config).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+        {
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+        }
         if (start) GameSetup.Start();
     }
 

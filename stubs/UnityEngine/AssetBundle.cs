@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, AssetBundle> loaded = new Dictionary<string, AssetBundle>();
         readonly Dictionary<string, byte[]> entries = new Dictionary<string, byte[]>();
         readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        readonly HashSet<string> loading = new HashSet<string>();
         string file;
 
         public static AssetBundle LoadFromFile(string path)
@@ -50,7 +51,11 @@ namespace UnityEngine
             if (cache.TryGetValue(key + "|" + type.FullName, out var o)) return o;
             string ext = Path.GetExtension(key).ToLowerInvariant(), asset = Path.GetFileNameWithoutExtension(key);
             if (Assets.Text.Contains(ext) && (type == typeof(Object) || type == typeof(TextAsset))) o = new TextAsset(entries[key], asset);
-            else if (ext == ".prefab") o = Assets.Make(type, asset, Encoding.UTF8.GetString(entries[key]));
+            else if (ext == ".prefab")
+            {
+                if (!loading.Add(key)) return null;
+                try { o = Assets.Make(type, asset, Encoding.UTF8.GetString(entries[key]), null, LoadAsset); } finally { loading.Remove(key); }
+            }
             else if (type == typeof(TextAsset)) o = null;
             else o = Assets.Make(type, asset, null, ext);
             return cache[key + "|" + type.FullName] = o;

@@ -66,14 +66,14 @@ namespace UnityEngine
         internal static readonly string[] Text = { ".json", ".txt", ".bytes", ".csv", ".xml" };
 
         // The asset asked for: a prefab template (GameObject or the component asked for), or a blank asset of that type.
-        internal static Object Make(Type type, string name, string prefabText, string ext = null)
+        internal static Object Make(Type type, string name, string prefabText, string ext = null, Func<string, Type, Object> assets = null)
         {
             if (type == typeof(Object))
                 type = prefabText != null ? typeof(GameObject) : Audio.Contains(ext) || name.Contains("Sound") ? typeof(AudioClip)
                     : Image.Contains(ext) ? typeof(Texture2D) : typeof(GameObject);
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type.IsInterface)
             {
-                var go = prefabText != null ? Prefab(name, prefabText) : new GameObject(name, true);
+                var go = prefabText != null ? Prefab(name, prefabText, assets) : new GameObject(name, true);
                 if (type == typeof(GameObject)) return go;
                 var c = go.GetComponent(type);
                 if (c == null && !type.IsAbstract && !type.IsInterface) { c = go.AddComponent(type); Inspector.Fill(new[] { go }, null, go); }
@@ -86,9 +86,10 @@ namespace UnityEngine
         }
 
         // Builds a prefab template from the placeholder text format (see README / brief).
-        internal static GameObject Prefab(string name, string text)
+        internal static GameObject Prefab(string name, string text, Func<string, Type, Object> assets)
         {
             var root = new GameObject(name, true);
+            var sets = new System.Collections.Generic.List<(GameObject, string, string)>();
             foreach (var raw in text.Split('\n'))
             {
                 string line = raw.Split('#')[0].Trim();
@@ -116,14 +117,15 @@ namespace UnityEngine
                     if (it == "inactive") go.activeSelfValue = false;
                     else if (it.StartsWith("tag=")) go.tag = it.Substring(4);
                     else if (it.StartsWith("layer=")) go.layer = int.Parse(it.Substring(6));
-                    else if (it.Contains('=')) Set(go, it.Substring(0, it.IndexOf('=')), it.Substring(it.IndexOf('=') + 1), root);
+                    else if (it.Contains('=')) sets.Add((go, it.Substring(0, it.IndexOf('=')), it.Substring(it.IndexOf('=') + 1)));
                 }
             }
+            foreach (var (go, target, value) in sets) Set(go, target, value, root, assets);
             Inspector.Fill(new[] { root }, null, root);
             return root;
         }
 
-        static void Set(GameObject go, string target, string value, GameObject root)
+        static void Set(GameObject go, string target, string value, GameObject root, Func<string, Type, Object> assets)
         {
             int dot = target.IndexOf('.');
             string tn = target.Substring(0, dot), member = target.Substring(dot + 1);
@@ -134,8 +136,29 @@ namespace UnityEngine
             { f = t.GetField(member, all | BindingFlags.DeclaredOnly); p = f == null ? t.GetProperty(member, all | BindingFlags.DeclaredOnly) : null; }
             if (f == null && (p == null || !p.CanWrite)) { Debug.LogWarning("Prefab " + root.name + ": no member " + target); return; }
             Type mt = f?.FieldType ?? p.PropertyType;
-            object v = Inspector.ElementType(mt) != null ? Inspector.Sized(mt, int.Parse(value), c, member, root, new System.Collections.Generic.Queue<(Component, int)>(), 0) : Convert(mt, value);
+            Type et = Inspector.ElementType(mt);
+            object v;
+            if (et != null && (value.StartsWith("@") || value.StartsWith("$")))
+            {
+                var refs = value.Split(',').Select(x => Ref(x, et, root, assets)).ToArray();
+                IList list = mt.IsArray ? Array.CreateInstance(et, refs.Length) : (IList)Activator.CreateInstance(mt);
+                for (int i = 0; i < refs.Length; i++) if (mt.IsArray) list[i] = refs[i]; else list.Add(refs[i]);
+                v = list;
+            }
+            else if (et != null) v = Inspector.Sized(mt, int.Parse(value), c, member, root, new System.Collections.Generic.Queue<(Component, int)>(), 0);
+            else if (value.StartsWith("@") || value.StartsWith("$")) v = Ref(value, mt, root, assets);
+            else v = Convert(mt, value);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+        }
+
+        // "@Path": an object of this prefab ("@." the root); "$Name": another asset beside it.
+        static object Ref(string v, Type t, GameObject root, Func<string, Type, Object> assets)
+        {
+            if (v.StartsWith("$")) return assets?.Invoke(v.Substring(1), t);
+            string p = v.Substring(1);
+            var go = p == "." ? root : root.transform.Find(p)?.gameObject;
+            if (go == null || t == typeof(GameObject)) return go;
+            return t == typeof(RectTransform) ? RectTransform.Of(go) : t == typeof(Transform) ? go.transform : go.Has(t);
         }
 
         internal static object Convert(Type t, string s)

@@ -16,6 +16,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         internal static bool loading;
         internal static float levelLoadTime;
+        static readonly Dictionary<string, int> reported = new Dictionary<string, int>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
@@ -26,7 +27,34 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
                 if (!go.destroyed) foreach (var c in go.components.ToArray()) if (!c.destroyed) yield return c;
         }
-        static List<Component> Live() => AllComponents().Where(c => c.IsEnabled && c.go.activeInHierarchy).ToList();
+        // Enabled components of active objects, walking the hierarchy from the roots.
+        static List<Component> Live()
+        {
+            var r = new List<Component>();
+            foreach (var go in objects.ToArray()) if (go.transform.parent == null) Collect(go, r);
+            return r;
+        }
+        static void Collect(GameObject go, List<Component> r)
+        {
+            if (!go.activeSelfValue || go.destroyed) return;
+            foreach (var c in go.components) if (!c.destroyed && c.IsEnabled) r.Add(c);
+            foreach (var ch in go.transform.children) Collect(ch.gameObject, r);
+        }
+
+        sealed class Msgs { public MethodInfo update, lateUpdate, fixedUpdate; }
+        static readonly Dictionary<Type, Msgs> messages = new Dictionary<Type, Msgs>();
+        static Msgs Messages(Component c)
+        {
+            var t = c.GetType();
+            if (!messages.TryGetValue(t, out var m))
+                messages[t] = m = new Msgs { update = Find(t, "Update", 0), lateUpdate = Find(t, "LateUpdate", 0), fixedUpdate = Find(t, "FixedUpdate", 0) };
+            return m;
+        }
+        static void Invoke(Component c, MethodInfo m, string name)
+        {
+            if (m == null) return;
+            try { m.Invoke(c, null); } catch (Exception e) { Report(c.GetType().Name + "." + name, e); }
+        }
 
         public static bool QuitRequested => Application.quitRequested;
         public static Type FindType(string name) => TypeFinder.Find(name);
@@ -44,15 +72,21 @@ namespace UnityEngine
                 foreach (var c in Live())
                 {
                     if (c.destroyed || !c.IsEnabled || !c.go.activeInHierarchy) continue;
-                    if (c is MonoBehaviour) Call(c, "FixedUpdate"); else Guard(c, "FixedUpdate", () => c.EngineFixedUpdate(Time.deltaTime));
+                    if (c is MonoBehaviour) Invoke(c, Messages(c).fixedUpdate, "FixedUpdate");
+                    else try { c.EngineFixedUpdate(Time.deltaTime); } catch (Exception e) { Report(c.GetType().Name + ".FixedUpdate", e); }
                 }
-                Guard(null, "Physics2D.Simulate", () => Physics2D.Simulate(Time.deltaTime));
+                try { Physics2D.Simulate(Time.deltaTime); } catch (Exception e) { Report("Physics2D.Simulate", e); }
             }
             Starts();
             foreach (var c in Live())
             {
-                if (c.destroyed || !c.IsEnabled || !c.go.activeInHierarchy) continue;
-                if (c is MonoBehaviour mb) { if (mb.started) Call(c, "Update"); } else Guard(c, "Update", () => c.EngineUpdate(Time.deltaTime));
+                if (c is MonoBehaviour mb)
+                {
+                    var m = Messages(c).update;
+                    if (m != null && mb.started && !c.destroyed && c.IsEnabled && c.go.activeInHierarchy) Invoke(c, m, "Update");
+                }
+                else if (!c.destroyed && c.IsEnabled && c.go.activeInHierarchy)
+                    try { c.EngineUpdate(Time.deltaTime); } catch (Exception e) { Report(c.GetType().Name + ".Update", e); }
             }
             RunCoroutines(false);
             foreach (var inv in invokes.ToArray())
@@ -62,7 +96,8 @@ namespace UnityEngine
                 if (inv.rate < 0) invokes.Remove(inv); else inv.due += Math.Max(inv.rate, 0.0001f);
                 Call(inv.owner, inv.method);
             }
-            foreach (var c in Live()) if (c is MonoBehaviour mb && mb.started && !c.destroyed && c.IsEnabled && c.go.activeInHierarchy) Call(c, "LateUpdate");
+            foreach (var c in Live())
+                if (c is MonoBehaviour mb && Messages(c).lateUpdate is MethodInfo m && mb.started && !c.destroyed && c.IsEnabled && c.go.activeInHierarchy) Invoke(c, m, "LateUpdate");
             RunCoroutines(true);
             foreach (var d in destroyQueue.ToArray())
                 if (d.at <= Time.time) { destroyQueue.Remove(d); if (!d.obj.destroyed) DestroyNow(d.obj); }
@@ -119,8 +154,12 @@ namespace UnityEngine
         internal static void Report(string where, Exception e)
         {
             if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
-            string at = (e.StackTrace ?? "").Split('\n').FirstOrDefault(l => !l.Contains("UnityEngine."))?.Trim();
-            Console.WriteLine("[frame " + Time.frameCount + "] Exception in " + where + ": " + e.GetType().Name + ": " + e.Message + (string.IsNullOrEmpty(at) ? "" : " (" + at + ")"));
+            var lines = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).ToArray();
+            string at = lines.FirstOrDefault(l => !l.StartsWith("at System.") && !l.StartsWith("at UnityEngine.")) ?? lines.FirstOrDefault();
+            string text = "Exception in " + where + ": " + e.GetType().Name + ": " + e.Message + (string.IsNullOrEmpty(at) ? "" : " (" + at + ")");
+            reported.TryGetValue(text, out int n);
+            reported[text] = ++n;
+            if (n <= 3) Console.WriteLine("[frame " + Time.frameCount + "] " + text + (n == 3 ? " (repeats of this one are not shown)" : ""));
         }
 
         internal static void Activate(Component c)
@@ -201,7 +240,7 @@ namespace UnityEngine
             loading = false;
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Time.time = Time.unscaledTime = 0; Application.quitRequested = false; Time.frameCount = 0; Time.timeScale = 1;
-            levelLoadTime = 0;
+            levelLoadTime = 0; reported.Clear();
             SceneManager.ResetState();
             Resources.cache.Clear(); AssetBundle.loaded.Clear();
             PlayerPrefs.loadedFrom = null;

@@ -44,6 +44,7 @@ namespace UnityEngine
         {
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform)) return RectTransform.Of(this);
+            if (type.Namespace == "UnityEngine.UI" || type.Namespace == "TMPro") RectTransform.Of(this); // UI objects have a RectTransform
             var c = Add((Component)Activator.CreateInstance(type, true));
             if (activeInHierarchy && !isAsset && !Engine.loading) Engine.Activate(c);
             return c;

@@ -107,6 +107,8 @@ namespace UnityEngine
         {
             Type et = ElementType(ft);
             IList list = ft.IsArray ? Array.CreateInstance(et, n) : (IList)Activator.CreateInstance(ft);
+            // Made entries sit under one holder object named after the field, as list items do in a layout.
+            if (n > 0 && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))) owner = Child(owner, name, true, template).transform;
             for (int i = 0; i < n; i++)
             {
                 object v = typeof(Object).IsAssignableFrom(et) ? Make(et, owner, name + "_" + i, template, queue, depth, true)

@@ -32,7 +32,9 @@ namespace UnityEngine
                 if (type == typeof(TextAsset)) return null;
             }
             string prefab = full + ".prefab";
-            return Assets.Make(type, name, File.Exists(prefab) ? File.ReadAllText(prefab) : null);
+            string dir = Path.GetDirectoryName(path);
+            return Assets.Make(type, name, File.Exists(prefab) ? File.ReadAllText(prefab) : null, null,
+                (n, t) => Load(string.IsNullOrEmpty(dir) ? n : dir + "/" + n, t));
         }
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { done = true, prog = 1 };

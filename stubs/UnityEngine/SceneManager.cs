@@ -89,7 +89,17 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (var r in SceneRegistry.scenes[index].roots)
                 {
-                    var go = new GameObject(r.name) { filled = true };
+                    // "Parent/Child" names make the child under a (new or earlier) parent object.
+                    var path = r.name.Split('/');
+                    Transform parent = null;
+                    foreach (var part in path.Take(path.Length - 1))
+                    {
+                        var p = parent == null ? made.FirstOrDefault(m => m.name == part)?.transform : parent.Find(part);
+                        if (p == null) { p = new GameObject(part) { filled = true }.transform; p.SetParentRaw(parent); if (parent == null) made.Add(p.gameObject); }
+                        parent = p;
+                    }
+                    var go = new GameObject(path[path.Length - 1]) { filled = true };
+                    go.transform.SetParentRaw(parent);
                     if (r.tag != null) go.tag = r.tag;
                     go.activeSelfValue = r.active;
                     foreach (var t in r.components)
@@ -97,7 +107,7 @@ namespace UnityEngine.SceneManagement
                         var type = TypeFinder.Find(t);
                         if (type != null && typeof(Component).IsAssignableFrom(type)) Engine.Guard(null, "AddComponent " + t, () => go.AddComponent(type));
                     }
-                    made.Add(go);
+                    if (parent == null) made.Add(go);
                 }
                 var sizes = SceneRegistry.scenes[index].roots.SelectMany(r => r.sizes).ToArray();
                 Inspector.Fill(made, sizes, null);

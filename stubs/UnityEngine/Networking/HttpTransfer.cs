@@ -10,18 +10,21 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient client = new HttpClient();
         volatile bool finished;
-        long received, total = -1;
 
         public long status;
         public string reason;
         public string networkError;
 
-        public bool done => finished;
-        public float progress => finished ? 1f : total > 0 ? Math.Min(0.99f, (float)Interlocked.Read(ref received) / total) : 0f;
+        readonly Task task;
+
+        // The game's first question about the request waits for its end (at most 30 s of the clock): game time runs
+        // faster than the clock here, and would otherwise outrun every download.
+        public bool done { get { task.Wait(30000); return finished; } }
+        public float progress => done ? 1f : 0f;
 
         public HttpTransfer(Func<HttpRequestMessage> makeRequest, Action<byte[], int> sink, Action complete)
         {
-            Task.Run(async () =>
+            task = Task.Run(async () =>
             {
                 try
                 {
@@ -30,14 +33,12 @@ namespace UnityEngine.Networking
                     {
                         status = (long)response.StatusCode;
                         reason = response.ReasonPhrase;
-                        total = response.Content.Headers.ContentLength ?? -1;
                         using var stream = await response.Content.ReadAsStreamAsync();
                         var buffer = new byte[16384];
                         int n;
                         while ((n = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
                         {
                             sink(buffer, n);
-                            Interlocked.Add(ref received, n);
                         }
                     }
                 }
