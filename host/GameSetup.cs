@@ -54,9 +54,10 @@ public static class GameSetup
             O("GogoEffect", "GogoEffect"));
     }
 
-    // Registers the scenes, loads the first one and runs a few frames so Awake and Start happen.
+    // Clears the engine, registers the scenes, loads the first one and runs a few frames so Awake and Start happen.
     public static void Start()
     {
+        Engine.Reset();
         RegisterScenes();
         SceneManager.LoadScene(FirstScene);
         Engine.Run(0.1f);

@@ -37,7 +37,7 @@ namespace UnityEngine
         static void Register(GameObject go)
         {
             go.isAsset = false;
-            Engine.objects.Add(go);
+            Engine.objects.Add(go); Engine.Changed();
             foreach (var ch in go.transform.children) Register(ch.gameObject);
         }
 

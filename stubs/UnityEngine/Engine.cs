@@ -22,11 +22,14 @@ namespace UnityEngine
         internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
 
         // Every live scene component (active or not), for the physics and animation stand-ins.
-        internal static IEnumerable<Component> AllComponents()
+        // Kept until an object or component comes or goes; a new list then, so callers may iterate while it changes.
+        internal static IReadOnlyList<Component> AllComponents()
         {
-            foreach (var go in objects.ToArray())
-                if (!go.destroyed) foreach (var c in go.components.ToArray()) if (!c.destroyed) yield return c;
+            if (all == null) all = objects.Where(go => !go.destroyed).SelectMany(go => go.components).Where(c => !c.destroyed).ToList();
+            return all;
         }
+        static List<Component> all;
+        internal static void Changed() => all = null;
         // Enabled components of active objects, walking the hierarchy from the roots.
         static List<Component> Live()
         {
@@ -223,11 +226,11 @@ namespace UnityEngine
             foreach (var c in go.components.ToArray()) if (c.awoken && c is MonoBehaviour && !go.isAsset) Call(c, "OnDestroy");
             foreach (var c in go.components) Forget(c);
             go.destroyed = true;
-            objects.Remove(go);
+            objects.Remove(go); Changed();
         }
         static void Forget(Component c)
         {
-            c.destroyed = true;
+            c.destroyed = true; Changed();
             invokes.RemoveAll(i => i.owner == c);
             foreach (var co in coroutines) if (co.owner == c) co.done = true;
         }
@@ -238,7 +241,7 @@ namespace UnityEngine
             loading = true;
             foreach (var go in objects.ToArray()) if (go.transform.parent == null && !go.destroyed) DestroyNow(go);
             loading = false;
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            objects.Clear(); Changed(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Time.time = Time.unscaledTime = 0; Application.quitRequested = false; Time.frameCount = 0; Time.timeScale = 1;
             levelLoadTime = 0; reported.Clear();
             SceneManager.ResetState();

@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             this.name = name; isAsset = asset;
             Add(new Transform());
-            if (!asset) Engine.objects.Add(this);
+            if (!asset) { Engine.objects.Add(this); Engine.Changed(); }
         }
 
         public bool activeSelf => activeSelfValue;
@@ -37,7 +37,7 @@ namespace UnityEngine
         }
         public bool CompareTag(string t) => tag == t;
 
-        Component Add(Component c) { c.go = this; components.Add(c); return c; }
+        Component Add(Component c) { c.go = this; components.Add(c); Engine.Changed(); return c; }
         internal Component AddRaw(Component c) => Add(c);
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)

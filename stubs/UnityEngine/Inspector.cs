@@ -67,6 +67,7 @@ namespace UnityEngine
             while (queue.Count > 0)
             {
                 var (c, depth) = queue.Dequeue();
+                var used = new HashSet<Object>(); // two fields of one type are two objects, as in a scene
                 foreach (var f in Fields(c.GetType()))
                 {
                     object cur = f.GetValue(c);
@@ -80,9 +81,10 @@ namespace UnityEngine
                     }
                     else if (typeof(Object).IsAssignableFrom(ft))
                     {
-                        if (hidden || (cur is Object o && o != null)) continue;
-                        var v = Make(ft, c, f.Name, template, queue, depth, false);
-                        if (v != null) f.SetValue(c, v);
+                        if (cur is Object o && o != null) { used.Add(o); continue; }
+                        if (hidden) continue;
+                        var v = Make(ft, c, f.Name, template, queue, depth, false, used);
+                        if (v != null) { f.SetValue(c, v); used.Add(v); }
                     }
                     else if (cur == null && IsSerializableClass(ft)) f.SetValue(c, NewData(ft, 0));
                 }
@@ -126,7 +128,7 @@ namespace UnityEngine
         }
 
         // The value of an unset reference: a component of the scene (or template), a new child object carrying it, a blank asset.
-        static Object Make(Type ft, Component owner, string name, GameObject template, Queue<(Component, int)> queue, int depth, bool fresh)
+        static Object Make(Type ft, Component owner, string name, GameObject template, Queue<(Component, int)> queue, int depth, bool fresh, HashSet<Object> used = null)
         {
             if (ft == typeof(GameObject)) return Child(owner, name, false, template);
             if (ft == typeof(Transform)) return Child(owner, name, true, template).transform;
@@ -137,11 +139,11 @@ namespace UnityEngine
                 if (!fresh)
                 {
                     var same = owner.go.Has(ft);
-                    if (same != null) return same;
+                    if (same != null && used?.Contains(same) != true) return same;
                     if (game)
                     {
-                        var found = template != null ? template.GetComponentInChildren(ft, true)
-                            : Engine.objects.Where(g => !g.destroyed).Select(g => g.Has(ft)).FirstOrDefault(x => x != null);
+                        var found = (template != null ? template.GetComponentsInChildren(ft, true).Cast<Component>()
+                            : Engine.objects.Where(g => !g.destroyed).Select(g => g.Has(ft))).FirstOrDefault(x => x != null && used?.Contains(x) != true);
                         if (found != null) return found;
                     }
                 }

@@ -133,7 +133,7 @@ namespace UnityEngine
             if (p != null) { p.children[i] = r; r.SetParentField(p); }
             foreach (var c in old.children) { r.children.Add(c); c.SetParentField(r); }
             old.children.Clear();
-            g.components[0] = r;
+            g.components[0] = r; Engine.Changed();
             return r;
         }
     }
