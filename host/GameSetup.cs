@@ -31,27 +31,56 @@ public static class GameSetup
             O("AdsManager", "AdsManager"),
             O("EnergyCount", "EnergyCount"),
             O("MMTutorial", "MMTutorial"),
-            new SceneObject("ShopPopup", "ShopPopup") { sizes = new[] { "ShopPopup.listIconItemCanGet=8", "ShopPopup.listPercentItemCanGet=8", "ShopPopup.listTypeItemCanGet=8" } },
+            O("MMTutorial/player_0", "MMTutorial_HoiThoai", "MMTypeWriter"), // each dialogue panel types its own lines
+            O("MMTutorial/player_1", "MMTutorial_HoiThoai", "MMTypeWriter"),
+            O("ThreadControl", "ThreadControl"),
+            new SceneObject("ShopPopup", "ShopPopup") { sizes = new[] { "ShopPopup.listIconItemCanGet=8", "ShopPopup.listPercentItemCanGet=8", "ShopPopup.listTypeItemCanGet=8",
+                "PackGame.listIconItem=3", "PackGame.listBgItem=3", "PackGame.listTypeItem=3", "ChestGame.listBgToChoice=4", "ChestGame.listIconToChoice=4", "IAPGame.listIconToChoice=2" } },
             O("Rate5Popup", "Rate5Popup"),
             O("ThongBao", "ThongBao"),
             O("Toast", "Toast"),
             O("CanvasMask", "CanvasMask", "CanvasScaler"));
         SceneRegistry.Register("Story1",
             Camera(),
-            new SceneObject("Story1Screen", "Story1Screen") { sizes = new[] { "Story1Screen.listChapterLock=1", "Story1Screen.star=2" } },
+            // The hero list and a stage's hero pick are the Resources prefab Popup/SelectCharacter; the difficulty tabs are
+            // toggles named after the difficulties; the daily reward popup holds its seven day slots.
+            new SceneObject("Story1Screen", "Story1Screen", "Story1Screen.selectCharacterPrefab=$Popup/SelectCharacter", "Story1Screen.listLanguageChangeUpdate=@txtTower,@txtPvP")
+                { sizes = new[] { "Story1Screen.listChapterLock=1", "Story1Screen.star=2", "PageGame.star=3", "TowerPopup.listItemTowers=10" } },
+            new SceneObject("Story1Screen/pagePrefab", "PageGame", "PageGame.selectCharacter=$Popup/SelectCharacter") { active = false },
+            O("Story1Screen/difficultTab", "BetterToggleGroup", "BetterToggleGroup.OnChange=Story1Screen.ChoiceDifficult"), O("Story1Screen/difficultTab/Normal", "Toggle"),
+            O("Story1Screen/difficultTab/Hard", "Toggle"), O("Story1Screen/difficultTab/Insane", "Toggle"), O("Story1Screen/difficultTab/Hell", "Toggle"),
             O("Footer", "Footer"),
+            // Two of the menu's fixed labels, which a language switch rewrites.
+            O("Story1Screen/txtTower", "Text", "LanguageTextManager", "LanguageTextManager.LanguageID=Tower"),
+            O("Story1Screen/txtPvP", "Text", "LanguageTextManager", "LanguageTextManager.LanguageID=txtPvP"),
             Popup("TowerPopup"), Popup("PvPPopup"), Popup("RankPopup"), Popup("DailyRewardPopup"),
-            Popup("OnlineRewardPopup"), Popup("InfoPlayerPopup"), Popup("RemoveAdsPopup"), Popup("DonateNextHeroPopup"));
+            Popup("OnlineRewardPopup"), Popup("InfoPlayerPopup"), Popup("RemoveAdsPopup"), Popup("DonateNextHeroPopup"),
+            O("DailyRewardPopup/Day0", "ItemDailyReward"), O("DailyRewardPopup/Day1", "ItemDailyReward", "ItemDailyReward.indexDay=1"),
+            O("DailyRewardPopup/Day2", "ItemDailyReward", "ItemDailyReward.indexDay=2"), O("DailyRewardPopup/Day3", "ItemDailyReward", "ItemDailyReward.indexDay=3"),
+            O("DailyRewardPopup/Day4", "ItemDailyReward", "ItemDailyReward.indexDay=4"), O("DailyRewardPopup/Day5", "ItemDailyReward", "ItemDailyReward.indexDay=5"),
+            O("DailyRewardPopup/Day6", "ItemDailyReward", "ItemDailyReward.indexDay=6"));
         SceneRegistry.Register("LoadingGame",
             Camera(),
             new SceneObject("LoadingScreen", "LoadingScreen") { sizes = new[] { "LoadingScreen.listBG=3" } });
         SceneRegistry.Register("Game",
-            Camera("ProCamera2D", "ProCamera2DNumericBoundaries", "ProCamera2DShake"),
-            new SceneObject("GameScreen", "GameScreen") { sizes = new[] { "WinPopup.listCodisions=3", "WinPopup.listStars=3", "WinPopup.listItemWinRewards=6" } },
+            Camera("ProCamera2D", "ProCamera2DNumericBoundaries", "ProCamera2DShake", // the open bounds GameScreen resets to after a checkpoint
+                "ProCamera2DNumericBoundaries.LeftBoundary=-6.4", "ProCamera2DNumericBoundaries.RightBoundary=100"),
+            new SceneObject("GameScreen", "GameScreen") { sizes = new[] { "WinPopup.listCodisions=3", "WinPopup.listStars=3", "WinPopup.listItemWinRewards=3", "MMInfoBoss.listHpBoss=7" } },
             O("ButtonController", "ButtonController"),
             O("MMDataMission", "MMDataMission"),
+            // The fight's clock ticks in the HUD; the lose popup plays its own animation.
+            O("MMTime", "MMTime"), new SceneObject("GameScreen/losePopup", "LosePopup", "Animator") { active = false },
             O("HitsEffect", "HitsEffect"),
-            O("GogoEffect", "GogoEffect"));
+            O("GogoEffect", "GogoEffect"),
+            // HUD objects that are live in the scene (their Start hides or ticks them): the two fighters' bars, the skill buttons in ButtonController's field order.
+            O("GameScreen/mmInfoPlayer", "MMInfoPlayer"), O("GameScreen/mmEnemyInfoPlayer", "MMInfoPlayer"),
+            O("ButtonController/buttonSkill_W", "ButtonSkillController", "ButtonSkillController.buttonSkillType=SKILL_W"),
+            O("ButtonController/buttonSkill_Q", "ButtonSkillController", "ButtonSkillController.buttonSkillType=SKILL_Q"),
+            O("ButtonController/buttonSkill_E", "ButtonSkillController", "ButtonSkillController.buttonSkillType=SKILL_E"), O("ButtonController/buttonSkill_R", "ButtonSkill3Controller"),
+            O("ButtonController/buttonSkill_F", "ButtonSkill2Controller"),
+            // The missing level art's placeholders: the arena walls' owner and one blank floor on "Ground" with its top at y = -1.15.
+            O("map", "MapGenerator"),
+            O("ground", "BoxCollider2D", "layer=29", "BoxCollider2D.size=2000,1", "BoxCollider2D.offset=900,-1.65"));
     }
 
     // Clears the engine, registers the scenes, loads the first one and runs a few frames so Awake and Start happen.
@@ -79,7 +108,7 @@ public static class GameSetup
                 break;
             case "show": Console.Write(Show()); break;
             case "quit": return false;
-            default: Console.WriteLine("Commands: tap [name/]Type.Method [args] | wait S | show | quit"); break;
+            default: Console.WriteLine("Commands: tap [name/]Type[#N].Method [args] | wait S | show | quit"); break;
         }
         return !Engine.QuitRequested;
     }
@@ -92,14 +121,25 @@ public static class GameSetup
         if (slash >= 0) { objName = target.Substring(0, slash); target = target.Substring(slash + 1); dot = target.LastIndexOf('.'); }
         if (dot < 0) { Console.WriteLine("tap: expected Type.Method"); return false; }
         string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        int nth = typeName.Contains('#') ? int.Parse(typeName.Substring(typeName.IndexOf('#') + 1)) - 1 : 0; // Type#N: the N-th of several rows
+        if (typeName.Contains('#')) typeName = typeName.Substring(0, typeName.IndexOf('#'));
+        if (typeName == "GameObject" && method == "SetActive" && objName != null && objName.Contains('/')) // a clip switching a child: tap Root/child/path/GameObject.SetActive true
+        {
+            var go = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.parent == null && t.name == objName.Split('/')[0])?.Find(objName.Substring(objName.IndexOf('/') + 1))?.gameObject;
+            if (go == null) { Console.WriteLine("tap: no object " + objName); return false; }
+            go.SetActive(args.Length == 0 || bool.Parse(args[0]));
+            Engine.Step();
+            return true;
+        }
         var type = Engine.FindType(typeName);
         if (type == null) return false;
         var comp = Object.FindObjectsOfType(type).Cast<Component>()
             .Where(c => objName == null || c.name == objName || c.transform.root.name + "/" + c.name == objName)
-            .OrderBy(c => c is Behaviour b && !b.isActiveAndEnabled).FirstOrDefault();
+            .OrderBy(c => c is Behaviour b && !b.isActiveAndEnabled).Skip(nth).FirstOrDefault();
         if (comp == null) { Console.WriteLine("tap: no active " + typeName + (objName != null ? " named " + objName : "")); return false; }
-        var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-        if (m == null) { Console.WriteLine("tap: " + typeName + " has no public " + method + " with " + args.Length + " argument(s)"); return false; }
+        var m = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) // animation events may call private methods
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        if (m == null) { Console.WriteLine("tap: " + typeName + " has no " + method + " with " + args.Length + " argument(s)"); return false; }
         object[] values;
         try { values = m.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray(); }
         catch (Exception e) { Console.WriteLine("tap: bad argument: " + e.Message); return false; }
@@ -112,7 +152,7 @@ public static class GameSetup
     static object Arg(Type t, string s)
     {
         if (t.IsEnum) return Enum.Parse(t, s, true);
-        if (t == typeof(string)) return s;
+        if (t == typeof(string)) return s == "\"\"" ? "" : s; // "" types an empty string
         return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
@@ -135,6 +175,9 @@ public static class GameSetup
             var f = c.GetType().GetField("text", BindingFlags.Public | BindingFlags.Instance);
             if ((p != null ? p.GetValue(c) : f?.GetValue(c)) is string s && s.Length > 0)
                 sb.Append(" \"").Append(s.Replace("\n", "\\n")).Append('"');
+            if (c is UnityEngine.UI.Selectable sel && !sel.interactable) sb.Append(" (disabled)"); // a button that takes no touch
+            if (c is MMHPPlayer hp) sb.Append(FormattableString.Invariant($" HP {hp.curHP:0}/{hp.MAXHP:0}")); // a fighter's hit points
+            if (c is MMHPPlayer || c is Camera) sb.Append(FormattableString.Invariant($" at ({t.position.x:0.00},{t.position.y:0.00})"));
         }
         sb.Append('\n');
         foreach (Transform ch in t) if (ch.gameObject.activeSelf) Tree(ch, depth + 1, sb);

@@ -39,6 +39,7 @@ public abstract class AbsEnemy : MonoBehaviour, IAI_PlayerController
 
     public bool isLeft;
     public bool isRight;
+    [HideInInspector] // set at run time (the AI's or GameScreen's pick), never on a prefab
     public Transform target;
     public bool isAI;
 

@@ -11,8 +11,8 @@ public class ButtonAutoController : MonoBehaviour {
 		animator = GetComponent<Animator>();	
 	}
 
+	// isAuto starts false; not reset here, as the first showing of the button (Gold, Steel, Tower, PvP) comes with TouchAuto.
 	void Start () {
-		isAuto = false;
 	}
 	
 	// Update is called once per frame

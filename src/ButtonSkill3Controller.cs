@@ -92,9 +92,9 @@ public class ButtonSkill3Controller : MonoBehaviour
 			if (newY > 0)
 				newY = 0;
 			
-			objCurrPoint.rectTransform.anchoredPosition = new Vector2 (objCurrPoint.rectTransform.position.x, newY);
+			objCurrPoint.rectTransform.anchoredPosition = new Vector2 (objCurrPoint.rectTransform.anchoredPosition.x, newY);
 		} else {
-			objCurrPoint.rectTransform.anchoredPosition = new Vector2 (objCurrPoint.rectTransform.position.x, 0);
+			objCurrPoint.rectTransform.anchoredPosition = new Vector2 (objCurrPoint.rectTransform.anchoredPosition.x, 0);
 		}
 
 		// The charge count is always derived from the points, so the decrement in ResetCurrPoint

@@ -306,7 +306,11 @@ public static class Config
     public static void AddItemToInventory(Item[] newItems)
     {
         List<Item> list = new List<Item>(JsonHelper.FromJsonWrapped<Item>(PlayerPrefs.GetString("Equipment", Resources.Load<TextAsset>("data/chest").text)));
-        list.AddRange(newItems);
+        foreach (Item item in newItems)
+        {
+            // Dropped steel is counted, not stored as an item.
+            if (item.prototypeId == 42000) STEEL += 1; else list.Add(item);
+        }
         SetString("Equipment", JsonHelper.ToJson(list.ToArray()));
     }
 

@@ -155,10 +155,11 @@ public class Enemy_2013 : MonoBehaviour, ICanTakeDamage {
 			_effup.InitEffup();
 			_effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			_effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,gameObject.transform.localPosition.y,0);
+		}
+			// Knockback x is mirrored when the enemy is left of the player (whether or not the effect shows).
 			if(transform.position.x < Player.transform.position.x){
 				_force.x *= -1;
 			}
-		}
 
 		mmHpPlayer.SubHP(_infoDamage.damage);
 		int _addPoint = mmInfoCharacter.infoCharacter.addPoint_attack;

@@ -98,10 +98,11 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 			effectUp.InitEffup ();
 			effectUp.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectUp.gameObject.transform.localPosition 	= new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y , 0);
+		}
+			// Knockback x is mirrored when the enemy is left of the player (whether or not the effect shows).
 			if (transform.position.x < Player.transform.position.x) {
 				_force.x *= -1;
 			}
-		}
 
 		mmHpPlayer.SubHP (infoDamge.damage);
 		int addPoint = mmInfoCharacter.infoCharacter.addPoint_attack;

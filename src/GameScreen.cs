@@ -256,7 +256,7 @@ public class GameScreen : MonoBehaviour
                     this._enemyPvPPlayer.transform.Find("1005_eff_3/1005_atk").tag = "AttackEnemy";
                     this._enemyPvPPlayer.transform.Find("1005_eff_3/1005_atk").gameObject.layer = LayerMask.NameToLayer("AttackEnemy");
                     this._enemyPvPPlayer.transform.Find("1005_eff_4/1005_atk").tag = "AttackEnemy";
-                    this._enemyPvPPlayer.transform.Find("1005_eff_5/1005_atk").gameObject.layer = LayerMask.NameToLayer("AttackEnemy");
+                    this._enemyPvPPlayer.transform.Find("1005_eff_4/1005_atk").gameObject.layer = LayerMask.NameToLayer("AttackEnemy");
                     this._enemyPvPPlayer.transform.Find("1005_eff_5/1005_atk").tag = "AttackEnemy";
                     this._enemyPvPPlayer.transform.Find("1005_eff_5/1005_atk").gameObject.layer = LayerMask.NameToLayer("AttackEnemy");
                     this._enemyPvPPlayer.transform.Find("1005_eff_6/1005_atk").tag = "AttackEnemy";

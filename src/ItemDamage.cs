@@ -1,6 +1,7 @@
 /// <summary>
 /// One block of attack or defence stats: damage, armor, armor break, crit chance and crit resist.
 /// </summary>
+[System.Serializable]
 public class ItemDamage
 {
     public float Damage;
@@ -8,6 +9,8 @@ public class ItemDamage
     public float BreakArmor;
     public float BaoKich;
     public float KhangBaoKich;
+
+    public ItemDamage() { }
 
     public ItemDamage(float Damage, float Armor, float BreakArmor, float BaoKich, float KhangBaoKich)
     {

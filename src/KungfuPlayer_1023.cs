@@ -235,9 +235,8 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
         bullet1.gameObject.transform.localScale = vecScaleBullet1;
 
         bool isRight1 = true;
-        // Direction is taken from the scene's main kungfu player, not from this object. Mirrored
-        // spawns move the x offset to the other side.
-        if (GameScreen.Instance._kungfuPlayer.transform.localScale.x < 0) {
+        // Direction is taken from this hero's facing. Mirrored spawns move the x offset to the other side.
+        if (transform.localScale.x < 0) {
             isRight1 = false;
             vec1.x = gameObject.transform.position.x + 0.2f;
         }
@@ -259,7 +258,7 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
         UnityEngine.Vector3 vecScaleBullet2 = new UnityEngine.Vector3(0.5f, 0.5f, 1);
         bullet2.gameObject.transform.localScale = vecScaleBullet2;
 
-        if (GameScreen.Instance._kungfuPlayer.transform.localScale.x < 0) {
+        if (transform.localScale.x < 0) {
             // isRight1 is reused, so bullets 2 and 3 share the direction worked out for bullet 1.
             isRight1 = false;
             vec2.x = gameObject.transform.position.x + 1.4f;
@@ -281,7 +280,7 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
         }
         bullet3.gameObject.transform.localScale = vecScaleBullet1;
 
-        if (GameScreen.Instance._kungfuPlayer.transform.localScale.x < 0) {
+        if (transform.localScale.x < 0) {
             isRight1 = false;
             vec3.x = gameObject.transform.position.x + 0.8f;
         }
@@ -496,7 +495,7 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
             bullet_Q2_1.gameObject.transform.localScale = vec2;
 
             bool isRight = true;
-            if (GameScreen.Instance._kungfuPlayer.transform.localScale.x < 0) {
+            if (transform.localScale.x < 0) {
                 isRight = false;
                 vec.x = gameObject.transform.position.x - range_x_position;
             }

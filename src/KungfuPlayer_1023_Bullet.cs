@@ -107,9 +107,8 @@ public class KungfuPlayer_1023_Bullet : MonoBehaviour
     public void OnTriggerEnter2D(Collider2D collision)
     {
 
-        // Hits on characters, attacks and obstructions are ignored here, so obstructions never
-        // reach the destroy branch below.
-        if (collision.gameObject.layer == LayerMask.NameToLayer("Player") || collision.gameObject.layer == LayerMask.NameToLayer("AttackPlayer") || collision.gameObject.layer == LayerMask.NameToLayer("Enemy") || collision.gameObject.layer == LayerMask.NameToLayer("AttackEnemy") || collision.gameObject.layer == LayerMask.NameToLayer("Obstruct"))
+        // Hits on characters and attacks are ignored here; obstructions reach the destroy branch below.
+        if (collision.gameObject.layer == LayerMask.NameToLayer("Player") || collision.gameObject.layer == LayerMask.NameToLayer("AttackPlayer") || collision.gameObject.layer == LayerMask.NameToLayer("Enemy") || collision.gameObject.layer == LayerMask.NameToLayer("AttackEnemy"))
         {
             return;
 

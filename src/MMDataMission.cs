@@ -17,6 +17,8 @@ public class MMDataMission : MonoBehaviour
     public int expReceive;
     public int goldReceive;
 
+    private float hpPercent = 100;
+
     void Awake()
     {
         if (instance != null)
@@ -51,6 +53,16 @@ public class MMDataMission : MonoBehaviour
         goldReceive = (20 * (enemy - boss) + 100 * boss) * rate * (Config.CURRENT_LEVEL == 1000 ? 3 : 1);
     }
 
+    // The hero's HP while the fight is played: a win refills it (the hero's new level) before the stars are counted.
+    void Update()
+    {
+        MMHPPlayer hp = GameScreen.Instance._kungfu_mmHPPlayer;
+        if (ConfigGame.stateGame == ConfigGame.STATE_PLAYING && hp != null)
+        {
+            hpPercent = hp.GetHP() * 100f / hp.MAXHP;
+        }
+    }
+
     public bool CheckFinishMissionID(InfoMission mission)
     {
         if (mission.id == MISSION_TIME)
@@ -59,8 +71,7 @@ public class MMDataMission : MonoBehaviour
         }
         if (mission.id == MISSION_HP)
         {
-            MMHPPlayer hp = GameScreen.Instance._kungfu_mmHPPlayer;
-            return hp.GetHP() * 100f / hp.MAXHP >= mission.value;
+            return hpPercent >= mission.value;
         }
         return ConfigGame.stateGame == ConfigGame.STATE_WIN;
     }

@@ -43,8 +43,7 @@ public class MMTakeDamage : MonoBehaviour
             MMDamage mmDamage = collision.GetComponent<MMAttackDamage>().mmDamage;
             MMInfoCharacter mMOtherInforCharacter = (MMInfoCharacter)collision.GetComponent<MMAttackDamage>().mmInfoCharacter;
             iCanTakeDamagePlayer.TakeDamge(mmDamage.damage, mmDamage.force, mmDamage.skillType, mMOtherInforCharacter);
-            // The PVP enemy point is added on trigger hits. The collision handler below does not
-            // add it.
+            // The PVP enemy point is added on every hit, as in the collision handler below.
             GameScreen.Instance.PVP_Add_Point_R_Enemy();
         }
         else if (collision.tag.Equals("AttackPlayer") && gameObject.tag.Equals("Obstruct"))
@@ -78,6 +77,7 @@ public class MMTakeDamage : MonoBehaviour
             MMDamage mmDamage = collision.gameObject.GetComponent<MMAttackDamage>().mmDamage;
             MMInfoCharacter mMOtherInforCharacter =(MMInfoCharacter) collision.gameObject.GetComponent<MMAttackDamage>().mmInfoCharacter;
             iCanTakeDamagePlayer.TakeDamge(mmDamage.damage, mmDamage.force, mmDamage.skillType, mMOtherInforCharacter);
+            GameScreen.Instance.PVP_Add_Point_R_Enemy();
         }
         else if (collision.gameObject.tag.Equals("AttackPlayer") && gameObject.tag.Equals("Obstruct"))
         {  ///bumpbump

@@ -128,7 +128,7 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
     }
     public void Start()
     {
-        float currentPercentTrue = GetComponent<TalentTree>().Get_Percent_Double_hit() / 100f;
+        _doubleShootRate = GetComponent<TalentTree>().Get_Percent_Double_hit() / 100f;
         moveSpeed = speedRun;
         // With the defaults (maxJumpHeight 4, timeToJumpApex 0.4) gravity is -(2*4)/0.16 = -50,
         // maxJumpVelocity is 50*0.4 = 20 and minJumpVelocity is sqrt(2*50*1) = 10.

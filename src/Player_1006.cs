@@ -1016,9 +1016,9 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 				Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
 			}
 			// Three bullets fan out: i = 0, 1, 2 give vertical offsets of -0.2, 0, +0.2 and upward
-			// forces of 300, 0, -300 times the facing.
+			// forces of 300, 0, -300 whichever way the hero faces.
 			obj.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y - 0.2f * (1 - i), 510);
-			obj.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(scale * 800, scale * 300 * (1 - i)));
+			obj.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(scale * 800, 300 * (1 - i)));
 		}
 	}
 

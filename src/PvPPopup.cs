@@ -367,6 +367,7 @@ public class PvPPopup : MonoBehaviour
         if (listMatch.Count == 0)
         {
             ThongBao.Instance.ShowInfo(LanguageManager.GetText("PvPNotMatch"));
+            lockSceneFindMatch.gameObject.SetActive(false);
             return;
         }
 

@@ -1,8 +1,10 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Hero list (Story1Screen.TouchHeros): one ItemSelectCharacter row per hero, locked heroes shown
-/// locked; a row's detail button opens the detail popup.
+/// locked; a row's detail button opens the detail popup. From a stage tile (PageGame.ChoicePage) its Play
+/// button starts the stage for 5 energy plus the difficulty index, as the result popups' replay does.
 /// </summary>
 public class SelectCharacterPopup : MonoBehaviour
 {
@@ -35,6 +37,18 @@ public class SelectCharacterPopup : MonoBehaviour
     {
         detailPopup.gameObject.SetActive(true);
         detailPopup.InitInfo(mmInfoCharacter);
+    }
+
+    public void TouchPlay()
+    {
+        int cost = 5 + Config.GetCurrentIndexDifficult();
+        if (EnergyCount.energy < cost)
+        {
+            ThongBao.Instance.ShowInfo(LanguageManager.GetText("NotEnoughEnergy"));
+            return;
+        }
+        EnergyCount.Instance.MinusEnergy(cost);
+        SceneManager.LoadScene("LoadingGame");
     }
 
     public void TouchClose()

@@ -37,6 +37,22 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             return target;
         }
 
+        // Follows at once (no smoothing): the targets' mean position plus offsets, its view kept inside the numeric boundaries.
+        void LateUpdate()
+        {
+            if (CameraTargets.Count == 0) return;
+            Vector2 c = OverallOffset;
+            foreach (var t in CameraTargets) c += ((Vector2)t.TargetTransform.position + t.TargetOffset) / CameraTargets.Count;
+            var b = GetComponent<ProCamera2DNumericBoundaries>();
+            Camera cam = GetComponent<Camera>();
+            if (b != null && cam != null)
+            {
+                float half = cam.orthographicSize * cam.aspect, lo = b.LeftBoundary + half, hi = b.RightBoundary - half;
+                c.x = lo > hi ? (lo + hi) / 2 : Mathf.Clamp(c.x, lo, hi);
+            }
+            transform.position = new Vector3(c.x, c.y, transform.position.z);
+        }
+
         // Changes the camera's size by zoomAmount at once (the duration and easing of the move are not played).
         public void Zoom(float zoomAmount, float duration = 1f, EaseType easeType = EaseType.EaseInOut)
         {

@@ -125,7 +125,7 @@ namespace UnityEngine
             return root;
         }
 
-        static void Set(GameObject go, string target, string value, GameObject root, Func<string, Type, Object> assets)
+        internal static void Set(GameObject go, string target, string value, GameObject root, Func<string, Type, Object> assets)
         {
             int dot = target.IndexOf('.');
             string tn = target.Substring(0, dot), member = target.Substring(dot + 1);
@@ -147,6 +147,12 @@ namespace UnityEngine
             }
             else if (et != null) v = Inspector.Sized(mt, int.Parse(value), c, member, root, new System.Collections.Generic.Queue<(Component, int)>(), 0);
             else if (value.StartsWith("@") || value.StartsWith("$")) v = Ref(value, mt, root, assets);
+            else if (typeof(Events.UnityEvent).IsAssignableFrom(mt)) // "Type.Method": a persistent call to the active object of that type
+            {
+                var ev = (Events.UnityEvent)Activator.CreateInstance(mt, true); var tm = value.Split('.');
+                ev.persistent.Add((Events.UnityAction)(() => { var o = Object.FindObjectOfType(TypeFinder.Find(tm[0])); o?.GetType().GetMethod(tm[1]).Invoke(o, null); }));
+                v = ev;
+            }
             else v = Convert(mt, value);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }

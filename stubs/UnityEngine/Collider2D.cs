@@ -11,7 +11,8 @@ namespace UnityEngine
 
         internal abstract Vector2 LocalSize { get; }
         internal virtual Vector2 LocalCenter => offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public Rigidbody2D attachedRigidbody // never adds one (GetComponent on a scene-filled object would)
+        { get { for (var t = transform; t != null; t = t.parent) if (t.gameObject.Has(typeof(Rigidbody2D)) is Rigidbody2D r) return r; return null; } }
 
         public Bounds bounds
         {

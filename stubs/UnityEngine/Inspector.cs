@@ -143,7 +143,8 @@ namespace UnityEngine
                     if (game)
                     {
                         var found = (template != null ? template.GetComponentsInChildren(ft, true).Cast<Component>()
-                            : Engine.objects.Where(g => !g.destroyed).Select(g => g.Has(ft))).FirstOrDefault(x => x != null && used?.Contains(x) != true);
+                            : Engine.objects.Where(g => !g.destroyed).Select(g => g.Has(ft))).Where(x => x != null && used?.Contains(x) != true)
+                            .OrderBy(x => x.transform.root != owner.transform.root).FirstOrDefault(); // one under the owner's own root first
                         if (found != null) return found;
                     }
                 }

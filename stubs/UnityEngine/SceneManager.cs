@@ -84,6 +84,7 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = sceneName, buildIndex = index };
             Engine.levelLoadTime = Time.time;
             var made = new List<GameObject>();
+            var sets = new List<(GameObject, string)>();
             Engine.loading = true;
             try
             {
@@ -104,11 +105,16 @@ namespace UnityEngine.SceneManagement
                     go.activeSelfValue = r.active;
                     foreach (var t in r.components)
                     {
+                        // "layer=N" and "Type.member=value" as in a prefab placeholder (after the types they set).
+                        if (t.StartsWith("layer=")) { go.layer = int.Parse(t.Substring(6)); continue; }
+                        if (t.Contains('=')) { sets.Add((go, t)); continue; }
                         var type = TypeFinder.Find(t);
                         if (type != null && typeof(Component).IsAssignableFrom(type)) Engine.Guard(null, "AddComponent " + t, () => go.AddComponent(type));
                     }
                     if (parent == null) made.Add(go);
                 }
+                // Set once every object is made, so "@Child" may name an object of a later entry.
+                foreach (var (go, t) in sets) Assets.Set(go, t.Substring(0, t.IndexOf('=')), t.Substring(t.IndexOf('=') + 1), go, Resources.Load);
                 var sizes = SceneRegistry.scenes[index].roots.SelectMany(r => r.sizes).ToArray();
                 Inspector.Fill(made, sizes, null);
             }

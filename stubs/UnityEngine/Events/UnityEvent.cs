@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Events.UnityEvent classes (the engine is not available here).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
@@ -15,7 +16,8 @@ namespace UnityEngine.Events
         public int GetListenerCount() => calls.Count;
         protected void Add(Delegate d) { if (d != null) calls.Add(d); }
         protected void Remove(Delegate d) { int i = calls.LastIndexOf(d); if (i >= 0) calls.RemoveAt(i); }
-        protected Delegate[] Snapshot() => calls.ToArray();
+        internal List<Delegate> persistent = new List<Delegate>(); // calls set by a scene or prefab placeholder: a field, so Instantiate copies them as Unity does
+        protected Delegate[] Snapshot() => persistent.Concat(calls).ToArray();
     }
 
     [Serializable]

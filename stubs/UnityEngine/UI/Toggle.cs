@@ -20,7 +20,7 @@ namespace UnityEngine.UI
             get
             {
                 if (toggleGroup == null && transform != null && transform.parent != null)
-                    SetGroup(transform.parent.GetComponent<ToggleGroup>());
+                    SetGroup((ToggleGroup)transform.parent.gameObject.Has(typeof(ToggleGroup))); // an existing group only (GetComponent would add one)
                 return toggleGroup;
             }
             set => SetGroup(value);

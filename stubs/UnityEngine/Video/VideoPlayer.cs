@@ -13,7 +13,7 @@ namespace UnityEngine.Video
     {
         public delegate void EventHandler(VideoPlayer source);
 
-        public VideoClip clip;
+        public VideoClip clip = new VideoClip(); // a blank clip, as set in the scene
         public string url;
         public bool playOnAwake = true;
         public bool isLooping;
