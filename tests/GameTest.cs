@@ -67,11 +67,10 @@ public abstract class GameTest : IDisposable
         Wait(2);
     }
 
-    protected static void EnsureServer()
+    protected static void EnsureServer([CallerFilePath] string self = "")
     {
         if (server != null || Listening()) return;
-        string root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "stubs/server/server.py"))) root = Path.GetDirectoryName(root);
+        string root = Path.GetDirectoryName(Path.GetDirectoryName(self)); // the repository, beside tests/
         server = Process.Start(new ProcessStartInfo("python3", "stubs/server/server.py 8085") { WorkingDirectory = root, UseShellExecute = false });
         AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
         for (int i = 0; i < 100 && !Listening(); i++) Thread.Sleep(100);
