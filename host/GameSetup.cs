@@ -135,7 +135,7 @@ public static class GameSetup
         if (type == null) return false;
         var comp = Object.FindObjectsOfType(type).Cast<Component>()
             .Where(c => objName == null || c.name == objName || c.transform.root.name + "/" + c.name == objName)
-            .OrderBy(c => c is Behaviour b && !b.isActiveAndEnabled).Skip(nth).FirstOrDefault();
+            .Where(c => c.gameObject.activeInHierarchy).Skip(nth).FirstOrDefault();
         if (comp == null) { Console.WriteLine("tap: no active " + typeName + (objName != null ? " named " + objName : "")); return false; }
         var m = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) // animation events may call private methods
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
