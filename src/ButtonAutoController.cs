@@ -11,7 +11,6 @@ public class ButtonAutoController : MonoBehaviour {
 		animator = GetComponent<Animator>();	
 	}
 
-	// isAuto starts false; not reset here, as the first showing of the button (Gold, Steel, Tower, PvP) comes with TouchAuto.
 	void Start () {
 	}
 	

@@ -156,7 +156,7 @@ public class Enemy_2013 : MonoBehaviour, ICanTakeDamage {
 			_effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			_effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,gameObject.transform.localPosition.y,0);
 		}
-			// Knockback x is mirrored when the enemy is left of the player (whether or not the effect shows).
+			// Knockback x is mirrored when the enemy is left of the player.
 			if(transform.position.x < Player.transform.position.x){
 				_force.x *= -1;
 			}

@@ -99,7 +99,7 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 			effectUp.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectUp.gameObject.transform.localPosition 	= new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y , 0);
 		}
-			// Knockback x is mirrored when the enemy is left of the player (whether or not the effect shows).
+			// Knockback x is mirrored when the enemy is left of the player.
 			if (transform.position.x < Player.transform.position.x) {
 				_force.x *= -1;
 			}

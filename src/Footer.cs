@@ -28,7 +28,7 @@ public class Footer : MonoBehaviour
 		if (popup != null) {
 			Destroy (popup);
 		}
-		GameObject newPopup = Instantiate (Resources.Load ("Popup/Equipment")) as GameObject;
+		popup = Instantiate (Resources.Load ("Popup/Equipment")) as GameObject;
 		Debug.Log ("5555555555555555555555555555555555555");
 		// This click advances the current tutorial step, and the same applies in Blacksmith and
 		// Skill.
@@ -41,7 +41,7 @@ public class Footer : MonoBehaviour
 		if (popup != null) {
 			Destroy (popup);
 		}
-		GameObject newPopup = Instantiate (Resources.Load ("Popup/Inventory")) as GameObject;
+		popup = Instantiate (Resources.Load ("Popup/Inventory")) as GameObject;
 	}
 
 	public void Blacksmith ()
@@ -49,7 +49,7 @@ public class Footer : MonoBehaviour
 		if (popup != null) {
 			Destroy (popup);
 		}
-		GameObject newPopup = Instantiate (Resources.Load ("Popup/Blacksmith")) as GameObject;
+		popup = Instantiate (Resources.Load ("Popup/Blacksmith")) as GameObject;
 		MMTutorial.Instance.FinishCur_Touch ();
 
 	}
@@ -59,7 +59,7 @@ public class Footer : MonoBehaviour
 		if (popup != null) {
 			Destroy (popup);
 		}
-		GameObject newPopup = Instantiate (Resources.Load ("Popup/Skill")) as GameObject;
+		popup = Instantiate (Resources.Load ("Popup/Skill")) as GameObject;
 		MMTutorial.Instance.FinishCur_Touch ();
 
 	}
@@ -69,7 +69,7 @@ public class Footer : MonoBehaviour
 		if (popup != null) {
 			Destroy (popup);
 		}
-		GameObject newPopup = Instantiate (Resources.Load ("Popup/Talent")) as GameObject;
+		popup = Instantiate (Resources.Load ("Popup/Talent")) as GameObject;
 	}
 
 	public void Shop ()

@@ -731,7 +731,7 @@ public class MMTutorial : MonoBehaviour
     public void TouchSkipVideo()
     {
         videoTut.gameObject.SetActive(false);
-        videoTut.CancelInvoke(); // a skip stops the pending show and the 23 s end, which would restart step 13
+        videoTut.CancelInvoke();
         SetTut_13();
     }
 

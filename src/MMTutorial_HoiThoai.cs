@@ -121,6 +121,6 @@ public class MMTutorial_HoiThoai : MonoBehaviour
 
     public void TouchSkipHoiThoai()
     {
-        MMTutorial.Instance.Finish_CurHoiThoai(); // skip ends the whole dialogue (it was a copy of TouchNextHoiThoai)
+        MMTutorial.Instance.TouchNextHoiThoai();
     }
 }

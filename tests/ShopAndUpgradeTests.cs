@@ -105,6 +105,7 @@ public class ShopAndUpgradeTests : GameTest
         Assert.False(footer.equipmentHint.activeSelf);
         Tap("Footer.Inventory");
         Assert.Equal("", Find<InventoryPopup>().txtInventory.text);
+        Assert.Null(Find<EquipmentPopup>()); // one popup open at a time
         Restart();
         Assert.Equal(11011, JsonHelper.FromJsonWrapped<Item>(PlayerPrefs.GetString("1001Equiped"))[0].prototypeId);
     }

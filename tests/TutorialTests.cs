@@ -19,8 +19,8 @@ public class TutorialTests : GameTest
         Restart(false);
         StartToMenu();
         Assert.Equal(L("tut_1_1"), Line());
-        Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai");
-        Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai");
+        EndDialogue();
+        EndDialogue();
         Assert.Equal(L("tut_3_1"), Line());
         Tap("MMTutorial_HoiThoai.TouchNextHoiThoai");
         Assert.Equal(3, PlayerPrefs.GetInt("Tutorial", 0));
@@ -47,7 +47,7 @@ public class TutorialTests : GameTest
         Wait(1);
         Tut.indexTutorial = 6;
         Tap("MMTutorial.SetTut_7");
-        Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai");
+        EndDialogue();
         Assert.Equal((7, 0), (Tut.indexTutorial, Tut.indexTouchTut));
         Tap("Footer.Skill");
         Assert.Equal(1, Tut.indexTouchTut);
@@ -86,7 +86,7 @@ public class TutorialTests : GameTest
         Assert.Equal(x, Hero.position.x, 1);
         Assert.Equal(L("tut_4_1"), Line());
         Assert.Equal(0, Find<GameScreen>().enemysTranform.childCount);
-        Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai");
+        EndDialogue();
         Wait(2);
         Assert.False(Showing());
         Assert.True(Find<GameScreen>().enemysTranform.childCount > 0);
@@ -149,7 +149,7 @@ public class TutorialTests : GameTest
         Tut.indexTutorial = 5; // steps 6-8 left undone: step 9 still starts, and its end saves 9
         Tap("MMTutorial.SetTut_9");
         Assert.Equal(L("tut_9_1"), Line());
-        Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai");
+        EndDialogue();
         Assert.Equal((9, 9), (Tut.indexTutorial, PlayerPrefs.GetInt("Tutorial", 0)));
         Tut.SetTutorialIndex(5);
         Assert.Equal(9, PlayerPrefs.GetInt("Tutorial", 0));
@@ -159,7 +159,7 @@ public class TutorialTests : GameTest
     public void OnlyNormalStages1_2_5_9And10StopTheFight()
     {
         StartToMenu();
-        Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai");
+        EndDialogue();
         var stops = new System.Collections.Generic.List<string>();
         foreach (string difficult in new[] { Config.CURRENT_DIFFICULT_NORMAL, Config.CURRENT_DIFFICULT_HARD })
             foreach (int stage in difficult == Config.CURRENT_DIFFICULT_NORMAL ? new[] { 1, 2, 3, 5, 6, 9, 10 } : new[] { 1 })
@@ -172,7 +172,7 @@ public class TutorialTests : GameTest
                 Hero.position = new Vector3(8.5f, Hero.position.y, 0); // the hero reaches the first checkpoint
                 Wait(0.1f);
                 if (stage == 2) { for (int i = 0; i < 3; i++) Find<GameScreen>().SetEnemyDie_2(); Wait(1.1f); } // stage 2 stops at its second checkpoint
-                if (Showing()) { stops.Add(difficult + stage); Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai"); }
+                if (Showing()) { stops.Add(difficult + stage); EndDialogue(); }
             }
         Assert.Equal(new[] { "Normal1", "Normal2", "Normal5", "Normal9", "Normal10" }, stops);
     }
@@ -191,6 +191,8 @@ public class TutorialTests : GameTest
     }
 
     static void FastForward(float seconds) { Time.timeScale = 10; Wait(seconds / 10); Time.timeScale = 1; }
+    // Skips line after line (each skip goes to the next line, as the next button does) until the step ends.
+    static void EndDialogue() { int step = Tut.indexTutorial; for (int i = 0; i < 10 && Tut.indexTutorial == step; i++) Tap("MMTutorial_HoiThoai.TouchSkipHoiThoai"); }
     static bool Showing() => Tut.player_0.gameObject.activeSelf || Tut.player_1.gameObject.activeSelf;
 
     static void Play(int page)
