@@ -36,6 +36,9 @@ public static class GameSetup
             O("ThreadControl", "ThreadControl"),
             new SceneObject("ShopPopup", "ShopPopup") { sizes = new[] { "ShopPopup.listIconItemCanGet=8", "ShopPopup.listPercentItemCanGet=8", "ShopPopup.listTypeItemCanGet=8",
                 "PackGame.listIconItem=3", "PackGame.listBgItem=3", "PackGame.listTypeItem=3", "ChestGame.listBgToChoice=4", "ChestGame.listIconToChoice=4", "IAPGame.listIconToChoice=2" } },
+            // The shop's tabs (packs, chests, gold and gems): toggles named after their index, each switching the list to it.
+            O("ShopPopup/listTab", "BetterToggleGroup"), O("ShopPopup/listTab/0", "Toggle", "Toggle.onValueChanged=ShopPopup.ChangeTab(0)"),
+            O("ShopPopup/listTab/1", "Toggle", "Toggle.onValueChanged=ShopPopup.ChangeTab(1)"), O("ShopPopup/listTab/2", "Toggle", "Toggle.onValueChanged=ShopPopup.ChangeTab(2)"),
             O("Rate5Popup", "Rate5Popup"),
             O("ThongBao", "ThongBao"),
             O("Toast", "Toast"),

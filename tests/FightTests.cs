@@ -210,6 +210,35 @@ public class FightTests : GameTest
         Assert.Equal(2, r.count_Active);
     }
 
+    [Fact]
+    public void TheHerosArmourTalentAndEquippedArmourCountInTheFight()
+    {
+        Menu();
+        Tap("Footer.Equipment");
+        Tap("EquipmentPopup.Equip 1"); // the cloth armour: +5
+        PlayerPrefs.SetInt("1001TalentLevel2", 1); // the armour talent's first level
+        Play(1001);
+        var info = GameScreen.Instance._kungfu_mmInfoCharacter; // level 1: its plain armour
+        Assert.Equal(info.infoCharacter.armor + 5 + Config.GetCharacterTalent(1001).listTalent[2].value[0], Hero.GetComponent<MMDamage_1001>().damage_Base.Armor, 3);
+    }
+
+    [Fact]
+    public void AFightLoadsItsEnemyTypesWithoutErrors()
+    {
+        Menu();
+        var output = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            (Config.CURRENT_DIFFICULT, Config.CURRENT_LEVEL, Config.CURRENT_MAP) = (Config.CURRENT_DIFFICULT_NORMAL, 8, 9); // Enemy_2001, 2003 and 2330
+            SceneManager.LoadScene("LoadingGame");
+            Wait(3);
+        }
+        finally { System.Console.SetOut(console); }
+        Assert.DoesNotContain("Exception", output.ToString());
+    }
+
     // ---- helpers ----
     void Menu()
     {

@@ -27,7 +27,7 @@ public class MenuTests : GameTest
         Tap("Hero1005/ItemSelectCharacter.TouchShowDetailHero");
         var detail = Find<SelectCharacterDetailPopup>();
         Assert.Equal("Bach Lien", detail.txtName.text);
-        Assert.True(detail.btnTry.activeSelf);
+        Assert.True(detail.btnTry.activeSelf && !detail.btnBuy.activeSelf); // no product to buy it with
         Restart(false);
         Assert.Equal(1002, Config.CURRENT_HERO);
     }

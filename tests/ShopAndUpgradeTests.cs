@@ -11,11 +11,8 @@ public class ShopAndUpgradeTests : GameTest
     static string Text(string key, params object[] args) => string.Format(LanguageManager.GetText(key), args);
     static void SetLevel(int level) => PlayerPrefs.SetInt(Config.CURRENT_HERO + "Exp", 50 * level * (level - 1));
 
-    void Shop(int tab)
-    {
-        Tap(tab == 1 ? "Footer.ShopChest" : "Footer.Shop");
-        Tap("ShopPopup.ChangeTab " + tab); // the tab toggle's event
-    }
+    // The buttons that open the shop on its packs, chests and gold/gem tabs.
+    static void Shop(int tab) => Tap(tab == 0 ? "Footer.Shop" : tab == 1 ? "Footer.ShopChest" : "Story1Screen.AddGold");
 
     [Fact]
     public void ShopListsItsDataSellsGoldForGemsAndTheUnpaidStoreGrantsNothing()
@@ -24,7 +21,7 @@ public class ShopAndUpgradeTests : GameTest
         Shop(0);
         Assert.Equal(new[] { "Starter Pack", "Master Pack" }, Array.ConvertAll(ShopPopup.Instance.listIapScrollViewPos.GetComponentsInChildren<PackGame>(), p => p.name.text));
         Tap("PackGame.Click");
-        Tap("ShopPopup.ChangeTab 2");
+        Shop(2);
         Tap("IAPGame#3.Click");
         Assert.Equal((5000, 100), (Config.GOLD, Config.GEM));
         Assert.Equal(0, PlayerPrefs.GetInt("Buypack_starter") + PlayerPrefs.GetInt("Buygem_1"));
@@ -206,10 +203,8 @@ public class ShopAndUpgradeTests : GameTest
         var menu = Find<Story1Screen>();
         Assert.Equal("Tower", menu.listLanguageChangeUpdate[0].GetComponent<UnityEngine.UI.Text>().text);
         Tap("Story1Screen.TouchSetup");
-        Tap("btnSound/Toggle.set_isOn false");
-        Tap("SettingPopup.TouchSound");
+        Tap("btnSound/Toggle.set_isOn false"); // each switch saves itself
         Tap("btnMusic/Toggle.set_isOn false");
-        Tap("SettingPopup.TouchMusic");
         Tap("SettingPopup.TouchLanguage vn");
         Assert.Equal("Thap", menu.listLanguageChangeUpdate[0].GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(Config.GetInfoNotify(), menu.txtNotify.text);
@@ -261,7 +256,7 @@ public class ShopAndUpgradeTests : GameTest
         Tap("PackGame.Click");
         Assert.Equal((25000, 300, true), (Config.GOLD, Config.GEM, Config.GetHeroUnlock("1002")));
         Assert.Contains("11021", PlayerPrefs.GetString("Equipment"));
-        Tap("ShopPopup.ChangeTab 2");
+        Shop(2);
         StandInStore.PayNextPurchase();
         Tap("IAPGame#3.Click");
         Assert.Equal(1300, Config.GEM);
@@ -272,7 +267,7 @@ public class ShopAndUpgradeTests : GameTest
         Tap("IAPGame.Click");
         Assert.Equal(25000 + 60000 + 50000, Config.GOLD);
 
-        Tap("ShopPopup.ChangeTab 1");
+        Shop(1);
         int gold = Config.GOLD, steel = Config.STEEL;
         string inventory = PlayerPrefs.GetString("Equipment");
         StandInStore.PayNextPurchase();
@@ -306,7 +301,8 @@ public class ShopAndUpgradeTests : GameTest
         Tap("ChestGame#2.Click");
         Assert.Equal(Text("NotEnoughGoldPurchase"), Message);
         PlayerPrefs.SetString("lastWatchchest_purple", "" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 86401));
-        Shop(1);
+        Shop(0);
+        Shop(1); // the chests' list is made again and reads the saved time
         Tap("ThongBao.TouchClose");
         Tap("ChestGame#2.Click");
         Assert.Null(Message);

@@ -147,10 +147,11 @@ namespace UnityEngine
             }
             else if (et != null) v = Inspector.Sized(mt, int.Parse(value), c, member, root, new System.Collections.Generic.Queue<(Component, int)>(), 0);
             else if (value.StartsWith("@") || value.StartsWith("$")) v = Ref(value, mt, root, assets);
-            else if (typeof(Events.UnityEvent).IsAssignableFrom(mt)) // "Type.Method": a persistent call to the active object of that type
+            else if (typeof(Events.UnityEventBase).IsAssignableFrom(mt)) // "Type.Method" or "Type.Method(constant)": a persistent call to the active object of that type
             {
-                var ev = (Events.UnityEvent)Activator.CreateInstance(mt, true); var tm = value.Split('.');
-                ev.persistent.Add((Events.UnityAction)(() => { var o = Object.FindObjectOfType(TypeFinder.Find(tm[0])); o?.GetType().GetMethod(tm[1]).Invoke(o, null); }));
+                var ev = (Events.UnityEventBase)Activator.CreateInstance(mt, true); var tm = value.TrimEnd(')').Split('.', '(');
+                ev.persistent.Add(() => { var o = Object.FindObjectOfType(TypeFinder.Find(tm[0])); var m = o?.GetType().GetMethods().FirstOrDefault(x => x.Name == tm[1] && x.GetParameters().Length == tm.Length - 2);
+                    m?.Invoke(o, tm.Length > 2 ? new[] { Convert(m.GetParameters()[0].ParameterType, tm[2]) } : null); });
                 v = ev;
             }
             else v = Convert(mt, value);

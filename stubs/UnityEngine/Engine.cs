@@ -75,7 +75,7 @@ namespace UnityEngine
                 foreach (var c in Live())
                 {
                     if (c.destroyed || !c.IsEnabled || !c.go.activeInHierarchy) continue;
-                    if (c is MonoBehaviour) Invoke(c, Messages(c).fixedUpdate, "FixedUpdate");
+                    if (c is MonoBehaviour fb) { if (fb.started) Invoke(c, Messages(c).fixedUpdate, "FixedUpdate"); }
                     else try { c.EngineFixedUpdate(Time.deltaTime); } catch (Exception e) { Report(c.GetType().Name + ".FixedUpdate", e); }
                 }
                 try { Physics2D.Simulate(Time.deltaTime); } catch (Exception e) { Report("Physics2D.Simulate", e); }
@@ -110,7 +110,7 @@ namespace UnityEngine
         static void Starts()
         {
             foreach (var c in Live())
-                if (c is MonoBehaviour mb && !mb.started && c.awoken && !c.destroyed && c.IsEnabled && c.go.activeInHierarchy)
+                if (c is MonoBehaviour mb && !mb.started && c.awoken && !c.destroyed && c.IsEnabled && c.go.activeInHierarchy && !Dying(c))
                 {
                     mb.started = true;
                     var m = Find(c.GetType(), "Start", 0);
@@ -119,6 +119,9 @@ namespace UnityEngine
                     else Call(c, "Start");
                 }
         }
+
+        // Destroyed before its first frame ends: as in Unity, such an object never gets Start, Update or LateUpdate.
+        static bool Dying(Component c) => destroyQueue.Exists(d => d.at <= Time.time && (d.obj == c || d.obj is GameObject g && c.transform.IsChildOf(g.transform)));
 
         static void RunCoroutines(bool endOfFrame)
         {

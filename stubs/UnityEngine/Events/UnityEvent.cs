@@ -16,7 +16,7 @@ namespace UnityEngine.Events
         public int GetListenerCount() => calls.Count;
         protected void Add(Delegate d) { if (d != null) calls.Add(d); }
         protected void Remove(Delegate d) { int i = calls.LastIndexOf(d); if (i >= 0) calls.RemoveAt(i); }
-        internal List<Delegate> persistent = new List<Delegate>(); // calls set by a scene or prefab placeholder: a field, so Instantiate copies them as Unity does
+        internal List<UnityAction> persistent = new List<UnityAction>(); // calls set by a scene or prefab placeholder (their arguments fixed there): a field, so Instantiate copies them as Unity does
         protected Delegate[] Snapshot() => persistent.Concat(calls).ToArray();
     }
 
@@ -33,7 +33,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 a) { foreach (UnityAction<T0> c in Snapshot()) c(a); }
+        public void Invoke(T0 a) { foreach (Delegate c in Snapshot()) if (c is UnityAction p) p(); else ((UnityAction<T0>)c)(a); }
     }
 
     [Serializable]
