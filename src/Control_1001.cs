@@ -143,11 +143,11 @@ public class Control_1001 : MMPlayer, ICanTakeDamage, IPlayerController {
   }
 
   public void setRunState() {
-    if (ButtonController.Instance.GetRunningDirection() == 1) {
+    if (gameObject.tag.Equals("Player") && ButtonController.Instance.GetRunningDirection() == 1) {
       input = new Vector2(1f, 0f);
       MM_setRunRight();
     }
-    else if (ButtonController.Instance.GetRunningDirection() == -1) {
+    else if (gameObject.tag.Equals("Player") && ButtonController.Instance.GetRunningDirection() == -1) {
       input = new Vector2(-1f, 0f);
       MM_setRunLeft();
     }

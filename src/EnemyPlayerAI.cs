@@ -4,13 +4,13 @@ using UnityEngine;
 /// <summary>
 /// Drives a PvP opponent through its own IPlayerController, the way AI_Player_* drive the local
 /// hero through the buttons: after a random delay it runs toward the player, turns to face him and
-/// uses a random ready move. Q/W/E/F wait their cooldown; R spends a charge of the enemy R bar.
+/// uses a random ready move. Q/W/E/F wait their cooldown from its own data; R spends a charge of the enemy R bar.
 /// </summary>
 public class EnemyPlayerAI : MonoBehaviour
 {
     const float RANGE_ATTACK = 2.5f;
     static readonly SkillType[] skills = { SkillType.SKILL_Q, SkillType.SKILL_W, SkillType.SKILL_E, SkillType.SKILL_F };
-    static readonly float[] coolDowns = { 5f, 7f, 9f, 3f };
+    float[] coolDowns;
     float[] timeReady = new float[4];
     IPlayerController playerController;
     bool isAI;
@@ -18,6 +18,8 @@ public class EnemyPlayerAI : MonoBehaviour
     public void StartPvPAI()
     {
         playerController = (IPlayerController)GetComponent(typeof(IPlayerController));
+        InfoCharacter info = GetComponent<MMInfoCharacter>().infoCharacter;
+        coolDowns = new float[] { info.attack_Q.timeSkill, info.attack_W.timeSkill, info.attack_E.timeSkill, info.attack_F.timeReload };
         isAI = true;
         Invoke("AI_Attack", 1f);
     }

@@ -1,9 +1,9 @@
-using System;
+using Firebase.RemoteConfig;
 using UnityEngine;
 
 /// <summary>
-/// The PvP season window (Unix seconds): a season starts on Monday 00:00 UTC and lasts
-/// pvp_end_time seconds (7 days). Both stay 0 until the first fetch. One instance survives scene loads.
+/// Wraps Firebase Remote Config: the PvP season as the service's console sets it, pvp_start_time
+/// (Unix seconds) and pvp_end_time (its length in seconds). Both stay 0 until the first fetch. One instance survives scene loads.
 /// </summary>
 public class FirebaseRemoteConfig : MonoBehaviour
 {
@@ -29,9 +29,10 @@ public class FirebaseRemoteConfig : MonoBehaviour
 
     public void FetchDataAsync()
     {
-        DateTime today = DateTime.UtcNow.Date;
-        pvp_start_time = (long)today.AddDays(-(((int)today.DayOfWeek + 6) % 7)).Subtract(new DateTime(1970, 1, 1)).TotalSeconds;
-        pvp_end_time = 7 * 24 * 3600;
+        RemoteConfigService.Fetch();
+        RemoteConfigService.Activate();
+        pvp_start_time = RemoteConfigService.GetLong("pvp_start_time");
+        pvp_end_time = RemoteConfigService.GetLong("pvp_end_time");
         if (PvPPopup.Instance != null && PvPPopup.Instance.isActiveAndEnabled)
         {
             PvPPopup.Instance.SetInitTime();

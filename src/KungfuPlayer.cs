@@ -138,10 +138,10 @@ public class KungfuPlayer : MMPlayer, ICanTakeDamage, IPlayerController {
 
         // Direction comes from the held button: 1 is right, -1 is left; any other value leaves
         // input and facing unchanged.
-        if (ButtonController.Instance.GetRunningDirection() == 1) {
+        if (gameObject.tag.Equals("Player") && ButtonController.Instance.GetRunningDirection() == 1) {
             input = new Vector2(1, 0);
             MM_setRunRight();
-        } else if (ButtonController.Instance.GetRunningDirection() == -1) {
+        } else if (gameObject.tag.Equals("Player") && ButtonController.Instance.GetRunningDirection() == -1) {
             input = new Vector2(-1, 0);
             MM_setRunLeft();
         }

@@ -868,10 +868,10 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
     public void setRunState() {
         // Direction comes from the button controller; at 0 input is left unchanged, but attack and
         // jump state are still reset.
-        if (ButtonController.Instance.GetRunningDirection() == 1) {
+        if (gameObject.tag.Equals("Player") && ButtonController.Instance.GetRunningDirection() == 1) {
             input = new UnityEngine.Vector2(1f, 0);
             MM_setRunRight();
-        } else if (ButtonController.Instance.GetRunningDirection() == -1) {
+        } else if (gameObject.tag.Equals("Player") && ButtonController.Instance.GetRunningDirection() == -1) {
             input = new UnityEngine.Vector2(-1f, 0);
             MM_setRunLeft();
         }

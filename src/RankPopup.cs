@@ -143,7 +143,7 @@ public class RankPopup : MonoBehaviour
     public IEnumerator RequestRank_MyRank()
     {
         var json = "{ \"username\": \"testuser\"}";
-        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/getMyRank", "POST");
+        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/getTop", "POST");
         byte[] jsonToSend = new UTF8Encoding().GetBytes(json);
         www.uploadHandler = new UploadHandlerRaw(jsonToSend);
         www.downloadHandler = new DownloadHandlerBuffer();
@@ -165,7 +165,7 @@ public class RankPopup : MonoBehaviour
     public IEnumerator RequestRank_AddScore()
     {
         var json = "{ \"username\": \"testuser\",\"score\":100}";
-        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/addScore", "POST");
+        var www = UnityWebRequest.Post(Config.SERVER + "/api/v1/getTop", "POST");
         byte[] jsonToSend = new UTF8Encoding().GetBytes(json);
         www.uploadHandler = new UploadHandlerRaw(jsonToSend);
         www.downloadHandler = new DownloadHandlerBuffer();
@@ -327,8 +327,8 @@ public class RankPopup : MonoBehaviour
         }
         UnsubriceHandle();
         lockScene.gameObject.SetActive(true);
-        InitInfoMyRank_First();
         RANK_INDEX = 0;
+        InitInfoMyRank_First();
 
         this.Invoke("LoadDataFail", 10f);
         listInfoPvp.Clear();

@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Firebase.Database;
+using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -24,7 +26,7 @@ public class PvPTests : GameTest
         string[] rows = Rows(arena.listPvPScrollViewPos);
         Assert.Equal((11, "Anna 4000"), (rows.Length, rows[0]));
         Assert.Equal("1", arena.txtIndexRank.text);
-        Assert.Matches(@"^0\d:\d\d:\d\d:\d\d$", arena.txtTimeEnd.text);
+        Assert.Matches(@"^\d+:\d\d:\d\d:\d\d$", arena.txtTimeEnd.text); // the settings file's season is open
 
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(dataPath, "phone2")); // a second phone, same process
         Restart(false);
@@ -67,9 +69,17 @@ public class PvPTests : GameTest
         Assert.False(arena.lockSceneFindMatch.activeSelf);
 
         Wait(0.5f);
-        FirebaseRemoteConfig.Instance.pvp_start_time -= 8 * 24 * 3600;
-        Tap("PvPPopup.TouchFindMatch");
-        Assert.Equal(LanguageManager.GetText("PvPTimeExpired"), Info());
+        string shipped = RemoteConfigService.settingsFile;
+        try
+        {
+            RemoteConfigService.settingsFile = Path.Combine(dataPath, "remoteconfig.json"); // the operator ended the season a day ago
+            File.WriteAllText(RemoteConfigService.settingsFile, "{\"pvp_start_time\": " + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 8 * 24 * 3600) + ", \"pvp_end_time\": 604800}");
+            FirebaseRemoteConfig.Instance.FetchDataAsync(); // as the menu does when it opens
+            Assert.Equal("--------", arena.txtTimeEnd.text);
+            Tap("PvPPopup.TouchFindMatch");
+            Assert.Equal(LanguageManager.GetText("PvPTimeExpired"), Info());
+        }
+        finally { RemoteConfigService.settingsFile = shipped; }
         Wait(5);
         Assert.Equal("Story1", SceneManager.GetActiveScene().name);
     }
@@ -141,6 +151,8 @@ public class PvPTests : GameTest
         Assert.Equal("1", rank.myRank_txtIndex.text);
         Tap("RankPopup.TouchLeaderBoardLevel");
         Assert.Equal("1", rank.myRank_txtIndex.text);
+        Tap("RankPopup.TouchRankPVP");
+        Assert.Equal("4000", rank.myRank_txtCombatPoint.text); // the rank points, not the level tab's combat power
 
         string said = Said(() => { Tap("RankPopup.TouchRank"); Wait(1); });
         Assert.Contains("\"username\": \"testuser\"", said);
@@ -209,9 +221,6 @@ public class PvPTests : GameTest
         StartToMenu();
         FirebaseRemoteConfig rc = FirebaseRemoteConfig.Instance;
         long start = rc.pvp_start_time;
-        DateTime monday = new DateTime(1970, 1, 1).AddSeconds(start);
-        Assert.Equal(DayOfWeek.Monday, monday.DayOfWeek);
-        Assert.InRange(DateTime.UtcNow - monday, TimeSpan.Zero, TimeSpan.FromDays(7));
         Config.Set_PvPUnitTime(start - 7 * 24 * 3600);
         Config.SetPlayerRankPoint(4321);
         Config.SetPVP_Win_Add(3);
@@ -227,6 +236,25 @@ public class PvPTests : GameTest
         Tap("PvPPopup.TouchFindMatch");
         Assert.Equal(start, rc.pvp_start_time);
         Assert.True(Find<PvPPopup>().lockSceneFindMatch.activeSelf);
+    }
+
+    [Fact]
+    public void The1001OpponentRunsWhereItsAiSaysAndItsSkillsWaitTheCooldownsOfItsData()
+    {
+        StartToMenu();
+        ToFight(1001);
+        GameObject foe = GameScreen.Instance._enemyPvPPlayer;
+        float[] ready = (float[])typeof(EnemyPlayerAI).GetField("timeReady", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(foe.GetComponent<EnemyPlayerAI>());
+        InfoCharacter data = foe.GetComponent<MMInfoCharacter>().infoCharacter;
+        float[] coolDowns = { data.attack_Q.timeSkill, data.attack_W.timeSkill, data.attack_E.timeSkill, data.attack_F.timeReload };
+        WaitUntil(() => foe.transform.localScale.x < 0, 5); // the AI runs it left, at the player
+        ButtonController.Instance.TouchFirstRunRight(); // the player's run button points the other way
+        new RunStateMachineAnimator().OnStateEnter(foe.GetComponent<Animator>(), default, 0); // as Unity's animator enters the run state
+        Assert.True(foe.transform.localScale.x < 0);
+
+        WaitUntil(() => ready.Any(t => t > 0), 20);
+        int used = Array.FindIndex(ready, t => t > 0);
+        Assert.Equal(Time.time + coolDowns[used], ready[used], 3);
     }
 
     [Fact]
@@ -305,10 +333,11 @@ public class PvPTests : GameTest
         WaitUntil(() => Find<PvPPopup>().listPvPScrollViewPos.childCount > 0, 5);
     }
 
-    void ToFight()
+    void ToFight(int opponent = 0)
     {
         OpenArena();
         Tap("PvPPopup.TouchFindMatch");
+        if (opponent != 0) Config.opponentHero.baseId = opponent;
         Wait(4.5f);
         WaitUntil(() => GameScreen.Instance != null && GameScreen.Instance.startPvPPopup.gameObject.activeSelf, 20);
         Wait(1); // the popup's clip runs while the fighters' bars come up; its last frame calls FinishStartPvPPopup

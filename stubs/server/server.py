@@ -73,7 +73,7 @@ class Handler(BaseHTTPRequestHandler):
         self.answer(404, {"code": 404, "message": "not found"})
 
     def do_POST(self):
-        if self.path.split("?")[0] not in ("/api/v1/getTop", "/api/v1/getMyRank", "/api/v1/addScore"):
+        if self.path.split("?")[0] != "/api/v1/getTop":
             return self.answer(404, {"code": 404, "message": "not found"})
         raw = self.rfile.read(int(self.headers.get("Content-Length") or 0))
         try:
