@@ -93,14 +93,15 @@ public class ConfigGame : MonoBehaviour
 
         return result;
     }
-    /// <summary>
-    /// Only the 2000 offset is removed here, unlike the other lookups.
-    /// </summary>
     public static int GetTower_CreepWay_CheckPoint_Level(int level, int checkPoint, int creepWay)
     {
         if (level >= 2000)
         {
             level -= 2000;
+        }
+        else if (level >= 1000)
+        {
+            level -= 1000;
         }
         int result = (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][level]["checkpoint"][checkPoint]["creepwave"][creepWay]["tower"];
 

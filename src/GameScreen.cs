@@ -689,7 +689,7 @@ public class GameScreen : MonoBehaviour
         checkPointX = _currX;
         if (Config.CURRENT_LEVEL == 2000)
         {
-            int tower = ConfigGame.GetTower_CreepWay_CheckPoint_Level(Config.CURRENT_LEVEL, _checkPoint, creepWay);
+            int tower = ConfigGame.GetTower_CreepWay_CheckPoint_Level(Config.CURRENT_LEVEL, _checkPoint, 0);
             ShowTowerInfo(tower);
 
             creepWay = 0;

@@ -116,7 +116,10 @@ public class MMTutorial_HoiThoai : MonoBehaviour
 
     public void TouchNextHoiThoai()
     {
-        MMTutorial.Instance.TouchNextHoiThoai();
+        if (isTouchNext)
+        {
+            MMTutorial.Instance.TouchNextHoiThoai();
+        }
     }
 
     public void TouchSkipHoiThoai()

@@ -53,6 +53,10 @@ public class MMTutorial_Video : MonoBehaviour
 
         // The render texture matches the clip's pixel size, so player.clip must be set by this
         // point.
+        if (text != null)
+        {
+            text.Release();
+        }
         text = new RenderTexture((int)player.clip.width, (int)player.clip.height, 0);
         player.targetTexture = text;
         image.texture = text;

@@ -85,11 +85,11 @@ public class Story1Screen : MonoBehaviour
 
     private void Awake()
     {
-        // A second copy destroys its own GameObject, but the field below is still overwritten, so
-        // Instance points at the newest screen.
+        // A second copy destroys its own GameObject and leaves Instance on the live screen.
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this;
@@ -575,6 +575,8 @@ public class Story1Screen : MonoBehaviour
 
         iTween.MoveTo(difficultTab.gameObject, iTween.Hash("x", 0f, "time", 0.3f, "isLocal", true, "easeType", iTween.EaseType.linear));
         iTween.RotateAdd(kim, iTween.Hash("z", 180, "time", 0.3f, "isLocal", true, "easeType", iTween.EaseType.linear));
+
+        onDifficult = true;
     }
 
     void ShowOffDifficult()
@@ -748,6 +750,11 @@ public class Story1Screen : MonoBehaviour
             }
         }
 
+        if (pageNext == null)
+        {
+            return false;
+        }
+
         // levelUnlock holds one required player level per difficulty.
         int level = pageNext.levelUnlock[Config.GetCurrentIndexDifficult()];
 
@@ -851,7 +858,10 @@ public class Story1Screen : MonoBehaviour
 
         InfoCharacter info = Config.GetInfoCharacter();
 
-        name.text = info.GetName();
+        if (Config.GetPlayerName().Equals(string.Empty))
+        {
+            name.text = info.GetName();
+        }
         
         InitIconLanguage();
     }

@@ -40,6 +40,7 @@ public class TowerPopup : MonoBehaviour
         if (instance != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         instance = this;
     }

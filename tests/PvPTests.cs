@@ -258,6 +258,19 @@ public class PvPTests : GameTest
     }
 
     [Fact]
+    public void EveryAttackBoxOfA1005OpponentHitsAsTheEnemys()
+    {
+        StartToMenu();
+        ToFight(1005);
+        Transform foe = GameScreen.Instance._enemyPvPPlayer.transform;
+        foreach (string eff in new[] { "1005_eff", "1005_eff_2", "1005_eff_3", "1005_eff_4", "1005_eff_5", "1005_eff_6" })
+        {
+            GameObject box = foe.Find(eff + "/1005_atk").gameObject;
+            Assert.Equal((eff, "AttackEnemy", LayerMask.NameToLayer("AttackEnemy")), (eff, box.tag, box.layer));
+        }
+    }
+
+    [Fact]
     public void ListsAreOrderedAndShowTheOwnRank()
     {
         StartToMenu();

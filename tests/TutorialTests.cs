@@ -99,6 +99,7 @@ public class TutorialTests : GameTest
         Save(11);
         StartToMenu();
         Tap("MMTutorial.SetTut_12");
+        Wait(1.5f); // next goes on once the line has typed out
         Tap("MMTutorial_HoiThoai.TouchNextHoiThoai");
         Assert.Equal(12, PlayerPrefs.GetInt("Tutorial", 0));
         var video = Tut.videoTut;
@@ -126,7 +127,9 @@ public class TutorialTests : GameTest
         Save(19);
         StartToMenu();
         Tap("MMTutorial.SetTut_20");
+        Wait(1.5f);
         Tap("MMTutorial_HoiThoai.TouchNextHoiThoai");
+        Wait(1.5f);
         Tap("MMTutorial_HoiThoai.TouchNextHoiThoai");
         Assert.Equal(20, PlayerPrefs.GetInt("Tutorial", 0));
         Assert.Null(Line());

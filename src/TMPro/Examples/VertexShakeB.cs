@@ -141,7 +141,7 @@ namespace TMPro.Examples
                         // For example, at 1.05 a corner 10 units from the centre moves out to
                         // 10.5.
                         float randomScale = Random.Range(0.95f, 1.05f);
-                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.one, Quaternion.identity, Vector3.one * randomScale);
+                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one * randomScale);
 
                         copyOfVertices[meshIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 0]);
                         copyOfVertices[meshIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 1]);
@@ -162,7 +162,7 @@ namespace TMPro.Examples
                         copyOfVertices[meshIndex][vertexIndex + 2] -= centerOfLine;
                         copyOfVertices[meshIndex][vertexIndex + 3] -= centerOfLine;
 
-                        matrix = Matrix4x4.TRS(Vector3.one, rotationOfLine, Vector3.one);
+                        matrix = Matrix4x4.TRS(Vector3.zero, rotationOfLine, Vector3.one);
 
                         copyOfVertices[meshIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 0]);
                         copyOfVertices[meshIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 1]);
