@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves straight along the line from its target to itself each frame and removes itself once the
-/// target is gone.
+/// Moves straight toward its target each frame and removes itself once the target is gone.
 /// </summary>
 public class Bullet_2014 : MonoBehaviour {
 
@@ -27,8 +26,7 @@ public class Bullet_2014 : MonoBehaviour {
 	}
 
 	Vector3 getDirectionToTarget() {
-		// Subtracts target from own position, so the unit vector points away from the target.
-		Vector3 pos = transform.position - target.position;
+		Vector3 pos = target.position - transform.position;
 		Vector3 normalPos = pos.normalized;
 		return normalPos;
 	}

@@ -56,7 +56,7 @@ public class Damage_2302 : MMDamage {
 		} else {
 			
 			force = new Vector2(0f,0f);
-			SetDamage (damage,force);
+			SetDamage (damage_Base,force);
 		}
 
 	}

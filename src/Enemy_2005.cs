@@ -173,8 +173,8 @@ public class Enemy_2005 : MonoBehaviour, ICanTakeDamage
 
     private void AI()
     {
-        // A return value of -1 (no target) falls outside the attack band, so the enemy moves
-        // instead of attacking.
+        // A return value of -1 (no target) falls outside the attack band, so MoveTo runs, and
+        // with no target it idles.
         float distToTarget = DistanceToTargetX();
 
         // The attack band is the open interval (1.95, 3). While flashing, attacks are suppressed
@@ -209,6 +209,10 @@ public class Enemy_2005 : MonoBehaviour, ICanTakeDamage
             {
                 Move(-Vector3.right * (transform.position.x - flashPoint), speed * 10);
             }
+        }
+        else if (target == null)
+        {
+            Move(Vector3.zero, 0);
         }
         else if (Mathf.Abs(DistanceToTargetX() - distance) > MoveThreshold)
         {

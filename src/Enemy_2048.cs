@@ -225,6 +225,7 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 		// Upper bound is exclusive, so this is 7 or 8.
 		int rdom = Random.Range(7,9);
 		setState (rdom);
+		CancelInvoke ();
 		Invoke ("WakeUp", 2f);
 	}
 

@@ -129,10 +129,10 @@ public class Enemy_2302 : MonoBehaviour, ICanTakeDamage
 			mEffup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			mEffup.gameObject.transform.localPosition = new Vector3(this.gameObject.transform.localPosition.x, this.gameObject.transform.localPosition.y , 0f);
 
+		}
 			if (this.transform.position.x < Player.transform.position.x) {
 				_force.x *= -1;
 			}
-		}
 		mmHpPlayer.SubHP (mInfoDamage.damage);
 		int pointRageGain = mmInfoCharacter.infoCharacter.addPoint_attack;
 		// The isDie flag stops repeated hits in one frame from paying out rewards twice.
@@ -198,7 +198,6 @@ public class Enemy_2302 : MonoBehaviour, ICanTakeDamage
 
 	private void AI(){
 		Debug.Log (getDistanceToPlayer ());
-		if (getDistanceToPlayer () > maxAttackRange) {
 			if (this.transform.position.x > Player.transform.position.x) {
 				if (currentScale.x > 0) {
 					currentScale.x *= -1;
@@ -210,6 +209,7 @@ public class Enemy_2302 : MonoBehaviour, ICanTakeDamage
 				}
 				this.gameObject.transform.localScale = currentScale;
 			}
+		if (getDistanceToPlayer () > maxAttackRange) {
 
 			// Restarts run only when not already running, or when the run clip has stopped, so the
 			// loop is not restarted every frame.

@@ -27,7 +27,7 @@ public class Object_2330 : MonoBehaviour
                 }
                 return;
             }
-            count += Time.deltaTime * speed;
+            count += Time.deltaTime * Mathf.Abs(speed);
             // It moves diagonally by speed on both axes, so a negative speed sends it down and
             // left.
             transform.position += new Vector3(speed, speed, 0) * Time.deltaTime;

@@ -175,7 +175,7 @@ public class FightTests : GameTest
     {
         Play(1001);
         GameScreen.Instance.isShowEffect_Effup_Enemy = false;
-        foreach (string name in new[] { "Enemy_2003", "Enemy_2013", "Enemy_2048" })
+        foreach (string name in new[] { "Enemy_2003", "Enemy_2006", "Enemy_2012", "Enemy_2013", "Enemy_2014", "Enemy_2048", "Enemy_2049" })
             foreach (int side in new[] { -1, 1 })
             {
                 var e = Object.Instantiate(Config.GetEnemy_AssetBundle(name), Hero.transform.position + new Vector3(2 * side, 0, 0), Quaternion.identity);

@@ -140,6 +140,19 @@ public class WaveTests : GameTest
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet_2012>());
     }
 
+    // Enemy 2302 (DragonBones: each clip lasts 0.5 s) picks its next move when a clip ends.
+    [Fact]
+    public void Enemy2302TurnsToTheHeroWhoCrossesItWithinRange()
+    {
+        PlayStage();
+        Transform e = Spawn("Enemy_2302", Hero.transform.position.x + 2);
+        Wait(0.3f);
+        Assert.True(e.localScale.x < 0, "faces the hero on its left");
+        Hero.transform.position = e.position + new Vector3(2, 0, 0); // the hero is now on its right, still in range
+        Wait(0.6f);
+        Assert.True(e.localScale.x > 0, "turns before its next attack");
+    }
+
     [Fact]
     public void ABossShowsItsBarAndExplodesInCoins()
     {
