@@ -182,8 +182,8 @@ public class FirebaseDatabaseClient : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns the list at once, while it is still empty. It is filled only when the ValueChanged
-    /// handler runs, once the top 50 by combatPoint arrive.
+    /// Returns the list at once, while it is still empty. It is filled anew each time the
+    /// ValueChanged handler runs, once the top 50 by combatPoint arrive.
     /// </summary>
     public List<LeaderBoardEntry> GetLeaderBoard()
     {
@@ -201,6 +201,7 @@ public class FirebaseDatabaseClient : MonoBehaviour {
                     Debug.LogError(e2.DatabaseError.Message);
                     return;
                 }
+                leaderBoards.Clear();
                 // A missing or empty node adds no entries.
                 if (e2.Snapshot != null && e2.Snapshot.ChildrenCount > 0)
                 {

@@ -20,11 +20,11 @@ public class CustomAssetBundleDownloadHandler : DownloadHandlerScript
 
 	protected override bool ReceiveData(byte[] data, int dataLength)
 	{
-		// The file is opened on the first chunk, so a download that delivers no data creates no
-		// file.
+		// The file is opened (and an older one emptied) on the first chunk, so a download that
+		// delivers no data creates no file.
 		if (_fileStream == null)
 		{
-			_fileStream = System.IO.File.OpenWrite(_targetFilePath);
+			_fileStream = System.IO.File.Create(_targetFilePath);
 		}
 
 		_fileStream.Write(data, 0, dataLength);

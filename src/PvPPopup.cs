@@ -62,6 +62,7 @@ public class PvPPopup : MonoBehaviour
     private List<InfoPvpEntry> listInfoPvp = new List<InfoPvpEntry>();
     private List<InfoPvpEntry> listInfoPvpBOT = new List<InfoPvpEntry>();
     private List<InfoPvpEntry> listDefaultInfoPvp = new List<InfoPvpEntry>();
+    private Query pvpQuery;
 
 
     #endregion
@@ -140,6 +141,7 @@ public class PvPPopup : MonoBehaviour
             if (task.Exception != null)
             {
                 Debug.LogError(task.Exception.ToString());
+                ThreadControl.QueueOnMainThread(LoadDataFail);
             }
             else if (task.IsCompleted)
             {
@@ -212,7 +214,8 @@ public class PvPPopup : MonoBehaviour
         listInfoPvp.Clear();
 
         DatabaseReference mDatabaseRef = FirebaseDatabase.DefaultInstance.GetReference(strPvP);
-        mDatabaseRef.OrderByChild("rankPoint").LimitToLast(countPvpEntry).ValueChanged += HandleValueChanged;
+        pvpQuery = mDatabaseRef.OrderByChild("rankPoint").LimitToLast(countPvpEntry);
+        pvpQuery.ValueChanged += HandleValueChanged;
     }
 
     public void HandleValueChanged(object sender2, ValueChangedEventArgs e2)
@@ -222,6 +225,8 @@ public class PvPPopup : MonoBehaviour
             Debug.LogError(e2.DatabaseError.Message);
             return;
         }
+        Config.listInfoPvpServer.Clear();
+        listInfoPvp.Clear();
         if (e2.Snapshot != null && e2.Snapshot.ChildrenCount > 0)
         {
             foreach (var childSnapshot in e2.Snapshot.Children)
@@ -554,7 +559,7 @@ public class PvPPopup : MonoBehaviour
         int currUserIndex = -1;
         for (int i = 0; i < listPvPs.Count; i++)
         {
-            if (listPvPs[i].rankPoint == Config.GetPlayerRankPoint())
+            if (SystemInfo.deviceUniqueIdentifier.Equals(listPvPs[i].uid))
             {
                 currUserIndex = i;
                 break;
@@ -702,8 +707,8 @@ public class PvPPopup : MonoBehaviour
 
     void OnDisable()
     {
-        DatabaseReference mDatabaseRef = FirebaseDatabase.DefaultInstance.GetReference(strPvP);
-        mDatabaseRef.OrderByChild("rankPoint").LimitToLast(countPvpEntry).ValueChanged -= HandleValueChanged;
+        if (pvpQuery != null)
+            pvpQuery.ValueChanged -= HandleValueChanged;
 
         foreach (Transform itemPvP in listPvPScrollViewPos)
         {

@@ -30,6 +30,9 @@ public class RankPopup : MonoBehaviour
     public GameObject lockScene;
 
     private const string strPvP = "PvP";
+    Query rankPointQuery;
+    Query combatPointQuery;
+    Query levelQuery;
 
 
     // Start is called before the first frame update
@@ -194,11 +197,13 @@ public class RankPopup : MonoBehaviour
         UnsubriceHandle();
         RANK_INDEX = 1;
         InitInfoMyRank_First();
+        isLoadData = false;
         lockScene.gameObject.SetActive(true);
         this.Invoke("LoadDataFail", 10f);
         leaderBoards_CombatPOint.Clear();
         DatabaseReference leaderBoardRef = FirebaseDatabase.DefaultInstance.GetReference(strLeaderBoard);
-        leaderBoardRef.OrderByChild("combatPoint").LimitToLast(50).ValueChanged += HandleLeaderBoardCombatPoint_ValueChanged;
+        combatPointQuery = leaderBoardRef.OrderByChild("combatPoint").LimitToLast(50);
+        combatPointQuery.ValueChanged += HandleLeaderBoardCombatPoint_ValueChanged;
     }
 
     public void HandleLeaderBoardCombatPoint_ValueChanged(object sender2, ValueChangedEventArgs e2)
@@ -208,6 +213,7 @@ public class RankPopup : MonoBehaviour
             Debug.LogError(e2.DatabaseError.Message);
             return;
         }
+        leaderBoards_CombatPOint.Clear();
 
         if (e2.Snapshot != null && e2.Snapshot.ChildrenCount > 0)
         {
@@ -255,6 +261,7 @@ public class RankPopup : MonoBehaviour
         }
         UnsubriceHandle();
 
+        isLoadData = false;
         lockScene.gameObject.SetActive(true);
         this.Invoke("LoadDataFail", 10f);
         RANK_INDEX = 2;
@@ -262,7 +269,8 @@ public class RankPopup : MonoBehaviour
         leaderBoards_Level.Clear();
         DatabaseReference leaderBoardRef = FirebaseDatabase.DefaultInstance.GetReference(strLeaderBoard);
 
-        leaderBoardRef.OrderByChild("uLevel").LimitToLast(50).ValueChanged += HandleLeaderBoardLevel_ValueChanged;
+        levelQuery = leaderBoardRef.OrderByChild("uLevel").LimitToLast(50);
+        levelQuery.ValueChanged += HandleLeaderBoardLevel_ValueChanged;
 
     }
 
@@ -273,6 +281,7 @@ public class RankPopup : MonoBehaviour
             Debug.LogError(e2.DatabaseError.Message);
             return;
         }
+        leaderBoards_Level.Clear();
         if (e2.Snapshot != null && e2.Snapshot.ChildrenCount > 0)
         {
             foreach (var childSnapshot in e2.Snapshot.Children)
@@ -326,6 +335,7 @@ public class RankPopup : MonoBehaviour
             Destroy(child.gameObject);
         }
         UnsubriceHandle();
+        isLoadData = false;
         lockScene.gameObject.SetActive(true);
         RANK_INDEX = 0;
         InitInfoMyRank_First();
@@ -334,7 +344,8 @@ public class RankPopup : MonoBehaviour
         listInfoPvp.Clear();
         DatabaseReference myRef = FirebaseDatabase.DefaultInstance.GetReference(strPvP);
 
-        myRef.OrderByChild("rankPoint").LimitToLast(50).ValueChanged += HandleRankPoint_ValueChanged;
+        rankPointQuery = myRef.OrderByChild("rankPoint").LimitToLast(50);
+        rankPointQuery.ValueChanged += HandleRankPoint_ValueChanged;
     }
 
     public void HandleRankPoint_ValueChanged(object sender2, ValueChangedEventArgs e2)
@@ -344,6 +355,7 @@ public class RankPopup : MonoBehaviour
             Debug.LogError(e2.DatabaseError.Message);
             return;
         }
+        listInfoPvp.Clear();
 
         if (e2.Snapshot != null && e2.Snapshot.ChildrenCount > 0)
         {
@@ -399,7 +411,7 @@ public class RankPopup : MonoBehaviour
 
         for (int i = 0; i < listPvPs.Count; i++)
         {
-            if (listPvPs[i].rankPoint == Config.GetPlayerRankPoint())
+            if (SystemInfo.deviceUniqueIdentifier.Equals(listPvPs[i].uid))
             {
                 indexMyRank = i + 1;
                 break;
@@ -540,16 +552,25 @@ public class RankPopup : MonoBehaviour
 
     public void UnsubriceHandle()
     {
-        DatabaseReference myRef = FirebaseDatabase.DefaultInstance.GetReference(strPvP);
-        myRef.OrderByChild("rankPoint").LimitToLast(50).ValueChanged -= HandleRankPoint_ValueChanged;
+        if (rankPointQuery != null)
+            rankPointQuery.ValueChanged -= HandleRankPoint_ValueChanged;
 
-        DatabaseReference leaderBoardRef2 = FirebaseDatabase.DefaultInstance.GetReference(strLeaderBoard);
+        if (levelQuery != null)
+            levelQuery.ValueChanged -= HandleLeaderBoardLevel_ValueChanged;
 
-        leaderBoardRef2.OrderByChild("uLevel").LimitToLast(50).ValueChanged -= HandleLeaderBoardLevel_ValueChanged;
+        if (combatPointQuery != null)
+            combatPointQuery.ValueChanged -= HandleLeaderBoardCombatPoint_ValueChanged;
+    }
 
-        DatabaseReference leaderBoardRef = FirebaseDatabase.DefaultInstance.GetReference(strLeaderBoard);
-
-        leaderBoardRef.OrderByChild("combatPoint").LimitToLast(50).ValueChanged -= HandleLeaderBoardCombatPoint_ValueChanged;
+    private void OnEnable()
+    {
+        // Reopened: the shown tab's query, whose handler OnDisable removed, is listened to again.
+        if (RANK_INDEX == RANK_PVP && rankPointQuery != null)
+            rankPointQuery.ValueChanged += HandleRankPoint_ValueChanged;
+        else if (RANK_INDEX == RANK_COMBATPOINT && combatPointQuery != null)
+            combatPointQuery.ValueChanged += HandleLeaderBoardCombatPoint_ValueChanged;
+        else if (RANK_INDEX == RANK_LEVEL && levelQuery != null)
+            levelQuery.ValueChanged += HandleLeaderBoardLevel_ValueChanged;
     }
 
     private void OnDisable()

@@ -269,6 +269,10 @@ public class PvPTests : GameTest
         Assert.Equal(new[] { "hi 4100", "Anna 4000", "lo 3990" }, rows.Take(3));
         Assert.Equal(rows.OrderByDescending(r => int.Parse(r.Split(' ')[1])), rows);
         Assert.Equal("2", Find<PvPPopup>().txtIndexRank.text);
+        Seed("mid", 3995); // the list changes while it is shown: it is read afresh, not added to
+        Wait(0.1f);
+        Assert.Equal(rows.Length + 1, Rows(Find<PvPPopup>().listPvPScrollViewPos).Length);
+        Assert.Equal(4, Config.listInfoPvpServer.Count);
         Tap("PvPPopup.TouchClose");
 
         long mine = Config.GetAllCombatPoint();
@@ -279,11 +283,20 @@ public class PvPTests : GameTest
         RankPopup rank = Find<RankPopup>();
         WaitUntil(() => rank.listRankScrollViewPos.childCount > 0, 5);
         Assert.Equal("2", rank.myRank_txtIndex.text);
+        Seed("mid2", 3994);
+        Wait(0.1f);
+        Assert.Equal(15, Rows(rank.listRankScrollViewPos).Length); // 5 players and 10 bots, once each
         Tap("RankPopup.TouchLeaderBoardCombatPoint");
         Assert.Equal(new[] { "y", "x", "Anna", "z" }, Rows(rank.listRankScrollViewPos).Select(r => r.Split(' ')[0]));
         Assert.Equal("3", rank.myRank_txtIndex.text);
+        Seed("late", 3900); // the PvP tab, left, no longer redraws the list
+        Wait(0.1f);
+        Assert.Equal(new[] { "y", "x", "Anna", "z" }, Rows(rank.listRankScrollViewPos).Select(r => r.Split(' ')[0]));
+        Leader("w", mine - 200, 1);
+        Wait(0.1f);
+        Assert.Equal(new[] { "y", "x", "Anna", "z", "w" }, Rows(rank.listRankScrollViewPos).Select(r => r.Split(' ')[0]));
         Tap("RankPopup.TouchLeaderBoardLevel");
-        Assert.Equal(new[] { "z", "y", "x", "Anna" }, Rows(rank.listRankScrollViewPos).Select(r => r.Split(' ')[0]));
+        Assert.Equal(new[] { "z", "y", "x", "Anna", "w" }, Rows(rank.listRankScrollViewPos).Select(r => r.Split(' ')[0]));
         Assert.Equal("4", rank.myRank_txtIndex.text);
     }
 
@@ -321,6 +334,13 @@ public class PvPTests : GameTest
         Wait(9);
         Assert.NotEqual(LanguageManager.GetText("NoConnect"), Info());
         Wait(1.5f);
+        Assert.Equal(LanguageManager.GetText("NoConnect"), Info());
+        Assert.False(Find<RankPopup>().lockScene.activeSelf);
+
+        Tap("ThongBao.TouchOk");
+        Tap("RankPopup.TouchRankPVP"); // a tab that loads, then one that cannot read the entry
+        Tap("RankPopup.TouchLeaderBoardCombatPoint");
+        Wait(10.5f);
         Assert.Equal(LanguageManager.GetText("NoConnect"), Info());
         Assert.False(Find<RankPopup>().lockScene.activeSelf);
     }

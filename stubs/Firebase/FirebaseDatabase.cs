@@ -197,7 +197,7 @@ namespace Firebase.Database
         {
             lock (gate)
             {
-                int i = listeners.FindIndex(l => l.query.Spec == q.Spec && l.handler == handler);
+                int i = listeners.FindIndex(l => l.query == q && l.handler == handler); // as the SDK: on the Query it was added to
                 if (i >= 0) listeners.RemoveAt(i);
             }
         }
