@@ -224,7 +224,7 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
         }
         // Q, W and E keep isUsingSkill true while their button reports active, so this method
         // calls itself again and touches the skill once more. The loop ends once checkSkillActive
-        // turns false or ResetIsUsingSkill runs on ANIMATOR_FAIL.
+        // turns false, ResetIsUsingSkill runs on ANIMATOR_FAIL or the AI is switched off.
         if (isUsingSkill == true)
         {
             isDelaySkill = true;
@@ -728,10 +728,13 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
     public void SetAI_PLayerController(bool _isAI)
     {
         this.isAIPlayer = _isAI;
-        // Handing control back to a human puts the controller into its waiting state; turning AI
-        // on changes nothing else here.
+        // Handing control back to a human cancels the AI's pending presses and puts the controller
+        // into its waiting state; turning AI on changes nothing else here.
         if (!this.isAIPlayer)
         {
+            CancelInvoke();
+            isDelaySkill = false;
+            isUsingSkill = false;
             this.playerController.setWaitting();
         }
     }

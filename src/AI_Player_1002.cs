@@ -650,13 +650,16 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 	}
 
 	/// <summary>
-	/// Switching the AI off puts the controller into waiting.
+	/// Switching the AI off cancels its pending presses and puts the controller into waiting.
 	/// </summary>
 	public void SetAI_PLayerController(bool _isAI)
 	{
 		isAIPlayer = _isAI;
 		if (!isAIPlayer)
 		{
+			CancelInvoke();
+			isDelaySkill = false;
+			isUsingSkill = false;
 			playerController.setWaitting();
 		}
 	}

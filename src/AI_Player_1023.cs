@@ -240,8 +240,8 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
         }
 
 
-        // The repeat keeps the same skillUsing. It ends when the button is no longer active or a
-        // fail animation resets isUsingSkill.
+        // The repeat keeps the same skillUsing. It ends when the button is no longer active, a
+        // fail animation resets isUsingSkill or the AI is switched off.
         if (isUsingSkill)
         {
             isDelaySkill = true;
@@ -824,13 +824,17 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
     }
 
     /// <summary>
-    /// Switching to human control puts the controller into its waiting state.
+    /// Switching to human control cancels the AI's pending presses and puts the controller into its
+    /// waiting state.
     /// </summary>
     public void SetAI_PLayerController(bool _isAI)
     {
         isAIPlayer = _isAI;
         if (!isAIPlayer)
         {
+            CancelInvoke();
+            isDelaySkill = false;
+            isUsingSkill = false;
             playerController.setWaitting();
         }
     }
