@@ -74,7 +74,7 @@ public class ButtonSkill3Controller : MonoBehaviour
 				// count_Active still holds the old charge count here, because UpdateCurrPoint
 				// recomputes it afterwards. The glow therefore fires only when a new whole charge
 				// is reached.
-				if (currPoint / MAX_POINT > count_Active) {
+				if ((int)(currPoint / MAX_POINT) > count_Active) {
 					ShowActiveSkillEffect ();
 				}
 			}

@@ -66,9 +66,9 @@ public class Control_1001 : MMPlayer, ICanTakeDamage, IPlayerController {
       velocity.y = 0;
     }
 
-    // Shake offsets from originalPos, and that is only set in SetShakeCamera and SetShakeCamera2.
-    // Until one of them runs, the else branch pins the camera parent to the zero vector, or to
-    // wherever the last shake started.
+    // Shake offsets from originalPos, and that is only set in SetShakeCamera and SetShakeCamera2
+    // when no shake is running. Until one of them runs, the else branch pins the camera parent to
+    // the zero vector, or to wherever the last shake started.
     if (shakeDuration > 0) {
       camTransform.localPosition = originalPos + UnityEngine.Random.insideUnitSphere * shakeAmount;
       // With decreaseFactor 1.5, a 0.18 shake lasts about 0.12 seconds of real time.
@@ -580,7 +580,8 @@ public class Control_1001 : MMPlayer, ICanTakeDamage, IPlayerController {
   }
 
   public void SetShakeCamera() {
-    this.originalPos = camTransform.localPosition;
+    if (shakeDuration <= 0)
+      this.originalPos = camTransform.localPosition;
     this.shakeAmount = 0.35f;
     this.shakeDuration = 0.18f;
   }
@@ -589,7 +590,8 @@ public class Control_1001 : MMPlayer, ICanTakeDamage, IPlayerController {
   /// The preset argument is not used. Every call gives the same stronger shake.
   /// </summary>
   public void SetShakeCamera2(string _stringPreset) {
-    this.originalPos = camTransform.localPosition;
+    if (shakeDuration <= 0)
+      this.originalPos = camTransform.localPosition;
     this.shakeAmount = 0.4f;
     this.shakeDuration = 0.35f;
   }

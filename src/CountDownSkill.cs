@@ -89,8 +89,8 @@ public class CountDownSkill
         countDownTime = 0;
         idChieuNow = -1;
 
-        // A skill with no combo window never enters cooldown.
-        if (timeCountDown != 0)
+        // A skill with no combo window or no re-use cooldown never enters cooldown.
+        if (timeCountDown != 0 && timeCountDownReSkill > 0)
         {
             activeCdReSkill = true;
 

@@ -83,26 +83,26 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 	/// </summary>
 	public void SetDamgeSkillType(SkillType _skillType)
 	{
-		// Basic A hits take the talent's flat attack bonus but ignore skill levels. A_1 and A_3
-		// use rateDamge[0]; every other A hit uses rateDamge[5].
+		// Basic A hits take the talent's flat attack bonus but ignore skill levels. Each A hit uses
+		// its own rate entry, A_1 rateDamge[0] to A_6 rateDamge[5].
 		if (_skillType == SkillType.SKILL_A_1 || _skillType == SkillType.SKILL_A_3)
 		{
 			float add_Attack_A = _mmInfoTalent.GetAdd_Attack_A();
-			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[0] + add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_A_1] + add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(4f, 0f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_A_2)
 		{
 			float add_Attack_A2 = _mmInfoTalent.GetAdd_Attack_A();
-			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A2, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_A_1] + add_Attack_A2, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(3f, 0f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_A_4 || _skillType == SkillType.SKILL_A_5)
 		{
 			float add_Attack_A3 = _mmInfoTalent.GetAdd_Attack_A();
-			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A3, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_A_1] + add_Attack_A3, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(5f, 0f);
 			SetDamage(damage, force);
 		}

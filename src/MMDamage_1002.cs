@@ -77,9 +77,9 @@ public class MMDamage_1002 : MMDamage, ISetDamage {
             || _skillType == SkillType.SKILL_1002_A_5)
         {
             float _talentPercent = this._mmInfoTalent.GetAdd_Attack_A();
-            // The talent bonus is added as a flat amount after scaling by the rate; A1 to A5 all
-            // use the first rate entry.
-            damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[0] + _talentPercent, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+            // The talent bonus is added as a flat amount after scaling by the rate; A1 to A5 each
+            // use their own rate entry, 0 to 4.
+            damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_1002_A_1] + _talentPercent, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
             force = new Vector2(3, 0);
             SetDamage(damage, force);
         } else if (_skillType == SkillType.SKILL_1002_A_6)

@@ -31,9 +31,9 @@ public class MMDamage_1022_Bullet : MMDamage, ISetDamage
 
         //SKill
         SetDamgeSkillType(GameScreen.Instance._kungfuPlayer.GetComponent<MMDamage>().skillType);
-        // Replaces the skill damage computed just above with the object's plain stats; `force` and
-        // skillType from the skill call remain.
-        damage = new ItemDamage(_mmInfoCharacter.GetDamage(), _mmInfoCharacter.GetArmor(), _mmInfoCharacter.GetBreakArmor(), _mmInfoCharacter.GetBaoKich(), _mmInfoCharacter.GetKhangBaoKich());
+        // Keeps the skill damage computed just above, with the object's plain defence stats; `force`
+        // and skillType from the skill call remain.
+        damage = new ItemDamage(damage.Damage, _mmInfoCharacter.GetArmor(), _mmInfoCharacter.GetBreakArmor(), _mmInfoCharacter.GetBaoKich(), _mmInfoCharacter.GetKhangBaoKich());
 
 
     }

@@ -35,9 +35,9 @@ public class MMDamage_1022_InBody : MMDamage, ISetDamage
 
         SetDamgeSkillType(GameScreen.Instance._kungfuPlayer.GetComponent<MMDamage>().skillType);
 
-        // Replaces the skill damage computed just above with the player's plain stats; `force` and
-        // skillType from the skill call remain.
-        damage = new ItemDamage(_mmInfoCharacter.GetDamage(), _mmInfoCharacter.GetArmor(), _mmInfoCharacter.GetBreakArmor(), _mmInfoCharacter.GetBaoKich(), _mmInfoCharacter.GetKhangBaoKich());
+        // Keeps the skill damage computed just above, with the player's plain defence stats; `force`
+        // and skillType from the skill call remain.
+        damage = new ItemDamage(damage.Damage, _mmInfoCharacter.GetArmor(), _mmInfoCharacter.GetBreakArmor(), _mmInfoCharacter.GetBaoKich(), _mmInfoCharacter.GetKhangBaoKich());
 
     }
 

@@ -94,7 +94,7 @@ public class MMDamage_1023 : MMDamage, ISetDamage
 		switch (_skillType) 
 		{
 		
-		// A_1 to A_5 all share rate entry 0 and add the flat talent bonus after scaling.
+		// A_1 to A_5 each take their own rate entry, 0 to 4, and add the flat talent bonus after scaling.
 		case SkillType.SKILL_A_1:
 		
 		case SkillType.SKILL_A_2:
@@ -107,7 +107,7 @@ public class MMDamage_1023 : MMDamage, ISetDamage
 
             {
                 float add_Attack_A = _mmInfoTalent.GetAdd_Attack_A();
-                damage = new ItemDamage(damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_A.rateDamge[0]+ add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+                damage = new ItemDamage(damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_A_1]+ add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
                 force = new Vector2(3,0);
                 SetDamage(damage,force);
                 break;

@@ -135,6 +135,6 @@ public class MMInfoTalent_1023 : MMInfoTalent
 			Debug.Log("GetReduce_Cooldown_Time" + value);
 			return value;
 		}
-		return base.GetSub_Percent_Damage_Enemy();
+		return base.GetReduce_Cooldown_Time();
 	}
 }

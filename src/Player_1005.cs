@@ -343,7 +343,7 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
                 setState(14);
                 int _direct = (gameObject.transform.localScale.x > 0) ? 1 : -1;
                 velocityAddForce.x = _direct * 8;
-                velocityAddForce.y = -15f;
+                velocity.y = -15f;
                 _last_atk_state = state;
             }
         }
@@ -408,7 +408,7 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
                 }
                 else
                 {
-                    if (_last_atk_state == 13)
+                    if (_last_atk_state >= 13)
                     {
                         _last_atk_state = 7;
                     }

@@ -162,9 +162,10 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 		}
 
 		/// Neu dang danh thuong  thi khong duoc di chuyen tren mat dat.
-		if (isTouchPressA || state >= 6)
+		// Run input is dropped, but a knockback or recoil push still moves the hero.
+		if ((isTouchPressA || state >= 6) && state != 19)
 		{
-			velocity.x = 0;
+			velocity.x = velocityAddForce.x;
 		}
 
 		if (controller.collisions.below)
