@@ -155,6 +155,71 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void AutoSwitchedOffMidSkillLeavesTheHeroToThePlayerAndSwitchedOnFightsAgain()
+    {
+        foreach (var (id, clipEnd) in new[] { (1001, "Control_1001.setIdleState"), (1002, "KungfuPlayer.setIdleState"), (1023, "KungfuPlayer_1023.setIdleState") })
+        {
+            Restart(false);
+            Menu();
+            Tap("Story1Screen.TouchHeros");
+            Tap("Hero" + id + "/ItemSelectCharacter.SetSelectCharacter");
+            Tap("SelectCharacterPopup.TouchClose");
+            Tap("Story1Screen.ChoicePage_Gold"); // starts in auto
+            WaitUntil(() => SceneManager.GetActiveScene().name == "Game", 20);
+            Wait(1.2f);
+            var ai = (MonoBehaviour)Hero.GetComponent(typeof(IAI_PlayerController));
+            for (int i = 0; i < 50 && !ai.IsInvoking("AI_Player_Attack_2"); i++) { Wait(0.2f); Tap(clipEnd); } // the AI repeats a skill press
+            Tap("ButtonAutoController.TouchAuto"); // off
+            Assert.False(ai.IsInvoking(), id + " nothing left scheduled");
+            float x = Hero.transform.position.x;
+            for (int i = 0; i < 10; i++) { Wait(0.2f); Tap(clipEnd); }
+            Assert.Equal(x, Hero.transform.position.x);
+            Tap("ButtonAutoController.TouchAuto"); // on again
+            for (int i = 0; i < 10 && !ai.IsInvoking(); i++) { Wait(0.2f); Tap(clipEnd); }
+            Assert.True(ai.IsInvoking(), id + " the AI picks its next move");
+        }
+    }
+
+    [Fact]
+    public void HeroMovesShakeTheCameraBackToRestDealTheirStepsRateChainOnAndRecoil()
+    {
+        Play(1001);
+        var rig = Camera.main.transform.parent;
+        Vector3 rest = rig.localPosition;
+        Tap("Control_1001.SetShakeCamera");
+        Wait(0.05f);
+        Tap("Control_1001.SetShakeCamera2 x"); // a second shake while the first runs
+        Wait(1);
+        Assert.Equal(rest, rig.localPosition);
+
+        Replay(1002);
+        Tap("KungfuPlayer.MM_SetStartSkill SKILL_1002_A_3"); // the combo's third step
+        var d = Hero.GetComponent<MMDamage_1002>();
+        Assert.Equal(d.damage_Base.Damage * d._mmInfoCharacter.infoCharacter.attack_A.rateDamge[2] + d._mmInfoTalent.GetAdd_Attack_A(), d.damage.Damage, 3);
+
+        Replay(1005);
+        Tap("ButtonController.Touch_Jump");
+        Wait(0.3f);
+        Tap("ButtonController.TouchFirst_A"); // the jump attack
+        Tap("ButtonController.TouchRelease_A");
+        Wait(1);
+        Tap("Player_1005.setGroundContact"); // the landing clip's events
+        Tap("Player_1005.checkCurrentState");
+        Tap("buttonSkill_Q/ButtonSkillController.TouchSkill");
+        Tap("Player_1005.checkCurrentState");
+        Tap("ButtonController.TouchFirst_A"); // after a skill: a combo step
+        Tap("Player_1005.checkNormalCombo"); // A still held: the plain chain goes on from its start
+        Assert.Equal(7, Hero.GetComponent<Animator>().GetInteger("state"));
+
+        Replay(1006);
+        float x = Hero.transform.position.x;
+        Tap("buttonSkill_E/ButtonSkillController.TouchSkill");
+        Tap("Player_1006.addForceE"); // the E clip's recoil
+        Wait(0.3f);
+        Assert.True(Hero.transform.position.x < x - 0.5f, "the recoil pushes the hero back");
+    }
+
+    [Fact]
     public void DamageFollowsArmourBreakAndCrit()
     {
         Play(1001);
@@ -240,6 +305,14 @@ public class FightTests : GameTest
     }
 
     // ---- helpers ----
+    void Replay(int hero)
+    {
+        Tap("GameScreen.ShowPausePopup");
+        Tap("PausePopup.TouchBack");
+        WaitUntil(() => SceneManager.GetActiveScene().name == "Story1", 10);
+        Play(hero);
+    }
+
     void Menu()
     {
         StartToMenu();

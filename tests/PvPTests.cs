@@ -258,6 +258,20 @@ public class PvPTests : GameTest
     }
 
     [Fact]
+    public void The1023OpponentsJumpBulletsFlyTheWayItFaces()
+    {
+        StartToMenu();
+        ToFight(1023);
+        GameObject foe = GameScreen.Instance._enemyPvPPlayer;
+        WaitUntil(() => foe.transform.localScale.x < 0, 5); // it faces left, at the player, who faces right
+        Tap("KungfuPlayer_1023.setAttack_J_A3_Bullet_start"); // its third jump attack's clip event
+        var bullets = GameScreen.Instance.EffectTransform.GetComponentsInChildren<KungfuPlayer_1023_Bullet>();
+        float[] x = bullets.Select(b => b.transform.position.x).ToArray();
+        Wait(0.2f);
+        Assert.True(bullets.Length == 3 && bullets.Select((b, i) => b.transform.position.x - x[i]).All(dx => dx < 0), "the bullets fly left");
+    }
+
+    [Fact]
     public void ListsAreOrderedAndShowTheOwnRank()
     {
         StartToMenu();
