@@ -15,8 +15,7 @@ public class FightTests : GameTest
     {
         foreach (int id in Heroes)
         {
-            if (id != Heroes[0]) { Tap("GameScreen.ShowPausePopup"); Tap("PausePopup.TouchBack"); WaitUntil(() => SceneManager.GetActiveScene().name == "Story1", 10); }
-            Play(id);
+            if (id != Heroes[0]) Replay(id); else Play(id);
             Assert.Equal(id + "", Hero.GetComponent<MMInfoCharacter>().characterID);
             var hp = Hero.GetComponent<MMHPPlayer>();
             Assert.True(hp.MAXHP > 0 && hp.curHP == hp.MAXHP, id + " HP");
