@@ -50,7 +50,7 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 		{
 			// A level that was never saved counts as 1, so each skill starts with one step of its
 			// bonus.
-			int @int = PlayerPrefs.GetInt(_mmInfoCharacter.infoCharacter.id + "SkilLevel" + i, 1);
+			int skillLevel = PlayerPrefs.GetInt(_mmInfoCharacter.infoCharacter.id + "SkilLevel" + i, 1);
 			float percentMax = characterSkillUpdate.listSkill[i].percentMax;
 			float percent = characterSkillUpdate.listSkill[i].percent;
 			// The per-level rate is clamped to percentMax. The total is not clamped, so the bonus
@@ -61,7 +61,7 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 			}
 			// Percent is stored as a fraction. Example: percent 5 at level 3 gives 5 * 3 * 0.01 =
 			// 0.15, so damage is multiplied by 1.15.
-			skillUpdate_percent[i] = percent * (float)@int * 0.01f;
+			skillUpdate_percent[i] = percent * (float)skillLevel * 0.01f;
 			float dameMax = characterSkillUpdate.listSkill[i].dameMax;
 			float dame = characterSkillUpdate.listSkill[i].dame;
 			if (dame > dameMax)
@@ -69,7 +69,7 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 				dame = dameMax;
 			}
 			// A flat bonus added after the multiplier. Example: dame 10 at level 3 adds 30.
-			skillUpdate_dame[i] = dame * (float)@int;
+			skillUpdate_dame[i] = dame * (float)skillLevel;
 		}
 	}
 
@@ -94,22 +94,22 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 		}
 		else if (_skillType == SkillType.SKILL_A_2)
 		{
-			float add_Attack_A2 = _mmInfoTalent.GetAdd_Attack_A();
-			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A2, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float add_Attack_A = _mmInfoTalent.GetAdd_Attack_A();
+			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(3f, 0f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_A_4 || _skillType == SkillType.SKILL_A_5)
 		{
-			float add_Attack_A3 = _mmInfoTalent.GetAdd_Attack_A();
-			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A3, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float add_Attack_A = _mmInfoTalent.GetAdd_Attack_A();
+			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(5f, 0f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_A_6)
 		{
-			float add_Attack_A4 = _mmInfoTalent.GetAdd_Attack_A();
-			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A4, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float add_Attack_A = _mmInfoTalent.GetAdd_Attack_A();
+			damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + add_Attack_A, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(6f, 6f);
 			SetDamage(damage, force);
 		}
@@ -117,29 +117,29 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 		{
 			// Every Q stage uses the level-0 bonus; only the rateDamge index changes from stage to
 			// stage.
-			float num = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_Q.rateDamge[0] * (1f + skillUpdate_percent[0]) + skillUpdate_dame[0];
-			damage = new ItemDamage(num, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameQ1 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_Q.rateDamge[0] * (1f + skillUpdate_percent[0]) + skillUpdate_dame[0];
+			damage = new ItemDamage(dameQ1, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(3f, 0f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_Q_2)
 		{
-			float num2 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_Q.rateDamge[1] * (1f + skillUpdate_percent[0]) + skillUpdate_dame[0];
-			damage = new ItemDamage(num2, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameQ2 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_Q.rateDamge[1] * (1f + skillUpdate_percent[0]) + skillUpdate_dame[0];
+			damage = new ItemDamage(dameQ2, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(0f, 0f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_Q_3)
 		{
-			float num3 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_Q.rateDamge[2] * (1f + skillUpdate_percent[0]) + skillUpdate_dame[0];
-			damage = new ItemDamage(num3, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameQ3 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_Q.rateDamge[2] * (1f + skillUpdate_percent[0]) + skillUpdate_dame[0];
+			damage = new ItemDamage(dameQ3, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(6f, 3f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_E_1 || _skillType == SkillType.SKILL_E_2 || _skillType == SkillType.SKILL_E_3 || _skillType == SkillType.SKILL_E_4)
 		{
-			float num4 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_E.rateDamge[0] * (1f + skillUpdate_percent[2]) + skillUpdate_dame[2];
-			damage = new ItemDamage(num4, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameE = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_E.rateDamge[0] * (1f + skillUpdate_percent[2]) + skillUpdate_dame[2];
+			damage = new ItemDamage(dameE, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			// A negative x in force marks knockback that runs the opposite way from the forward
 			// hits.
 			force = new Vector2(-4f, 1f);
@@ -147,22 +147,22 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 		}
 		else if (_skillType == SkillType.SKILL_E_5)
 		{
-			float num5 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_E.rateDamge[1] * (1f + skillUpdate_percent[2]) + skillUpdate_dame[2];
-			damage = new ItemDamage(num5, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameE5 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_E.rateDamge[1] * (1f + skillUpdate_percent[2]) + skillUpdate_dame[2];
+			damage = new ItemDamage(dameE5, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(-5f, 6f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_W_1)
 		{
-			float num6 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_W.rateDamge[0] * (1f + skillUpdate_percent[1]) + skillUpdate_dame[1];
-			damage = new ItemDamage(num6, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameW1 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_W.rateDamge[0] * (1f + skillUpdate_percent[1]) + skillUpdate_dame[1];
+			damage = new ItemDamage(dameW1, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(0f, 6f);
 			SetDamage(damage, force);
 		}
 		else if (_skillType == SkillType.SKILL_W_2)
 		{
-			float num7 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_W.rateDamge[1] * (1f + skillUpdate_percent[1]) + skillUpdate_dame[1];
-			damage = new ItemDamage(num7, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameW2 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_W.rateDamge[1] * (1f + skillUpdate_percent[1]) + skillUpdate_dame[1];
+			damage = new ItemDamage(dameW2, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(2f, 6f);
 			SetDamage(damage, force);
 		}
@@ -176,8 +176,8 @@ public class MMDamage_1001 : MMDamage, ISetDamage
 		}
 		else if (_skillType == SkillType.SKILL_R)
 		{
-			float num8 = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_R.rateDamge[0] * (1f + skillUpdate_percent[3]) + skillUpdate_dame[3];
-			damage = new ItemDamage(num8, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+			float dameR = damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_R.rateDamge[0] * (1f + skillUpdate_percent[3]) + skillUpdate_dame[3];
+			damage = new ItemDamage(dameR, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
 			force = new Vector2(-4f, 9f);
 			// R is the only skill that passes its skill type into SetDamage.
 			SetDamage(damage, force, _skillType);
