@@ -113,47 +113,47 @@ public class Damage_1006 : MMDamage ,ISetDamage
 		case SkillType.SKILL_Q:
 			// Skill damage is base times the skill rate, scaled by the upgrade percent, plus the
 			// flat upgrade; e.g. 100 * 1.5 * 1.3 + 15 = 210.
-			float dame1 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_Q.rateDamge[0]*(1+skillUpdate_percent[0])+skillUpdate_dame[0];
-			damage = new ItemDamage (dame1, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameQ = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_Q.rateDamge[0]*(1+skillUpdate_percent[0])+skillUpdate_dame[0];
+			damage = new ItemDamage (dameQ, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(3, 0);
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_W_1:
-			float dame2 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[0]*(1+skillUpdate_percent[1])+skillUpdate_dame[1];
-			damage = new ItemDamage (dame2, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameW1 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[0]*(1+skillUpdate_percent[1])+skillUpdate_dame[1];
+			damage = new ItemDamage (dameW1, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(3, 0);
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_W_2:
 			// W_2 and W_3 share the W upgrade slot.
-			float dame3 =damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[1]*(1+skillUpdate_percent[1])+skillUpdate_dame[1] ;
-			damage = new ItemDamage (dame3, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameW2 =damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[1]*(1+skillUpdate_percent[1])+skillUpdate_dame[1] ;
+			damage = new ItemDamage (dameW2, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(3, 0);
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_W_3:
-			float dame4 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[2]*(1+skillUpdate_percent[1])+skillUpdate_dame[1];
-			damage = new ItemDamage (dame4, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameW3 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_W.rateDamge[2]*(1+skillUpdate_percent[1])+skillUpdate_dame[1];
+			damage = new ItemDamage (dameW3, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(3, 6);
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_E:
-			float dame5 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_E.rateDamge[0]*(1+skillUpdate_percent[2])+skillUpdate_dame[2];
-			damage = new ItemDamage (dame5, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameE = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_E.rateDamge[0]*(1+skillUpdate_percent[2])+skillUpdate_dame[2];
+			damage = new ItemDamage (dameE, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             // The negative x pulls the target instead of pushing it.
             force = new Vector2(-9, 0);
 			SetDamage (damage, force);
 			break;
 		case SkillType.SKILL_R_1:
-			float dame6 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_R.rateDamge[0]*(1+skillUpdate_percent[3])+skillUpdate_dame[3];
-			damage = new ItemDamage (dame6, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameR1 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_R.rateDamge[0]*(1+skillUpdate_percent[3])+skillUpdate_dame[3];
+			damage = new ItemDamage (dameR1, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(4, 9);
 			// Only the R skills pass the skill type on to SetDamage.
 			SetDamage (damage, force,_skillType);
 			break;
 		case SkillType.SKILL_R_2:
-			float dame7 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_R.rateDamge[1]*(1+skillUpdate_percent[3])+skillUpdate_dame[3];
-			damage = new ItemDamage (dame7, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
+			float dameR2 = damage_Base.Damage*_mmInfoCharacter.infoCharacter.attack_R.rateDamge[1]*(1+skillUpdate_percent[3])+skillUpdate_dame[3];
+			damage = new ItemDamage (dameR2, damage_Base.Armor, damage_Base.BreakArmor,damage_Base.BaoKich,damage_Base.KhangBaoKich);
             force = new Vector2(4, 6);
 			SetDamage (damage, force,_skillType);
 			break;	
