@@ -41,7 +41,7 @@ public class MMTakeDamage : MonoBehaviour
             ///bumpbump
             ICanTakeDamage iCanTakeDamagePlayer = (ICanTakeDamage)GetComponent(typeof(ICanTakeDamage));
             MMDamage mmDamage = collision.GetComponent<MMAttackDamage>().mmDamage;
-            MMInfoCharacter mMOtherInforCharacter = (MMInfoCharacter)collision.GetComponent<MMAttackDamage>().mmInfoCharacter;
+            MMInfoCharacter mMOtherInforCharacter = collision.GetComponent<MMAttackDamage>().mmInfoCharacter;
             iCanTakeDamagePlayer.TakeDamge(mmDamage.damage, mmDamage.force, mmDamage.skillType, mMOtherInforCharacter);
             // The PVP enemy point is added on every hit, as in the collision handler below.
             GameScreen.Instance.PVP_Add_Point_R_Enemy();
@@ -50,7 +50,7 @@ public class MMTakeDamage : MonoBehaviour
         {  ///bumpbump
             ICanTakeDamage iCanTakeDamageObstruct = (ICanTakeDamage)GetComponent(typeof(ICanTakeDamage));
             MMDamage mmDamage = collision.GetComponent<MMAttackDamage>().mmDamage;
-            MMInfoCharacter mMOtherInforCharacter = (MMInfoCharacter)collision.GetComponent<MMAttackDamage>().mmInfoCharacter;
+            MMInfoCharacter mMOtherInforCharacter = collision.GetComponent<MMAttackDamage>().mmInfoCharacter;
             iCanTakeDamageObstruct.TakeDamge(mmDamage.damage, mmDamage.force, mmDamage.skillType, mMOtherInforCharacter);
 
             HitsEffect.Instance.AddComboHits();
@@ -75,7 +75,7 @@ public class MMTakeDamage : MonoBehaviour
             ///bumpbump
             ICanTakeDamage iCanTakeDamagePlayer = (ICanTakeDamage)GetComponent(typeof(ICanTakeDamage));
             MMDamage mmDamage = collision.gameObject.GetComponent<MMAttackDamage>().mmDamage;
-            MMInfoCharacter mMOtherInforCharacter =(MMInfoCharacter) collision.gameObject.GetComponent<MMAttackDamage>().mmInfoCharacter;
+            MMInfoCharacter mMOtherInforCharacter = collision.gameObject.GetComponent<MMAttackDamage>().mmInfoCharacter;
             iCanTakeDamagePlayer.TakeDamge(mmDamage.damage, mmDamage.force, mmDamage.skillType, mMOtherInforCharacter);
             GameScreen.Instance.PVP_Add_Point_R_Enemy();
         }
@@ -83,7 +83,7 @@ public class MMTakeDamage : MonoBehaviour
         {  ///bumpbump
             ICanTakeDamage iCanTakeDamageObstruct = (ICanTakeDamage)GetComponent(typeof(ICanTakeDamage));
             MMDamage mmDamage = collision.gameObject.GetComponent<MMAttackDamage>().mmDamage;
-            MMInfoCharacter mMOtherInforCharacter = (MMInfoCharacter)collision.gameObject.GetComponent<MMAttackDamage>().mmInfoCharacter;
+            MMInfoCharacter mMOtherInforCharacter = collision.gameObject.GetComponent<MMAttackDamage>().mmInfoCharacter;
             iCanTakeDamageObstruct.TakeDamge(mmDamage.damage, mmDamage.force, mmDamage.skillType, mMOtherInforCharacter);
             HitsEffect.Instance.AddComboHits();
         }
