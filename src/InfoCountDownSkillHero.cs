@@ -9,12 +9,11 @@ public class InfoCountDownSkillHero
     public CountDownSkill[] arrCountDownSkill;
 
 
-    public static InfoCountDownSkillHero CreateFromJSON(string jsonString)
+    public static InfoCountDownSkillHero CreateFromJSON(string resourcePath)
     {
-        // Reads a JSON TextAsset from Resources; a missing asset leaves text1 null.
-        TextAsset text1 = Resources.Load(jsonString) as TextAsset;
-        string sResult1 = text1.text;
-        return JsonUtility.FromJson<InfoCountDownSkillHero>(sResult1);
+        // Reads a JSON TextAsset from Resources; a missing asset leaves textAsset null.
+        TextAsset textAsset = Resources.Load(resourcePath) as TextAsset;
+        return JsonUtility.FromJson<InfoCountDownSkillHero>(textAsset.text);
     }
 
     public static InfoCountDownSkillHero CreateFromJSON(InfoCharacter infoCharacter)
@@ -30,13 +29,13 @@ public class InfoCountDownSkillHero
             int lvSkill = PlayerPrefs.GetInt(infoCharacter.id + "SkilLevel" + i, 1);
             // The reduction is cooldown × level, capped at cooldownMax: 0.5 × 3 = 1.5, but with a
             // cap of 1 it becomes 1.
-            float rs = characterSkillUpdate.listSkill[i].cooldown * lvSkill;
+            float reduction = characterSkillUpdate.listSkill[i].cooldown * lvSkill;
             float max = characterSkillUpdate.listSkill[i].cooldownMax;
-            if (rs > max)
+            if (reduction > max)
             {
-                rs = max;
+                reduction = max;
             }
-            countDown[i] = rs;
+            countDown[i] = reduction;
         }
 
         CountDownSkill[] arrCountDownSkill = new CountDownSkill[5];
