@@ -28,11 +28,11 @@ public class MMDamage_1022 : MMDamage,ISetDamage {
         Debug.Log("damage_Base.Armor" + damage_Base.Armor);
         if (_mmInfoCharacter.isPlayer)
         {
-            float arr_add_armor = _mmInfoTalent.GetAdd_Armor();
-            damage_Base.Armor += arr_add_armor;
+            float add_armor = _mmInfoTalent.GetAdd_Armor();
+            damage_Base.Armor += add_armor;
 
-            float arr_add_break_armor = _mmInfoTalent.GetAdd_Break_Armor();
-            damage_Base.BreakArmor += arr_add_break_armor;
+            float add_break_armor = _mmInfoTalent.GetAdd_Break_Armor();
+            damage_Base.BreakArmor += add_break_armor;
         }
 
 
