@@ -2,19 +2,19 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Stat bonuses for hero 1022. Slots 0 to 7 share the constant names of hero 1002, but they index
-/// this hero's data. Slot 8 holds the talent for GetAdd_Phan_Tram_Damage.
+/// Stat bonuses for hero 1022. Each constant indexes both currentLevel and listTalent of this
+/// hero's data. Slot 8 holds the talent for GetAdd_Phan_Tram_Damage.
 /// </summary>
 public class MMInfoTalent_1022 : MMInfoTalent
 {
-	public const int TALENT_1002_ADD_ATTACK_A = 0;
-	public const int TALENT_1002_ADD_HP = 1;
-	public const int TALENT_1002_ADD_ARMOR = 2;
-	public const int TALENT_1002_HEAL_HP_5S = 3;
-	public const int TALENT_1002_ADD_BREAK_ARMOR = 4;
-	public const int TALENT_1002_ADD_POINT_R = 5;
-	public const int TALENT_1002_ADD_PERCENT_HP = 6;
-	public const int TALENT_1002_SUB_PERCENT_DAMAGE_BOSS = 7;
+	public const int TALENT_1022_ADD_ATTACK_A = 0;
+	public const int TALENT_1022_ADD_HP = 1;
+	public const int TALENT_1022_ADD_ARMOR = 2;
+	public const int TALENT_1022_HEAL_HP_5S = 3;
+	public const int TALENT_1022_ADD_BREAK_ARMOR = 4;
+	public const int TALENT_1022_ADD_POINT_R = 5;
+	public const int TALENT_1022_ADD_PERCENT_HP = 6;
+	public const int TALENT_1022_SUB_PERCENT_DAMAGE_BOSS = 7;
 	public const int TALENT_1022_PHAN_TRAM_DAMAGE = 8;
 
 	private void Awake()
@@ -41,10 +41,10 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetAdd_Attack_A()
 	{
-		if (currentLevel[TALENT_1002_ADD_ATTACK_A] != -1)
+		if (currentLevel[TALENT_1022_ADD_ATTACK_A] != -1)
 		{
 			// The stored level is 1-based and indexes value, so level 3 reads value[2].
-			float value = this.characterTalent.listTalent[TALENT_1002_ADD_ATTACK_A].value[this.currentLevel[TALENT_1002_ADD_ATTACK_A] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_ADD_ATTACK_A].value[this.currentLevel[TALENT_1022_ADD_ATTACK_A] - 1];
 			Debug.Log("add_attack_A" + value);
 			return value;
 		}
@@ -54,9 +54,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetAdd_HP()
 	{
-		if (currentLevel[TALENT_1002_ADD_HP] != -1)
+		if (currentLevel[TALENT_1022_ADD_HP] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_ADD_HP].value[this.currentLevel[TALENT_1002_ADD_HP] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_ADD_HP].value[this.currentLevel[TALENT_1022_ADD_HP] - 1];
 			Debug.Log("add_HP" + value);
 			return value;
 		}
@@ -65,9 +65,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetAdd_Armor()
 	{
-		if (currentLevel[TALENT_1002_ADD_ARMOR] != -1)
+		if (currentLevel[TALENT_1022_ADD_ARMOR] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_ADD_ARMOR].value[this.currentLevel[TALENT_1002_ADD_ARMOR] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_ADD_ARMOR].value[this.currentLevel[TALENT_1022_ADD_ARMOR] - 1];
 			Debug.Log("add_Armor" + value);
 			return value;
 		}
@@ -76,9 +76,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetHeal_HP_5S()
 	{
-		if (currentLevel[TALENT_1002_HEAL_HP_5S] != -1)
+		if (currentLevel[TALENT_1022_HEAL_HP_5S] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_HEAL_HP_5S].value[this.currentLevel[TALENT_1002_HEAL_HP_5S] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_HEAL_HP_5S].value[this.currentLevel[TALENT_1022_HEAL_HP_5S] - 1];
 			Debug.Log("heal_hp_5s" + value);
 			return value;
 		}
@@ -87,9 +87,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetAdd_Break_Armor()
 	{
-		if (currentLevel[TALENT_1002_ADD_BREAK_ARMOR] != -1)
+		if (currentLevel[TALENT_1022_ADD_BREAK_ARMOR] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_ADD_BREAK_ARMOR].value[this.currentLevel[TALENT_1002_ADD_BREAK_ARMOR] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_ADD_BREAK_ARMOR].value[this.currentLevel[TALENT_1022_ADD_BREAK_ARMOR] - 1];
 			Debug.Log("add_break_armor" + value);
 			return value;
 		}
@@ -98,9 +98,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetAdd_Point_R()
 	{
-		if (currentLevel[TALENT_1002_ADD_POINT_R] != -1)
+		if (currentLevel[TALENT_1022_ADD_POINT_R] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_ADD_POINT_R].value[this.currentLevel[TALENT_1002_ADD_POINT_R] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_ADD_POINT_R].value[this.currentLevel[TALENT_1022_ADD_POINT_R] - 1];
 			Debug.Log("point_R" + value);
 			return value;
 		}
@@ -109,9 +109,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetAdd_Percent_HP()
 	{
-		if (currentLevel[TALENT_1002_ADD_PERCENT_HP] != -1)
+		if (currentLevel[TALENT_1022_ADD_PERCENT_HP] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_ADD_PERCENT_HP].value[this.currentLevel[TALENT_1002_ADD_PERCENT_HP] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_ADD_PERCENT_HP].value[this.currentLevel[TALENT_1022_ADD_PERCENT_HP] - 1];
 			Debug.Log("add_Percent_HP" + value);
 			return value;
 		}
@@ -120,9 +120,9 @@ public class MMInfoTalent_1022 : MMInfoTalent
 
 	public override float GetSub_Percent_Damage_Boss()
 	{
-		if (currentLevel[TALENT_1002_SUB_PERCENT_DAMAGE_BOSS] != -1)
+		if (currentLevel[TALENT_1022_SUB_PERCENT_DAMAGE_BOSS] != -1)
 		{
-			float value = this.characterTalent.listTalent[TALENT_1002_SUB_PERCENT_DAMAGE_BOSS].value[this.currentLevel[TALENT_1002_SUB_PERCENT_DAMAGE_BOSS] - 1];
+			float value = this.characterTalent.listTalent[TALENT_1022_SUB_PERCENT_DAMAGE_BOSS].value[this.currentLevel[TALENT_1022_SUB_PERCENT_DAMAGE_BOSS] - 1];
 			Debug.Log("sub_Percent_Damage_Boss" + value);
 			return value;
 		}
