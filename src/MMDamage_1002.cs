@@ -76,16 +76,16 @@ public class MMDamage_1002 : MMDamage, ISetDamage {
             || _skillType == SkillType.SKILL_1002_A_4
             || _skillType == SkillType.SKILL_1002_A_5)
         {
-            float _talentPercent = this._mmInfoTalent.GetAdd_Attack_A();
+            float _talentAddAttack = this._mmInfoTalent.GetAdd_Attack_A();
             // The talent bonus is added as a flat amount after scaling by the rate; A1 to A5 each
             // use their own rate entry, 0 to 4.
-            damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_1002_A_1] + _talentPercent, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+            damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[_skillType - SkillType.SKILL_1002_A_1] + _talentAddAttack, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
             force = new Vector2(3, 0);
             SetDamage(damage, force);
         } else if (_skillType == SkillType.SKILL_1002_A_6)
         {
-            float _talentPercent = this._mmInfoTalent.GetAdd_Attack_A();
-            damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + _talentPercent, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
+            float _talentAddAttack = this._mmInfoTalent.GetAdd_Attack_A();
+            damage = new ItemDamage(damage_Base.Damage * _mmInfoCharacter.infoCharacter.attack_A.rateDamge[5] + _talentAddAttack, damage_Base.Armor, damage_Base.BreakArmor, damage_Base.BaoKich, damage_Base.KhangBaoKich);
             force = new Vector2(3, 9);
             SetDamage(damage, force);
         } else if (_skillType == SkillType.SKILL_1002_Q_1) {
