@@ -192,12 +192,12 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
 
         if (GameScreen.Instance.isShowEffect_Effup_Enemy)
         {
-            Effup_Effup _subHpEffect =
+            Effup_Effup _effup =
                 (Effup_Effup) Instantiate(Resources.Load("Effup_effup", typeof(Effup_Effup)), Vector3.zero,
                     Quaternion.identity);
-            _subHpEffect.InitEffup();
-            _subHpEffect.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            _subHpEffect.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,
+            _effup.InitEffup();
+            _effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            _effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,
                 gameObject.transform.localPosition.y, 0);
 
         }
@@ -209,12 +209,12 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
             
 
         mmHpPlayer.SubHP(_infoDamage.damage);
-        int _host = mmInfoCharacter.infoCharacter.addPoint_attack;
+        int _addPoint = mmInfoCharacter.infoCharacter.addPoint_attack;
         if (mmHpPlayer.GetHP() <= 0 && mmHpPlayer.isDie == false)
         {
             mmHpPlayer.isDie = true;
 
-            _host = mmInfoCharacter.infoCharacter.addPoint_die;
+            _addPoint = mmInfoCharacter.infoCharacter.addPoint_die;
 
             // A killing blow still applies knockback, though the object is destroyed at the end of
             // the frame.
@@ -234,17 +234,17 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
 
             GameObject _CharacterExplosion = Config.GetEnemy_AssetBundle(_explosionName);
             MMPlayerExplosion _mmPlayerExplosion = _CharacterExplosion.GetComponent<MMPlayerExplosion>();
-            MMPlayerExplosion player = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity);
-            player.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            player.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
+            MMPlayerExplosion _explosion = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity);
+            _explosion.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            _explosion.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
                 gameObject.transform.position.y, 0);
-            player.SetInit();
+            _explosion.SetInit();
 
-            Effect_Die _subHpEffect =
+            Effect_Die _effectDie =
                 (Effect_Die) Instantiate(Resources.Load("Effect/Effect_Die", typeof(Effect_Die)), Vector3.zero,
                     Quaternion.identity);
-            _subHpEffect.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            _subHpEffect.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
+            _effectDie.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            _effectDie.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
                 gameObject.transform.position.y, -5);
 
             GameScreen.Instance.SetEnemyDie();
@@ -261,11 +261,11 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
                 // For SKILL_1002_E_1, the pull is proportional to the distance and points toward
                 // the player. At 2 units the force is 2*3720+4768 = 12208. The constant is added
                 // whenever the distance is non-zero.
-                float _point = Mathf.Abs(GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x);
+                float _distanceX = Mathf.Abs(GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x);
                 gameObject.GetComponent<Rigidbody2D>()
                     .AddForce(new Vector2(
-                                  (_point * 3720 +
-                                  (_point > 0 ? 4768 : -4768))
+                                  (_distanceX * 3720 +
+                                  (_distanceX > 0 ? 4768 : -4768))
                                   * (GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x > 0
                                       ? 1
                                       : -1), 0));
@@ -293,7 +293,7 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
             }
         }
 
-        ButtonController.Instance.AddPoint_R(_host);
+        ButtonController.Instance.AddPoint_R(_addPoint);
     }
 
     public void _resetMovingBoy()
