@@ -119,44 +119,44 @@ public class Enemy_2005 : MonoBehaviour, ICanTakeDamage
 
         if (GameScreen.Instance.isShowEffect_Effup_Enemy)
         {
-            Effup_Effup _subHpEffect =
+            Effup_Effup _effup =
                 (Effup_Effup) Instantiate(Resources.Load("Effup_effup", typeof(Effup_Effup)), Vector3.zero,
                     Quaternion.identity);
-            _subHpEffect.InitEffup();
-            _subHpEffect.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            _subHpEffect.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,
+            _effup.InitEffup();
+            _effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            _effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x,
                 gameObject.transform.localPosition.y, 0);
         }
 
         mmHpPlayer.SubHP(_infoDamage.damage);
         // Points for a normal hit. This is replaced by the kill value when this hit brings HP to
         // zero.
-        int _host = mmInfoCharacter.infoCharacter.addPoint_attack;
+        int _addPoint = mmInfoCharacter.infoCharacter.addPoint_attack;
         // The isDie flag makes sure death rewards are granted only once, even if more hits arrive
         // in the same frame.
         if (mmHpPlayer.GetHP() <= 0 && mmHpPlayer.isDie == false)
         {
             mmHpPlayer.isDie = true;
 
-            _host = mmInfoCharacter.infoCharacter.addPoint_die;
+            _addPoint = mmInfoCharacter.infoCharacter.addPoint_die;
 
             // Destroy only takes effect at the end of the frame, so gameObject.transform is still
             // valid for positioning the effects below.
             Destroy(gameObject);
             GameObject _CharacterExplosion = Config.GetEnemy_AssetBundle("Enemy_2005_Explosion");
             MMPlayerExplosion _mmPlayerExplosion = _CharacterExplosion.GetComponent<MMPlayerExplosion>();
-            MMPlayerExplosion player = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity);
-            player.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            MMPlayerExplosion _explosion = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity);
+            _explosion.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             // The world position is assigned as a local position under EffectTransform, so the two
             // only match if that parent sits at the origin.
-            player.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
+            _explosion.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
                 gameObject.transform.position.y, 0);
-            player.SetInit();
-            Effect_Die _subHpEffect =
+            _explosion.SetInit();
+            Effect_Die _effectDie =
                 (Effect_Die) Instantiate(Resources.Load("Effect/Effect_Die", typeof(Effect_Die)), Vector3.zero,
                     Quaternion.identity);
-            _subHpEffect.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            _subHpEffect.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
+            _effectDie.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            _effectDie.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,
                 gameObject.transform.position.y, -5);
             
 
@@ -168,7 +168,7 @@ public class Enemy_2005 : MonoBehaviour, ICanTakeDamage
         }
 
         // Runs for every hit, including the killing one, using the attack or kill value.
-        ButtonController.Instance.AddPoint_R(_host);
+        ButtonController.Instance.AddPoint_R(_addPoint);
     }
 
     private void AI()
@@ -221,13 +221,13 @@ public class Enemy_2005 : MonoBehaviour, ICanTakeDamage
         }
     }
 
-    public void Move(Vector3 vector, float speed)
+    public void Move(Vector3 direction, float speed)
     {
         if (!lockPosX)
         {
             // The animation state still switches while the position is locked; only the velocity
             // is skipped.
-            rigidbody2D.velocity = vector * speed;
+            rigidbody2D.velocity = direction * speed;
         }
 
 
