@@ -85,19 +85,19 @@ public class Enemy_2012 : MonoBehaviour, ICanTakeDamage {
 	/// </summary>
 	void LateUpdate(){
 		float _velY = GetComponent<Rigidbody2D>().velocity.y;
-		Vector3 _dis = Vector3.zero;
+		Vector3 _step = Vector3.zero;
 		if(gameObject.transform.localScale.x > 0){
 			// Per-frame change of the animated offset, mirrored on x when facing left, e.g. prev
 			// 0.2 and now 0.5 while facing left gives a step of -0.3.
-			_dis = new Vector3(moveBodyObject.x-prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
+			_step = new Vector3(moveBodyObject.x-prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
 		} else {
-			_dis = new Vector3(-moveBodyObject.x+prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
+			_step = new Vector3(-moveBodyObject.x+prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
 		}
 		// Once ground contact is cleared the body moves by the animated step only, and physics
 		// velocity is zeroed so it does not add to it.
 		if(isGroundContact == false){
 			if(isAnimMove){
-				transform.position += _dis;
+				transform.position += _step;
 				GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 			} else {
 				// Skips the body-part update below while airborne without animated movement.
@@ -191,9 +191,9 @@ public class Enemy_2012 : MonoBehaviour, ICanTakeDamage {
 			} else {
 				_assetStr = "Enemy_2012_Explosion";
 			}
-			GameObject _obj = Config.GetEnemy_AssetBundle(_assetStr);
-			MMPlayerExplosion _mmPlayerExplosion = _obj.GetComponent<MMPlayerExplosion>();
-			MMPlayerExplosion _explosion = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity)as MMPlayerExplosion;
+			GameObject _explosionPrefab = Config.GetEnemy_AssetBundle(_assetStr);
+			MMPlayerExplosion _mmPlayerExplosion = _explosionPrefab.GetComponent<MMPlayerExplosion>();
+			MMPlayerExplosion _explosion = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity);
 			_explosion.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			_explosion.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,0);
 			_explosion.SetInit();
@@ -210,10 +210,10 @@ public class Enemy_2012 : MonoBehaviour, ICanTakeDamage {
 			Destroy(gameObject);
 		} else{
 			if(_skillType == SkillType.SKILL_1002_E_1){
-				float _exDif = Mathf.Abs(GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x);
+				float _distanceX = Mathf.Abs(GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x);
 				// Force grows with horizontal distance to the player plus a base of 4768, always
 				// pointing towards the player; e.g. 2 units gives 2 * 3720 + 4768 = 12208.
-				GetComponent<Rigidbody2D>().AddForce(new Vector2(((((_exDif * 3720f) + ((_exDif > 0) ? 4768f : (-4768f)))) * ((GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x > 0) ? 1f : -1f)),0f));
+				GetComponent<Rigidbody2D>().AddForce(new Vector2(((((_distanceX * 3720f) + ((_distanceX > 0) ? 4768f : (-4768f)))) * ((GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x > 0) ? 1f : -1f)),0f));
 			} else {
 				GetComponent<Rigidbody2D>().AddForce(_force * 1300);
 			}
@@ -379,7 +379,7 @@ public class Enemy_2012 : MonoBehaviour, ICanTakeDamage {
 	/// is set to 450.
 	/// </summary>
 	public void shoot_SKill1(){
-		GameObject _bullet = Instantiate(bullet1) as GameObject;
+		GameObject _bullet = Instantiate(bullet1);
 		_bullet.transform.position = new Vector3(bulletContain.transform.position.x,bulletContain.transform.position.y,450);
 		_bullet.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(gameObject.transform.localScale.x <= 0 ? -1000 : 1000, UnityEngine.Random.Range(-200f,200f)));
 	}

@@ -73,18 +73,18 @@ public class Enemy_2013 : MonoBehaviour, ICanTakeDamage {
 
 	void LateUpdate(){
 		float _velY = GetComponent<Rigidbody2D>().velocity.y;
-		Vector3 _dis = Vector3.zero;
+		Vector3 _step = Vector3.zero;
 		if(gameObject.transform.localScale.x > 0){
 			// Per-frame change of the animated offset, mirrored on x when facing left.
-			_dis = new Vector3(moveBodyObject.x-prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
+			_step = new Vector3(moveBodyObject.x-prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
 		} else {
-			_dis = new Vector3(-moveBodyObject.x+prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
+			_step = new Vector3(-moveBodyObject.x+prevMoveBoyObject.x,moveBodyObject.y - prevMoveBoyObject.y,0);
 		}
 		// Once ground contact is cleared the body moves by the animated step only, and physics
 		// velocity is zeroed.
 		if(isGroundContact == false){
 			if(isAnimMove){
-				transform.position += _dis;
+				transform.position += _step;
 				GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 			} else {
 				return;
@@ -174,9 +174,9 @@ public class Enemy_2013 : MonoBehaviour, ICanTakeDamage {
 			} else {
 				_assetStr = "Enemy_2013_Explosion";
 			}
-			GameObject _obj = Config.GetEnemy_AssetBundle(_assetStr);
-			MMPlayerExplosion _mmPlayerExplosion = _obj.GetComponent<MMPlayerExplosion>();
-			MMPlayerExplosion _explosion = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity)as MMPlayerExplosion;
+			GameObject _explosionPrefab = Config.GetEnemy_AssetBundle(_assetStr);
+			MMPlayerExplosion _mmPlayerExplosion = _explosionPrefab.GetComponent<MMPlayerExplosion>();
+			MMPlayerExplosion _explosion = Instantiate(_mmPlayerExplosion, gameObject.transform.position, Quaternion.identity);
 			_explosion.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
 			_explosion.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,0);
 			_explosion.SetInit();
@@ -192,10 +192,10 @@ public class Enemy_2013 : MonoBehaviour, ICanTakeDamage {
 			Destroy(gameObject);
 		} else{
 			if(_skillType == SkillType.SKILL_1002_E_1){
-				float _exDif = Mathf.Abs(GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x);
+				float _distanceX = Mathf.Abs(GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x);
 				// Force grows with distance plus a base of 4768, pointing towards the player; e.g.
 				// 1 unit gives 3720 + 4768 = 8488.
-				GetComponent<Rigidbody2D>().AddForce(new Vector2(((((_exDif * 3720f) + ((_exDif > 0) ? 4768f : (-4768f)))) * ((GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x > 0) ? 1f : -1f)),0f));
+				GetComponent<Rigidbody2D>().AddForce(new Vector2(((((_distanceX * 3720f) + ((_distanceX > 0) ? 4768f : (-4768f)))) * ((GameScreen.Instance._kungfuPlayer.transform.position.x - transform.position.x > 0) ? 1f : -1f)),0f));
 			} else {
 				GetComponent<Rigidbody2D>().AddForce(_force * 1300);
 			}
