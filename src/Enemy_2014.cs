@@ -67,14 +67,14 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 
 	void LateUpdate() {
 		// Keeps the physics vertical velocity so horizontal overrides below do not cancel gravity.
-		float gravity = this.gameObject.GetComponent<Rigidbody2D>().velocity.y;
-		Vector3 temp = Vector3.zero;
+		float velocityY = this.gameObject.GetComponent<Rigidbody2D>().velocity.y;
+		Vector3 step = Vector3.zero;
 		// Root-motion delta from the animated body offset; x is mirrored when the sprite faces
 		// left so the motion follows facing.
 		if (this.gameObject.transform.localScale.x > 0) {
-			temp = new Vector3 (moveBodyObject.x - prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
+			step = new Vector3 (moveBodyObject.x - prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
 		} else {
-			temp = new Vector3 (- moveBodyObject.x + prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
+			step = new Vector3 (- moveBodyObject.x + prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
 		}
 			
 		// In state 1 this faces away from the side the player is on compared with AI and
@@ -91,10 +91,10 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 				}
 				this.gameObject.transform.localScale = currentScale;
 			}
-			this.gameObject.GetComponent<Rigidbody2D>().velocity =  new Vector2(this.gameObject.transform.localScale.x * animMoveSpeed, gravity);
+			this.gameObject.GetComponent<Rigidbody2D>().velocity =  new Vector2(this.gameObject.transform.localScale.x * animMoveSpeed, velocityY);
 		}
 		else if (state == 3 || state == 4) {
-			this.gameObject.transform.position += temp;
+			this.gameObject.transform.position += step;
 		}
 
 
@@ -122,19 +122,19 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 		posSubHP.x = gameObject.transform.localPosition.x + Random.Range(-sizeCollider.x/4, sizeCollider.x/4);
 		posSubHP.y = gameObject.transform.localPosition.y + sizeCollider.y/2 + Random.Range(-sizeCollider.y/2, sizeCollider.y/2);
 		if (infoDamge.isBaoKich) {
-			SubHPEffect	 effectHP = (SubHPEffect)Instantiate((Object) Resources.Load ("Effect/SubHPEffect_BaoKich", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
+			SubHPEffect	 effectHP = (SubHPEffect)Instantiate(Resources.Load ("Effect/SubHPEffect_BaoKich", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
 			effectHP.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectHP.gameObject.transform.localPosition 	= posSubHP;
 			effectHP.InitSubHP (infoDamge.damage);
 		} else {
-			SubHPEffect	effectHP = (SubHPEffect)Instantiate((Object) Resources.Load ("Effect/SubHPEffect", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
+			SubHPEffect	effectHP = (SubHPEffect)Instantiate(Resources.Load ("Effect/SubHPEffect", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
 			effectHP.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectHP.gameObject.transform.localPosition 	= posSubHP;
 			effectHP.InitSubHP (infoDamge.damage);
 		}
 
 		if (GameScreen.Instance.isShowEffect_Effup_Enemy) {
-			Effup_Effup effectUp = (Effup_Effup)Instantiate((Object) Resources.Load ("Effup_effup", typeof (Effup_Effup)) , Vector3.zero, Quaternion.identity);
+			Effup_Effup effectUp = (Effup_Effup)Instantiate(Resources.Load ("Effup_effup", typeof (Effup_Effup)) , Vector3.zero, Quaternion.identity);
 			effectUp.InitEffup ();
 			effectUp.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectUp.gameObject.transform.localPosition 	= new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y , 0);
@@ -167,7 +167,7 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 			m_mmPlayerExplostion.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0);
 			m_mmPlayerExplostion.SetInit ();
 
-			Effect_Die 	effectDie 	= (Effect_Die)Instantiate((UnityEngine.Object) Resources.Load ("Effect/Effect_Die", typeof (Effect_Die)) , Vector3.zero, Quaternion.identity);
+			Effect_Die 	effectDie 	= (Effect_Die)Instantiate(Resources.Load ("Effect/Effect_Die", typeof (Effect_Die)) , Vector3.zero, Quaternion.identity);
 			effectDie.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectDie.gameObject.transform.localPosition 	= new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -5f);
 			GameScreen.Instance.SetEnemyDie ();
@@ -226,8 +226,8 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 				this.gameObject.transform.localScale = currentScale;
 			}
 
-			float gravity = this.gameObject.GetComponent<Rigidbody2D>().velocity.y;
-			this.gameObject.GetComponent<Rigidbody2D>().velocity =  new Vector2(this.gameObject.transform.localScale.x * moveSpeed, gravity);
+			float velocityY = this.gameObject.GetComponent<Rigidbody2D>().velocity.y;
+			this.gameObject.GetComponent<Rigidbody2D>().velocity =  new Vector2(this.gameObject.transform.localScale.x * moveSpeed, velocityY);
 		}
 		else {
 		}
@@ -413,20 +413,19 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 	/// </summary>
 	public int getDistanceFrom2Block() {
 		Player = GameObject.FindGameObjectWithTag ("Player");
-		int directMove = 0;
 		Vector3 BlockPoint = new Vector3 (GameScreen.Instance.map.AreaBlockObject.transform.GetChild (0).transform.position.x, 0, 0);
 		Vector3 EnemyPoint = new Vector3 (transform.position.x, 0, 0);
-		float distance = Vector3.Distance (BlockPoint, EnemyPoint);
+		float distanceLeft = Vector3.Distance (BlockPoint, EnemyPoint);
 
 		BlockPoint = new Vector3 (GameScreen.Instance.map.AreaBlockObject.transform.GetChild (1).transform.position.x, 0, 0);
 
-		float distance1 = Vector3.Distance (BlockPoint, EnemyPoint);
+		float distanceRight = Vector3.Distance (BlockPoint, EnemyPoint);
 
-		if (distance > 5.9f && distance1 > 7.4f) {
+		if (distanceLeft > 5.9f && distanceRight > 7.4f) {
 			return 3;
-		} else if (distance > 5.9f) {
+		} else if (distanceLeft > 5.9f) {
 			return 1;
-		} else if (distance1 > 7.4f) {
+		} else if (distanceRight > 7.4f) {
 			return 2;
 		} else {
 			return 0;

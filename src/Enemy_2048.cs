@@ -55,14 +55,14 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 
 	void LateUpdate()
 	{
-		Vector3 temp = Vector3.zero;
+		Vector3 step = Vector3.zero;
 		if (this.gameObject.transform.localScale.x > 0) {
-			temp = new Vector3 (moveBodyObject.x - prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
+			step = new Vector3 (moveBodyObject.x - prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
 		} else {
-			temp = new Vector3 (- moveBodyObject.x + prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
+			step = new Vector3 (- moveBodyObject.x + prevMoveBoyObject.x, moveBodyObject.y - prevMoveBoyObject.y, 0);
 		}
 		// Unlike Enemy_2014, root motion applies in every state here.
-		transform.position += temp;
+		transform.position += step;
 		// Teleport new all steele
 		for (int i = 0; i < listBodyObject.Count; i++) {
 			listBodyObject [i].transform.localPosition = new Vector3(-moveBodyObject.x, -moveBodyObject.y, moveBodyObject.z);
@@ -82,19 +82,19 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 		posSubHP.x = gameObject.transform.localPosition.x + Random.Range(-sizeCollider.x/4, sizeCollider.x/4);
 		posSubHP.y = gameObject.transform.localPosition.y + sizeCollider.y/2 + Random.Range(-sizeCollider.y/2, sizeCollider.y/2);
 		if (infoDamge.isBaoKich) {
-			SubHPEffect	 effectHP = (SubHPEffect)Instantiate((Object) Resources.Load ("Effect/SubHPEffect_BaoKich", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
+			SubHPEffect	 effectHP = (SubHPEffect)Instantiate(Resources.Load ("Effect/SubHPEffect_BaoKich", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
 			effectHP.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectHP.gameObject.transform.localPosition 	= posSubHP;
 			effectHP.InitSubHP (infoDamge.damage);
 		} else {
-			SubHPEffect	effectHP = (SubHPEffect)Instantiate((Object) Resources.Load ("Effect/SubHPEffect", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
+			SubHPEffect	effectHP = (SubHPEffect)Instantiate(Resources.Load ("Effect/SubHPEffect", typeof (SubHPEffect)) , Vector3.zero, Quaternion.identity);
 			effectHP.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectHP.gameObject.transform.localPosition 	= posSubHP;
 			effectHP.InitSubHP (infoDamge.damage);
 		}
 
 		if (GameScreen.Instance.isShowEffect_Effup_Enemy) {
-			Effup_Effup effectUp = (Effup_Effup)Instantiate((Object) Resources.Load ("Effup_effup", typeof (Effup_Effup)) , Vector3.zero, Quaternion.identity);
+			Effup_Effup effectUp = (Effup_Effup)Instantiate(Resources.Load ("Effup_effup", typeof (Effup_Effup)) , Vector3.zero, Quaternion.identity);
 			effectUp.InitEffup ();
 			effectUp.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectUp.gameObject.transform.localPosition 	= new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y , 0);
@@ -123,7 +123,7 @@ public class Enemy_2048 : MonoBehaviour, ICanTakeDamage
 			m_mmPlayerExplostion.gameObject.transform.parent 		= GameScreen.Instance.EffectTransform;
 			m_mmPlayerExplostion.gameObject.transform.localPosition = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0);
 			m_mmPlayerExplostion.SetInit ();
-			Effect_Die 	effectDie 	= (Effect_Die)Instantiate((UnityEngine.Object) Resources.Load ("Effect/Effect_Die", typeof (Effect_Die)) , Vector3.zero, Quaternion.identity);
+			Effect_Die 	effectDie 	= (Effect_Die)Instantiate(Resources.Load ("Effect/Effect_Die", typeof (Effect_Die)) , Vector3.zero, Quaternion.identity);
 			effectDie.gameObject.transform.parent 			= GameScreen.Instance.EffectTransform;
 			effectDie.gameObject.transform.localPosition 	= new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -5f);
 			GameScreen.Instance.SetEnemyDie ();
