@@ -88,22 +88,22 @@ public class Enemy_2330 : MonoBehaviour, ICanTakeDamage
     /// </summary>
     public float getDistanceFrom2Block(float _turn)
     {
-        int a = 0;
-        if (_turn < 0) { a = -1; }
-        else a = 1;
-        Vector3 A = new Vector3(GameScreen.Instance.map.AreaBlockObject.transform.GetChild(0).transform.position.x, 0, 0);
-        Vector3 B = new Vector3(this.transform.position.x, 0, 0);
-        float dist1 = Vector3.Distance(A, B);
+        int side = 0;
+        if (_turn < 0) { side = -1; }
+        else side = 1;
+        Vector3 blockPoint = new Vector3(GameScreen.Instance.map.AreaBlockObject.transform.GetChild(0).transform.position.x, 0, 0);
+        Vector3 enemyPoint = new Vector3(this.transform.position.x, 0, 0);
+        float distLeft = Vector3.Distance(blockPoint, enemyPoint);
 
-        A = new Vector3(GameScreen.Instance.map.AreaBlockObject.transform.GetChild(1).transform.position.x, 0, 0);
+        blockPoint = new Vector3(GameScreen.Instance.map.AreaBlockObject.transform.GetChild(1).transform.position.x, 0, 0);
 
-        float dist2 = Vector3.Distance(A, B);
+        float distRight = Vector3.Distance(blockPoint, enemyPoint);
 
-        if (a == -1)
+        if (side == -1)
         {
-            return dist1;
+            return distLeft;
         }
-        return dist2;
+        return distRight;
     }
 
     public void TakeDamge(ItemDamage _attackDamge, Vector2 _force, SkillType _skillType, MMInfoCharacter _attackObject)
@@ -112,31 +112,31 @@ public class Enemy_2330 : MonoBehaviour, ICanTakeDamage
 
         //Damage
         Vector3 posHPSpawn = Vector3.zero;
-        Vector2 playerSize = Vector2.zero;
+        Vector2 colliderSize = Vector2.zero;
         // The text spawns above the collider's centre. A capsule collider is checked before a box
         // collider; with neither, the size is zero and the text lands exactly on the enemy.
         if (this.gameObject.GetComponent<CapsuleCollider2D>())
         {
-            playerSize = this.gameObject.GetComponent<CapsuleCollider2D>().size;
+            colliderSize = this.gameObject.GetComponent<CapsuleCollider2D>().size;
         }
         else if (this.gameObject.GetComponent<BoxCollider2D>())
         {
-            playerSize = this.gameObject.GetComponent<BoxCollider2D>().size;
+            colliderSize = this.gameObject.GetComponent<BoxCollider2D>().size;
         }
-        posHPSpawn.x = this.gameObject.transform.localPosition.x + Random.Range(-playerSize.x / 4, playerSize.x / 4);
+        posHPSpawn.x = this.gameObject.transform.localPosition.x + Random.Range(-colliderSize.x / 4, colliderSize.x / 4);
         // With size.y = 2, y ranges from +0 to +2 above localPosition, which is up to the top of
         // the body.
-        posHPSpawn.y = this.gameObject.transform.localPosition.y + playerSize.y / 2 + Random.Range(-playerSize.y / 2, playerSize.y / 2);
+        posHPSpawn.y = this.gameObject.transform.localPosition.y + colliderSize.y / 2 + Random.Range(-colliderSize.y / 2, colliderSize.y / 2);
         if (_info.isBaoKich)
         {
-            SubHPEffect subHPEffect_BaoKich = (SubHPEffect)Instantiate(Resources.Load<SubHPEffect>("Effect/SubHPEffect_BaoKich"), Vector3.zero, Quaternion.identity);
+            SubHPEffect subHPEffect_BaoKich = Instantiate(Resources.Load<SubHPEffect>("Effect/SubHPEffect_BaoKich"), Vector3.zero, Quaternion.identity);
             subHPEffect_BaoKich.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             subHPEffect_BaoKich.gameObject.transform.localPosition = posHPSpawn;
             subHPEffect_BaoKich.InitSubHP(_info.damage);
         }
         else
         {
-            SubHPEffect subHPEffect = (SubHPEffect)Instantiate(Resources.Load<SubHPEffect>("Effect/SubHPEffect"), Vector3.zero, Quaternion.identity);
+            SubHPEffect subHPEffect = Instantiate(Resources.Load<SubHPEffect>("Effect/SubHPEffect"), Vector3.zero, Quaternion.identity);
             subHPEffect.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             subHPEffect.gameObject.transform.localPosition = posHPSpawn;
             subHPEffect.InitSubHP(_info.damage);
@@ -144,7 +144,7 @@ public class Enemy_2330 : MonoBehaviour, ICanTakeDamage
 
         if (GameScreen.Instance.isShowEffect_Effup_Enemy)
         {
-            Effup_Effup effect_effup = (Effup_Effup)Instantiate(Resources.Load<Effup_Effup>("Effup_effup"), Vector3.zero, Quaternion.identity);
+            Effup_Effup effect_effup = Instantiate(Resources.Load<Effup_Effup>("Effup_effup"), Vector3.zero, Quaternion.identity);
             effect_effup.InitEffup();
             effect_effup.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             effect_effup.gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0);
