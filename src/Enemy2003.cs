@@ -158,10 +158,7 @@ public class Enemy2003 : MonoBehaviour, ICanTakeDamage
 
 	float getDistanceToPlayer()
 	{
-		float dis = 0;
-		dis =Vector2.Distance( new Vector2(Player.transform.position.x, Player.transform.position.y), new Vector2(transform.position.x, transform.position.y));
-
-		return dis;
+		return Vector2.Distance( new Vector2(Player.transform.position.x, Player.transform.position.y), new Vector2(transform.position.x, transform.position.y));
 	}
 
 

@@ -564,10 +564,8 @@ public class Enemy2006 : MonoBehaviour, ICanTakeDamage
 
     private float getDistanceToPlayer()
     {
-        float result = 0;
-        result = Vector2.Distance(new Vector2(Player.transform.position.x, Player.transform.position.y),
+        return Vector2.Distance(new Vector2(Player.transform.position.x, Player.transform.position.y),
             new Vector2(transform.position.x, transform.position.y));
-        return result;
     }
 
     private void setTrigger()

@@ -357,9 +357,7 @@ public class Enemy_2012 : MonoBehaviour, ICanTakeDamage {
 
 
 	float getDistanceToPlayer() {
-		float _dis = 0;
-		_dis= Vector2.Distance(new Vector2(Player.transform.position.x,Player.transform.position.y),new Vector2(transform.position.x,transform.position.y));
-		return _dis;
+		return Vector2.Distance(new Vector2(Player.transform.position.x,Player.transform.position.y),new Vector2(transform.position.x,transform.position.y));
 	}
 
 	void setTrigger() {

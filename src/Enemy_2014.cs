@@ -391,9 +391,7 @@ public class Enemy_2014 : MonoBehaviour, ICanTakeDamage
 
 	float getDistanceToPlayer()
 	{
-		float dist = 0;
-		dist = Vector2.Distance (new Vector2 (Player.transform.position.x, Player.transform.position.y), new Vector2(transform.position.x, transform.position.y));
-		return dist;
+		return Vector2.Distance (new Vector2 (Player.transform.position.x, Player.transform.position.y), new Vector2(transform.position.x, transform.position.y));
 	}
 		
 	void setTrigger()

@@ -297,9 +297,7 @@ public class Enemy_2049 : MonoBehaviour, ICanTakeDamage {
 	}
 
 	private float getDistanceToPlayer(){
-		float _distance = 0f;
-		_distance = Vector2.Distance (new Vector2(Player.transform.position.x, Player.transform.position.y),new Vector2(this.transform.position.x, this.transform.position.y));
-		return _distance;
+		return Vector2.Distance (new Vector2(Player.transform.position.x, Player.transform.position.y),new Vector2(this.transform.position.x, this.transform.position.y));
 	}
 
 	public void setState(int _state){

@@ -277,9 +277,7 @@ public class Enemy_2330 : MonoBehaviour, ICanTakeDamage
 
     private float getDistanceToPlayer()
     {
-        float dist = 0;
-        dist = Vector2.Distance(new Vector2(Player.transform.position.x, Player.transform.position.y), new Vector2(transform.position.x, transform.position.y));
-        return dist;
+        return Vector2.Distance(new Vector2(Player.transform.position.x, Player.transform.position.y), new Vector2(transform.position.x, transform.position.y));
     }
 
     private void setTrigger()
