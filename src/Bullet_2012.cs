@@ -18,7 +18,7 @@ public class Bullet_2012 : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D coll){
 		// Trigger contact bursts only on layer 13; solid collisions are checked separately below.
 		if(coll.gameObject.layer == 13){
-			GameObject _expode = (GameObject)Instantiate(explode);
+			GameObject _expode = Instantiate(explode);
 			_expode.transform.position = transform.position;
 			Destroy(gameObject);
 		}
@@ -26,7 +26,7 @@ public class Bullet_2012 : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D coll){
 		// Solid collisions burst only on layers 28, 29 and 31.
 		if(coll.gameObject.layer == 29 || coll.gameObject.layer == 31 || coll.gameObject.layer == 28){
-			GameObject _expode = (GameObject)Instantiate(explode);
+			GameObject _expode = Instantiate(explode);
 			_expode.transform.position = transform.position;
 			Destroy(gameObject);
 		}

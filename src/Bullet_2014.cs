@@ -27,8 +27,7 @@ public class Bullet_2014 : MonoBehaviour {
 
 	Vector3 getDirectionToTarget() {
 		Vector3 pos = target.position - transform.position;
-		Vector3 normalPos = pos.normalized;
-		return normalPos;
+		return pos.normalized;
 	}
 
 	void OnTriggerEnter2D(Collider2D coll) {
