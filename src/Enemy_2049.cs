@@ -124,8 +124,7 @@ public class Enemy_2049 : MonoBehaviour, ICanTakeDamage {
 			// Launch force is applied even though the object is destroyed at the end of this
 			// branch.
 			this.gameObject.GetComponent<Rigidbody2D> ().AddForce (_force * 1300);
-			string resfileName = "Enemy_2049_Explosion";
-			GameObject explosionPrefab = Config.GetEnemy_AssetBundle (resfileName);
+			GameObject explosionPrefab = Config.GetEnemy_AssetBundle ("Enemy_2049_Explosion");
 			MMPlayerExplosion thisMMPlayerExplosion =	explosionPrefab.GetComponent<MMPlayerExplosion> ();
 			MMPlayerExplosion MMPlayerExplosionObj = Instantiate (thisMMPlayerExplosion, this.gameObject.transform.position, Quaternion.identity);
 			MMPlayerExplosionObj.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
