@@ -77,30 +77,30 @@ public class MMInfoBoss : MonoBehaviour {
         }
         else
         {
-            float numberHPBOSS = maxHP / NUMBER_HPBOSS;
+            float hpPerSegment = maxHP / NUMBER_HPBOSS;
             // With max 700 (100 per segment) and current 250, this gives 3 segments showing "x3".
-            int typeHPBOSS = (int)(currHP / numberHPBOSS) + 1;
-            txtNumberHpBoss.text = "x" + typeHPBOSS;
+            int segmentsLeft = (int)(currHP / hpPerSegment) + 1;
+            txtNumberHpBoss.text = "x" + segmentsLeft;
 
             for (int i = 0; i < NUMBER_HPBOSS; i++)
             {
                 // Lower-index images are hidden first, so segments from the end of the list stay
                 // visible.
-                if (i < (NUMBER_HPBOSS - typeHPBOSS))
+                if (i < (NUMBER_HPBOSS - segmentsLeft))
                 {
                     listHpBoss[i].gameObject.SetActive(false);
                 }
                 else
                 {
                     listHpBoss[i].gameObject.SetActive(true);
-                    if (i == (NUMBER_HPBOSS - typeHPBOSS))
+                    if (i == (NUMBER_HPBOSS - segmentsLeft))
                     {
                         // This is the health left in the top visible segment, 50 in the example
                         // above.
-                        float currHP_ofboss = currHP - (typeHPBOSS - 1) * numberHPBOSS;
+                        float currHP_ofboss = currHP - (segmentsLeft - 1) * hpPerSegment;
 
                         // A full segment is 196 units wide, so 50 of 100 gives 98.
-                        float scaleX = (currHP_ofboss * 196) / numberHPBOSS;
+                        float scaleX = (currHP_ofboss * 196) / hpPerSegment;
                         listHpBoss[i].rectTransform.sizeDelta = new Vector2(scaleX, listHpBoss[i].rectTransform.sizeDelta.y);
                     }
                 }
