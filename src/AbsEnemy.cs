@@ -391,13 +391,13 @@ public abstract class AbsEnemy : MonoBehaviour, IAI_PlayerController
         }
         Transform nearest = null;
         float best = 100f;
-        foreach (Transform item in GameScreen.Instance.enemysTranform)
+        foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
-            float d = Mathf.Abs(item.position.x - transform.position.x);
-            if (d < best && conSong(item))
+            float d = Mathf.Abs(enemy.position.x - transform.position.x);
+            if (d < best && conSong(enemy))
             {
                 best = d;
-                nearest = item;
+                nearest = enemy;
             }
         }
         return nearest;
