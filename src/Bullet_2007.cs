@@ -10,13 +10,13 @@ public class Bullet_2007 : MonoBehaviour {
     public Animator thisAnim;
     public string animName;
     public float direction;
-    Vector3 curr;
+    Vector3 spawnPos;
     bool _moveUp = true;
     bool isMove = true;
     // Use this for initialization
     void Start () {
         // The bobbing is measured against the height at spawn.
-        curr = transform.position;
+        spawnPos = transform.position;
 
     }
 	
@@ -34,7 +34,7 @@ public class Bullet_2007 : MonoBehaviour {
             {
                 // The frame that flips direction does not move the projectile, so it pauses for
                 // one frame at each peak.
-                if (transform.position.y - curr.y >= (rangeFlyY / 2))
+                if (transform.position.y - spawnPos.y >= (rangeFlyY / 2))
                 {
                     _moveUp = false;
                 }
@@ -45,7 +45,7 @@ public class Bullet_2007 : MonoBehaviour {
             }
             else
             {
-                if (transform.position.y - curr.y <= -(rangeFlyY / 2))
+                if (transform.position.y - spawnPos.y <= -(rangeFlyY / 2))
                 {
                     _moveUp = true;
                 }
