@@ -253,7 +253,6 @@ public class Enemy_2302 : MonoBehaviour, ICanTakeDamage
 	/// </summary>
 	private void onAnimationEnterFrame(string type, EventObject eventObject)
 	{
-		float _time = eventObject.time;
 		if (eventObject.actionData.name.Equals ("activeCollider")) {
 			activeCollider (eventObject.actionData.data.GetInt (0));
 		} else if (eventObject.actionData.name.Equals ("setSound")) {
