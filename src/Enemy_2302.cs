@@ -238,9 +238,7 @@ public class Enemy_2302 : MonoBehaviour, ICanTakeDamage
 
 
 	private float getDistanceToPlayer(){
-		float _distance = 0f;
-		_distance = Vector2.Distance (new Vector2(Player.transform.position.x, Player.transform.position.y),new Vector2(this.transform.position.x, this.transform.position.y));
-		return _distance;
+		return Vector2.Distance (new Vector2(Player.transform.position.x, Player.transform.position.y),new Vector2(this.transform.position.x, this.transform.position.y));
 	}
 
 	private void activeCollider(int _active){
@@ -255,7 +253,6 @@ public class Enemy_2302 : MonoBehaviour, ICanTakeDamage
 	/// </summary>
 	private void onAnimationEnterFrame(string type, EventObject eventObject)
 	{
-		float _time = eventObject.time;
 		if (eventObject.actionData.name.Equals ("activeCollider")) {
 			activeCollider (eventObject.actionData.data.GetInt (0));
 		} else if (eventObject.actionData.name.Equals ("setSound")) {
