@@ -21,7 +21,7 @@ public class ConfigGame : MonoBehaviour
     /// <summary>
     /// Starts as STATE_PLAYING, so touch input works before any state change.
     /// </summary>
-    public static int stateGame = 1;
+    public static int stateGame = STATE_PLAYING;
 
     public static int countWin = 0;
     public static int countLose = 0;
