@@ -55,8 +55,7 @@ public class ConfigGame : MonoBehaviour
             JSONNode jsonCreep = jsonCreepwave[i]["creep"];
             for (int j = 0; j < jsonCreep.Count; j++)
             {
-                int num = (int)jsonCreep[j]["num"];
-                result += num;
+                result += (int)jsonCreep[j]["num"];
             }
         }
 
@@ -85,8 +84,7 @@ public class ConfigGame : MonoBehaviour
                 // Any creep whose name contains "boss" counts as a boss.
                 if (jsonCreep[j]["name"].ToString().Contains("boss"))
                 {
-                    int num = (int)jsonCreep[j]["num"];
-                    result += num;
+                    result += (int)jsonCreep[j]["num"];
                 }
             }
         }
@@ -103,9 +101,7 @@ public class ConfigGame : MonoBehaviour
         {
             level -= 1000;
         }
-        int result = (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][level]["checkpoint"][checkPoint]["creepwave"][creepWay]["tower"];
-
-        return result;
+        return (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][level]["checkpoint"][checkPoint]["creepwave"][creepWay]["tower"];
     }
     public static List<EnemyWayInfo> GetCreepWay_CheckPoint_Level(int level, int checkPoint, int creepWay)
     {
@@ -123,9 +119,9 @@ public class ConfigGame : MonoBehaviour
         for (int i = 0; i < jsonCreep.Count; i++)
         {
             string name = (string)jsonCreep[i]["name"];
-            int num = (int)jsonCreep[i]["num"];
+            int count = (int)jsonCreep[i]["num"];
             int creepLevel = (int)jsonCreep[i]["level"];
-            EnemyWayInfo creepInfo = new EnemyWayInfo(name, num, creepLevel);
+            EnemyWayInfo creepInfo = new EnemyWayInfo(name, count, creepLevel);
 
             result.Add(creepInfo);
 
@@ -248,8 +244,7 @@ public class ConfigGame : MonoBehaviour
     public static InfoDamage GetDamageAttack_Character_Player(SkillType _skillType, ItemDamage _attackDamageEnemy, ItemDamage _receiveDamgePlayer
         , MMInfoCharacter _attackObject, GameObject _receiveObject)
     {
-        InfoDamage infoDamage = GetInfoDamge(_attackDamageEnemy, _receiveDamgePlayer);
-        return infoDamage;
+        return GetInfoDamge(_attackDamageEnemy, _receiveDamgePlayer);
     }
 
     private static InfoDamage GetInfoDamge(ItemDamage _attackDamage, ItemDamage _receiveDamge)
@@ -288,8 +283,7 @@ public class ConfigGame : MonoBehaviour
             damage = Mathf.CeilToInt(tmpBaoKichRatio * damage);
 
         }
-        InfoDamage infoDamage = new InfoDamage(damage, isBaoKich);
-        return infoDamage;
+        return new InfoDamage(damage, isBaoKich);
     }
     #endregion
 
