@@ -265,7 +265,7 @@ public class ConfigGame : MonoBehaviour
 
         //BaoKich
         bool isBaoKich = false;
-        // The float Range gives values in 0..100; crit chance is attack crit minus target crit
+        // The int Range gives values in 0..99; crit chance is attack crit minus target crit
         // resistance, in percent.
         float random = UnityEngine.Random.Range(0, 100);
         if (random < _attackDamage.BaoKich - _receiveDamge.KhangBaoKich)
