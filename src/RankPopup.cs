@@ -195,7 +195,7 @@ public class RankPopup : MonoBehaviour
             Destroy(child.gameObject);
         }
         UnsubriceHandle();
-        RANK_INDEX = 1;
+        RANK_INDEX = RANK_COMBATPOINT;
         InitInfoMyRank_First();
         isLoadData = false;
         lockScene.gameObject.SetActive(true);
@@ -264,7 +264,7 @@ public class RankPopup : MonoBehaviour
         isLoadData = false;
         lockScene.gameObject.SetActive(true);
         this.Invoke("LoadDataFail", 10f);
-        RANK_INDEX = 2;
+        RANK_INDEX = RANK_LEVEL;
         InitInfoMyRank_First();
         leaderBoards_Level.Clear();
         DatabaseReference leaderBoardRef = FirebaseDatabase.DefaultInstance.GetReference(strLeaderBoard);
@@ -337,7 +337,7 @@ public class RankPopup : MonoBehaviour
         UnsubriceHandle();
         isLoadData = false;
         lockScene.gameObject.SetActive(true);
-        RANK_INDEX = 0;
+        RANK_INDEX = RANK_PVP;
         InitInfoMyRank_First();
 
         this.Invoke("LoadDataFail", 10f);
