@@ -75,22 +75,22 @@ public class RankPopup : MonoBehaviour
         }
 
         bool isContainUserUid = false;
-        foreach (var item in leaders)
+        foreach (var leader in leaders)
         {
-            if (!(item is Dictionary<string, object>))
+            if (!(leader is Dictionary<string, object>))
                 continue;
 
-            long combatPoint = (long)((Dictionary<string, object>)item)["combatPoint"];
-            string uid = (string)((Dictionary<string, object>)item)["uid"];
+            long combatPoint = (long)((Dictionary<string, object>)leader)["combatPoint"];
+            string uid = (string)((Dictionary<string, object>)leader)["uid"];
 
             if (uid.Equals(entryLeaderBoard.uid))
             {
                 isContainUserUid = true;
-                ((Dictionary<string, object>)item)["uid"] = entryLeaderBoard.uid;
-                ((Dictionary<string, object>)item)["combatPoint"] = entryLeaderBoard.combatPoint;
-                ((Dictionary<string, object>)item)["name"] = entryLeaderBoard.name;
-                ((Dictionary<string, object>)item)["currHeroID"] = entryLeaderBoard.currHeroID;
-                ((Dictionary<string, object>)item)["uLevel"] = entryLeaderBoard.uLevel;
+                ((Dictionary<string, object>)leader)["uid"] = entryLeaderBoard.uid;
+                ((Dictionary<string, object>)leader)["combatPoint"] = entryLeaderBoard.combatPoint;
+                ((Dictionary<string, object>)leader)["name"] = entryLeaderBoard.name;
+                ((Dictionary<string, object>)leader)["currHeroID"] = entryLeaderBoard.currHeroID;
+                ((Dictionary<string, object>)leader)["uLevel"] = entryLeaderBoard.uLevel;
 
                 mutableData.Value = leaders;
                 return TransactionResult.Success(mutableData);
