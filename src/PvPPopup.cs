@@ -265,7 +265,7 @@ public class PvPPopup : MonoBehaviour
 
         listInfoPvpBOT.Clear();
 
-        int currChapter = Config.GetLevelPlayer();
+        int botBaseLevel = Config.GetLevelPlayer();
 
         if (Config.GetPVP_Win_Add() > 0)
         {
@@ -275,21 +275,21 @@ public class PvPPopup : MonoBehaviour
             {
                 pvpWinAdd = 10;
             }
-            currChapter += pvpWinAdd;
+            botBaseLevel += pvpWinAdd;
         }
         else
         {
-            currChapter -= 5;
-            if (currChapter < 1)
+            botBaseLevel -= 5;
+            if (botBaseLevel < 1)
             {
-                currChapter = 1;
+                botBaseLevel = 1;
             }
         }
 
 
         for (int i = 0; i < 36; i++)
         {
-            int currLevel = currChapter + i / 6;
+            int currLevel = botBaseLevel + i / 6;
             User botUser = Config.GetUserBotDataJson_PVP(i, currLevel);
             InfoPvpEntry infoPvpEntry = new InfoPvpEntry(string.Empty + i, botUser.rankpoint, botUser);
             listInfoPvpBOT.Add(infoPvpEntry);
@@ -381,14 +381,14 @@ public class PvPPopup : MonoBehaviour
         User user = listMatch[randomInfoPvp].user;
 
         int indexMainHero = 0;
-        int chapMainHero = 0;
+        int maxCombatPoint = 0;
         Hero[] listHeros = user.listHero.Heroes;
         for (int i = 0; i < listHeros.Length; i++)
         {
-            if (listHeros[i].combatPoint > chapMainHero)
+            if (listHeros[i].combatPoint > maxCombatPoint)
             {
                 indexMainHero = i;
-                chapMainHero = listHeros[i].combatPoint;
+                maxCombatPoint = listHeros[i].combatPoint;
             }
         }
 
