@@ -376,9 +376,9 @@ public class PvPPopup : MonoBehaviour
             return;
         }
 
-        int randomInfoPvp = UnityEngine.Random.Range(0, listMatch.Count);
+        int matchIndex = UnityEngine.Random.Range(0, listMatch.Count);
 
-        User user = listMatch[randomInfoPvp].user;
+        User user = listMatch[matchIndex].user;
 
         int indexMainHero = 0;
         int maxCombatPoint = 0;
@@ -393,7 +393,7 @@ public class PvPPopup : MonoBehaviour
         }
 
         Config.opponentHero = listHeros[indexMainHero];
-        Config.opponentPvPEntry = listMatch[randomInfoPvp];
+        Config.opponentPvPEntry = listMatch[matchIndex];
 
         StartCoroutine(PvPLoadingGame());
     }
@@ -664,9 +664,9 @@ public class PvPPopup : MonoBehaviour
     public void ShowTimePvP(double timePvPEnd)
     {
         int d = (int)(timePvPEnd / (3600 * 24));
-        float temp = (float)(timePvPEnd - d * 3600 * 24f);
-        int h = Mathf.FloorToInt(temp / 3600);
-        int m = Mathf.FloorToInt(temp - h * 3600);
+        float secondsAfterDays = (float)(timePvPEnd - d * 3600 * 24f);
+        int h = Mathf.FloorToInt(secondsAfterDays / 3600);
+        int m = Mathf.FloorToInt(secondsAfterDays - h * 3600);
         txtTimeEnd.text = d.ToString("00") + ":" + h.ToString("00") + ":" + (m / 60).ToString("00") + ":" + (m % 60).ToString("00");
     }
 
