@@ -221,8 +221,7 @@ public class FirebaseDatabaseClient : MonoBehaviour {
 
                             Debug.Log("currHeroID:" + currHeroID);
 
-                            LeaderBoardEntry tmpLeadEntryChild = new LeaderBoardEntry(uid,combatPoint,name,currHeroID,uLevel);
-                            leaderBoards.Add(tmpLeadEntryChild);
+                            leaderBoards.Add(new LeaderBoardEntry(uid,combatPoint,name,currHeroID,uLevel));
                     }
                 }
                 // Firebase gives the children in ascending combatPoint order, so reversing puts
