@@ -225,8 +225,7 @@ public class RankPopup : MonoBehaviour
                 long uLevel = (long)childSnapshot.Child("uLevel").Value;
                 long currHeroID = (long)childSnapshot.Child("currHeroID").Value;
 
-                LeaderBoardEntry localLeaderboard = new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel);
-                leaderBoards_CombatPOint.Add(localLeaderboard);
+                leaderBoards_CombatPOint.Add(new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel));
             }
         }
 
@@ -297,8 +296,7 @@ public class RankPopup : MonoBehaviour
                 long currHeroID = (long)childSnapshot.Child("currHeroID").Value;
                 Debug.Log("currHeroID:" + currHeroID);
 
-                LeaderBoardEntry localLeaderboard = new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel);
-                leaderBoards_Level.Add(localLeaderboard);
+                leaderBoards_Level.Add(new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel));
             }
         }
 
@@ -366,8 +364,7 @@ public class RankPopup : MonoBehaviour
                 string userJson = (string)childSnapshot.Child("userJson").Value;
                 User user = JsonUtility.FromJson<User>(userJson);
 
-                InfoPvpEntry infoPvp = new InfoPvpEntry(uidData, rankPoint, user);
-                listInfoPvp.Add(infoPvp);
+                listInfoPvp.Add(new InfoPvpEntry(uidData, rankPoint, user));
             }
         }
 
@@ -544,8 +541,7 @@ public class RankPopup : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
             User u = Config.GetUserBotDataJson(i);
-            InfoPvpEntry infoPvpEntry = new InfoPvpEntry("" + i, u.rankpoint, u);
-            listDefaultInfoPvp.Add(infoPvpEntry);
+            listDefaultInfoPvp.Add(new InfoPvpEntry("" + i, u.rankpoint, u));
         }
 
     }
