@@ -235,8 +235,7 @@ public class PvPPopup : MonoBehaviour
                 long rankPoint = (long)childSnapshot.Child("rankPoint").Value;
                 string userJson = (string)childSnapshot.Child("userJson").Value;
                 User user = JsonUtility.FromJson<User>(userJson);
-                InfoPvpEntry infoPvpEntry = new InfoPvpEntry(uid, rankPoint, user);
-                listInfoPvp.Add(infoPvpEntry);
+                listInfoPvp.Add(new InfoPvpEntry(uid, rankPoint, user));
             }
 
         }
@@ -291,8 +290,7 @@ public class PvPPopup : MonoBehaviour
         {
             int currLevel = botBaseLevel + i / 6;
             User botUser = Config.GetUserBotDataJson_PVP(i, currLevel);
-            InfoPvpEntry infoPvpEntry = new InfoPvpEntry(string.Empty + i, botUser.rankpoint, botUser);
-            listInfoPvpBOT.Add(infoPvpEntry);
+            listInfoPvpBOT.Add(new InfoPvpEntry(string.Empty + i, botUser.rankpoint, botUser));
         }
 
         lockScene.gameObject.SetActive(false);
@@ -753,8 +751,7 @@ public class PvPPopup : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
             User user = Config.GetUserBotDataJson(i);
-            InfoPvpEntry infoTest = new InfoPvpEntry(string.Empty + i, user.rankpoint, user);
-            listDefaultInfoPvp.Add(infoTest);
+            listDefaultInfoPvp.Add(new InfoPvpEntry(string.Empty + i, user.rankpoint, user));
         }
     }
 
