@@ -121,9 +121,7 @@ public class ConfigGame : MonoBehaviour
             string name = (string)jsonCreep[i]["name"];
             int count = (int)jsonCreep[i]["num"];
             int creepLevel = (int)jsonCreep[i]["level"];
-            EnemyWayInfo creepInfo = new EnemyWayInfo(name, count, creepLevel);
-
-            result.Add(creepInfo);
+            result.Add(new EnemyWayInfo(name, count, creepLevel));
 
         }
 
