@@ -271,14 +271,14 @@ public class ConfigGame : MonoBehaviour
             isBaoKich = true;
 
             // Crits do 150%, and hero 1001 adds its talent percentage.
-            float tmpBaoKichRatio = 1.5f;
+            float baoKichRatio = 1.5f;
             //Tuy Thien: Chí mạng tăng thêm.	
             if (Config.CURRENT_HERO == 1001)
             {
-                tmpBaoKichRatio = tmpBaoKichRatio + (MMInfoTalent_1001.percent_Baokich_Damage / 100f);
+                baoKichRatio = baoKichRatio + (MMInfoTalent_1001.percent_Baokich_Damage / 100f);
             }
 
-            damage = Mathf.CeilToInt(tmpBaoKichRatio * damage);
+            damage = Mathf.CeilToInt(baoKichRatio * damage);
 
         }
         return new InfoDamage(damage, isBaoKich);
