@@ -21,7 +21,7 @@ public class ConfigGame : MonoBehaviour
     /// <summary>
     /// Starts as STATE_PLAYING, so touch input works before any state change.
     /// </summary>
-    public static int stateGame = 1;
+    public static int stateGame = STATE_PLAYING;
 
     public static int countWin = 0;
     public static int countLose = 0;
@@ -55,8 +55,7 @@ public class ConfigGame : MonoBehaviour
             JSONNode jsonCreep = jsonCreepwave[i]["creep"];
             for (int j = 0; j < jsonCreep.Count; j++)
             {
-                int num = (int)jsonCreep[j]["num"];
-                result += num;
+                result += (int)jsonCreep[j]["num"];
             }
         }
 
@@ -85,8 +84,7 @@ public class ConfigGame : MonoBehaviour
                 // Any creep whose name contains "boss" counts as a boss.
                 if (jsonCreep[j]["name"].ToString().Contains("boss"))
                 {
-                    int num = (int)jsonCreep[j]["num"];
-                    result += num;
+                    result += (int)jsonCreep[j]["num"];
                 }
             }
         }
@@ -103,9 +101,7 @@ public class ConfigGame : MonoBehaviour
         {
             level -= 1000;
         }
-        int result = (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][level]["checkpoint"][checkPoint]["creepwave"][creepWay]["tower"];
-
-        return result;
+        return (int)Config.CAMPAIGN_DATA[Config.CURRENT_CHAPTER]["level"][level]["checkpoint"][checkPoint]["creepwave"][creepWay]["tower"];
     }
     public static List<EnemyWayInfo> GetCreepWay_CheckPoint_Level(int level, int checkPoint, int creepWay)
     {
@@ -123,11 +119,9 @@ public class ConfigGame : MonoBehaviour
         for (int i = 0; i < jsonCreep.Count; i++)
         {
             string name = (string)jsonCreep[i]["name"];
-            int num = (int)jsonCreep[i]["num"];
+            int count = (int)jsonCreep[i]["num"];
             int creepLevel = (int)jsonCreep[i]["level"];
-            EnemyWayInfo creepInfo = new EnemyWayInfo(name, num, creepLevel);
-
-            result.Add(creepInfo);
+            result.Add(new EnemyWayInfo(name, count, creepLevel));
 
         }
 
@@ -248,8 +242,7 @@ public class ConfigGame : MonoBehaviour
     public static InfoDamage GetDamageAttack_Character_Player(SkillType _skillType, ItemDamage _attackDamageEnemy, ItemDamage _receiveDamgePlayer
         , MMInfoCharacter _attackObject, GameObject _receiveObject)
     {
-        InfoDamage infoDamage = GetInfoDamge(_attackDamageEnemy, _receiveDamgePlayer);
-        return infoDamage;
+        return GetInfoDamge(_attackDamageEnemy, _receiveDamgePlayer);
     }
 
     private static InfoDamage GetInfoDamge(ItemDamage _attackDamage, ItemDamage _receiveDamge)
@@ -270,7 +263,7 @@ public class ConfigGame : MonoBehaviour
 
         //BaoKich
         bool isBaoKich = false;
-        // The float Range gives values in 0..100; crit chance is attack crit minus target crit
+        // The int Range gives values in 0..99; crit chance is attack crit minus target crit
         // resistance, in percent.
         float random = UnityEngine.Random.Range(0, 100);
         if (random < _attackDamage.BaoKich - _receiveDamge.KhangBaoKich)
@@ -278,18 +271,17 @@ public class ConfigGame : MonoBehaviour
             isBaoKich = true;
 
             // Crits do 150%, and hero 1001 adds its talent percentage.
-            float tmpBaoKichRatio = 1.5f;
+            float baoKichRatio = 1.5f;
             //Tuy Thien: Chí mạng tăng thêm.	
             if (Config.CURRENT_HERO == 1001)
             {
-                tmpBaoKichRatio = tmpBaoKichRatio + (MMInfoTalent_1001.percent_Baokich_Damage / 100f);
+                baoKichRatio = baoKichRatio + (MMInfoTalent_1001.percent_Baokich_Damage / 100f);
             }
 
-            damage = Mathf.CeilToInt(tmpBaoKichRatio * damage);
+            damage = Mathf.CeilToInt(baoKichRatio * damage);
 
         }
-        InfoDamage infoDamage = new InfoDamage(damage, isBaoKich);
-        return infoDamage;
+        return new InfoDamage(damage, isBaoKich);
     }
     #endregion
 

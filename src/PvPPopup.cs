@@ -235,8 +235,7 @@ public class PvPPopup : MonoBehaviour
                 long rankPoint = (long)childSnapshot.Child("rankPoint").Value;
                 string userJson = (string)childSnapshot.Child("userJson").Value;
                 User user = JsonUtility.FromJson<User>(userJson);
-                InfoPvpEntry infoPvpEntry = new InfoPvpEntry(uid, rankPoint, user);
-                listInfoPvp.Add(infoPvpEntry);
+                listInfoPvp.Add(new InfoPvpEntry(uid, rankPoint, user));
             }
 
         }
@@ -265,7 +264,7 @@ public class PvPPopup : MonoBehaviour
 
         listInfoPvpBOT.Clear();
 
-        int currChapter = Config.GetLevelPlayer();
+        int botBaseLevel = Config.GetLevelPlayer();
 
         if (Config.GetPVP_Win_Add() > 0)
         {
@@ -275,24 +274,23 @@ public class PvPPopup : MonoBehaviour
             {
                 pvpWinAdd = 10;
             }
-            currChapter += pvpWinAdd;
+            botBaseLevel += pvpWinAdd;
         }
         else
         {
-            currChapter -= 5;
-            if (currChapter < 1)
+            botBaseLevel -= 5;
+            if (botBaseLevel < 1)
             {
-                currChapter = 1;
+                botBaseLevel = 1;
             }
         }
 
 
         for (int i = 0; i < 36; i++)
         {
-            int currLevel = currChapter + i / 6;
+            int currLevel = botBaseLevel + i / 6;
             User botUser = Config.GetUserBotDataJson_PVP(i, currLevel);
-            InfoPvpEntry infoPvpEntry = new InfoPvpEntry(string.Empty + i, botUser.rankpoint, botUser);
-            listInfoPvpBOT.Add(infoPvpEntry);
+            listInfoPvpBOT.Add(new InfoPvpEntry(string.Empty + i, botUser.rankpoint, botUser));
         }
 
         lockScene.gameObject.SetActive(false);
@@ -376,24 +374,24 @@ public class PvPPopup : MonoBehaviour
             return;
         }
 
-        int randomInfoPvp = UnityEngine.Random.Range(0, listMatch.Count);
+        int matchIndex = UnityEngine.Random.Range(0, listMatch.Count);
 
-        User user = listMatch[randomInfoPvp].user;
+        User user = listMatch[matchIndex].user;
 
         int indexMainHero = 0;
-        int chapMainHero = 0;
+        int maxCombatPoint = 0;
         Hero[] listHeros = user.listHero.Heroes;
         for (int i = 0; i < listHeros.Length; i++)
         {
-            if (listHeros[i].combatPoint > chapMainHero)
+            if (listHeros[i].combatPoint > maxCombatPoint)
             {
                 indexMainHero = i;
-                chapMainHero = listHeros[i].combatPoint;
+                maxCombatPoint = listHeros[i].combatPoint;
             }
         }
 
         Config.opponentHero = listHeros[indexMainHero];
-        Config.opponentPvPEntry = listMatch[randomInfoPvp];
+        Config.opponentPvPEntry = listMatch[matchIndex];
 
         StartCoroutine(PvPLoadingGame());
     }
@@ -664,9 +662,9 @@ public class PvPPopup : MonoBehaviour
     public void ShowTimePvP(double timePvPEnd)
     {
         int d = (int)(timePvPEnd / (3600 * 24));
-        float temp = (float)(timePvPEnd - d * 3600 * 24f);
-        int h = Mathf.FloorToInt(temp / 3600);
-        int m = Mathf.FloorToInt(temp - h * 3600);
+        float secondsAfterDays = (float)(timePvPEnd - d * 3600 * 24f);
+        int h = Mathf.FloorToInt(secondsAfterDays / 3600);
+        int m = Mathf.FloorToInt(secondsAfterDays - h * 3600);
         txtTimeEnd.text = d.ToString("00") + ":" + h.ToString("00") + ":" + (m / 60).ToString("00") + ":" + (m % 60).ToString("00");
     }
 
@@ -753,8 +751,7 @@ public class PvPPopup : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
             User user = Config.GetUserBotDataJson(i);
-            InfoPvpEntry infoTest = new InfoPvpEntry(string.Empty + i, user.rankpoint, user);
-            listDefaultInfoPvp.Add(infoTest);
+            listDefaultInfoPvp.Add(new InfoPvpEntry(string.Empty + i, user.rankpoint, user));
         }
     }
 

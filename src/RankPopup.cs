@@ -75,22 +75,22 @@ public class RankPopup : MonoBehaviour
         }
 
         bool isContainUserUid = false;
-        foreach (var item in leaders)
+        foreach (var leader in leaders)
         {
-            if (!(item is Dictionary<string, object>))
+            if (!(leader is Dictionary<string, object>))
                 continue;
 
-            long combatPoint = (long)((Dictionary<string, object>)item)["combatPoint"];
-            string uid = (string)((Dictionary<string, object>)item)["uid"];
+            long combatPoint = (long)((Dictionary<string, object>)leader)["combatPoint"];
+            string uid = (string)((Dictionary<string, object>)leader)["uid"];
 
             if (uid.Equals(entryLeaderBoard.uid))
             {
                 isContainUserUid = true;
-                ((Dictionary<string, object>)item)["uid"] = entryLeaderBoard.uid;
-                ((Dictionary<string, object>)item)["combatPoint"] = entryLeaderBoard.combatPoint;
-                ((Dictionary<string, object>)item)["name"] = entryLeaderBoard.name;
-                ((Dictionary<string, object>)item)["currHeroID"] = entryLeaderBoard.currHeroID;
-                ((Dictionary<string, object>)item)["uLevel"] = entryLeaderBoard.uLevel;
+                ((Dictionary<string, object>)leader)["uid"] = entryLeaderBoard.uid;
+                ((Dictionary<string, object>)leader)["combatPoint"] = entryLeaderBoard.combatPoint;
+                ((Dictionary<string, object>)leader)["name"] = entryLeaderBoard.name;
+                ((Dictionary<string, object>)leader)["currHeroID"] = entryLeaderBoard.currHeroID;
+                ((Dictionary<string, object>)leader)["uLevel"] = entryLeaderBoard.uLevel;
 
                 mutableData.Value = leaders;
                 return TransactionResult.Success(mutableData);
@@ -195,7 +195,7 @@ public class RankPopup : MonoBehaviour
             Destroy(child.gameObject);
         }
         UnsubriceHandle();
-        RANK_INDEX = 1;
+        RANK_INDEX = RANK_COMBATPOINT;
         InitInfoMyRank_First();
         isLoadData = false;
         lockScene.gameObject.SetActive(true);
@@ -225,8 +225,7 @@ public class RankPopup : MonoBehaviour
                 long uLevel = (long)childSnapshot.Child("uLevel").Value;
                 long currHeroID = (long)childSnapshot.Child("currHeroID").Value;
 
-                LeaderBoardEntry localLeaderboard = new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel);
-                leaderBoards_CombatPOint.Add(localLeaderboard);
+                leaderBoards_CombatPOint.Add(new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel));
             }
         }
 
@@ -264,7 +263,7 @@ public class RankPopup : MonoBehaviour
         isLoadData = false;
         lockScene.gameObject.SetActive(true);
         this.Invoke("LoadDataFail", 10f);
-        RANK_INDEX = 2;
+        RANK_INDEX = RANK_LEVEL;
         InitInfoMyRank_First();
         leaderBoards_Level.Clear();
         DatabaseReference leaderBoardRef = FirebaseDatabase.DefaultInstance.GetReference(strLeaderBoard);
@@ -297,8 +296,7 @@ public class RankPopup : MonoBehaviour
                 long currHeroID = (long)childSnapshot.Child("currHeroID").Value;
                 Debug.Log("currHeroID:" + currHeroID);
 
-                LeaderBoardEntry localLeaderboard = new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel);
-                leaderBoards_Level.Add(localLeaderboard);
+                leaderBoards_Level.Add(new LeaderBoardEntry(uidData, combatPoint, name, currHeroID, uLevel));
             }
         }
 
@@ -337,7 +335,7 @@ public class RankPopup : MonoBehaviour
         UnsubriceHandle();
         isLoadData = false;
         lockScene.gameObject.SetActive(true);
-        RANK_INDEX = 0;
+        RANK_INDEX = RANK_PVP;
         InitInfoMyRank_First();
 
         this.Invoke("LoadDataFail", 10f);
@@ -366,8 +364,7 @@ public class RankPopup : MonoBehaviour
                 string userJson = (string)childSnapshot.Child("userJson").Value;
                 User user = JsonUtility.FromJson<User>(userJson);
 
-                InfoPvpEntry infoPvp = new InfoPvpEntry(uidData, rankPoint, user);
-                listInfoPvp.Add(infoPvp);
+                listInfoPvp.Add(new InfoPvpEntry(uidData, rankPoint, user));
             }
         }
 
@@ -544,8 +541,7 @@ public class RankPopup : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
             User u = Config.GetUserBotDataJson(i);
-            InfoPvpEntry infoPvpEntry = new InfoPvpEntry("" + i, u.rankpoint, u);
-            listDefaultInfoPvp.Add(infoPvpEntry);
+            listDefaultInfoPvp.Add(new InfoPvpEntry("" + i, u.rankpoint, u));
         }
 
     }
