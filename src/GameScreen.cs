@@ -280,7 +280,7 @@ public class GameScreen : MonoBehaviour
             LoadAllPrefab();
         }
         listRewardItems.Clear();
-        ConfigGame.stateGame = 0;
+        ConfigGame.stateGame = ConfigGame.STATE_START;
 
         SoundManager.Instance.endMusic();
         if (Config.CURRENT_CHAPTER == 0)
@@ -390,7 +390,7 @@ public class GameScreen : MonoBehaviour
 
     public void SetGamePlaying()
     {
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ public class GameScreen : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if(!ConfigGame.isTest && !Config.online) if (ConfigGame.stateGame != 10) CheckPlayerEnterCheckPoint(_currentCheckPoint); 
+        if(!ConfigGame.isTest && !Config.online) if (ConfigGame.stateGame != ConfigGame.STATE_WIN) CheckPlayerEnterCheckPoint(_currentCheckPoint); 
 
         // After a checkpoint is cleared, the camera bounds widen gradually at speed units per
         // second until they reach -6.4 on the left and 100 on the right, instead of jumping open.
@@ -938,7 +938,7 @@ public class GameScreen : MonoBehaviour
     /// </summary>
     public void SetPreGameWin()
     {
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         Time.timeScale = 1.0f;
         ActiveCamera();
         GUIPlayer.SetActive(false);
@@ -957,7 +957,7 @@ public class GameScreen : MonoBehaviour
 
         ActiveCamera();
         Debug.Log("WInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWIn");
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         playerController.setWaitting();
         ShowWinPopup();
         ConfigGame.countWin++;
@@ -1123,12 +1123,12 @@ public class GameScreen : MonoBehaviour
             UnityEngine.Debug.Log("AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA");
             SetEffectDiePvP(this._enemyPvPPlayer);
             // The stateGame guard stops a second PvP finish when one is already running.
-            if(ConfigGame.stateGame != 10)
+            if(ConfigGame.stateGame != ConfigGame.STATE_WIN)
                 ShowPre_FinishPvPPopup(true);
         }
         else
         {
-            ConfigGame.stateGame = 10;
+            ConfigGame.stateGame = ConfigGame.STATE_WIN;
             Config.AddToCurrentHeroEXP(MMDataMission.Instance.expReceive);
             Config.SaveCurrentHeroEXP();
             _kungfu_mmHPPlayer.SetLevel(Config.GetLevelHero());
@@ -1165,7 +1165,7 @@ public class GameScreen : MonoBehaviour
         else if(Config.CURRENT_LEVEL == 1002 && Config.online) {
             UnityEngine.Debug.Log("BBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBB");
             SetEffectDiePvP(this._kungfuPlayer);
-            if(ConfigGame.stateGame != 10)
+            if(ConfigGame.stateGame != ConfigGame.STATE_WIN)
                 ShowPre_FinishPvPPopup(false);
         }
         else {
@@ -1176,7 +1176,7 @@ public class GameScreen : MonoBehaviour
             else
             {
                 Time.timeScale = 0.0f;
-                ConfigGame.stateGame = 11;
+                ConfigGame.stateGame = ConfigGame.STATE_LOSE;
 
                 losePopup.SetInit(isUseSaveMe);
                 losePopup.gameObject.SetActive(true);
@@ -1192,14 +1192,14 @@ public class GameScreen : MonoBehaviour
     public void ShowPausePopup()
     {
         Time.timeScale = 0.0f;
-        ConfigGame.stateGame = 12;
+        ConfigGame.stateGame = ConfigGame.STATE_PAUSE;
         pausePopup.gameObject.SetActive(true);
     }
 
     public void TouchPausePopup_Continue()
     {
         Time.timeScale = 1.0f;
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
     }
 
     public void AddExp(float _addExp)
@@ -1337,7 +1337,7 @@ public class GameScreen : MonoBehaviour
         isUseSaveMe = true;
 
         Time.timeScale = 1.0f;
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
 
         _kungfu_mmHPPlayer.SavePlayer();
 
@@ -1424,7 +1424,7 @@ public class GameScreen : MonoBehaviour
             isShowAds_NextFloor = true;
             AdsManager.Instance.ShowInterstitialAd();
         }
-        ConfigGame.stateGame = 13;
+        ConfigGame.stateGame = ConfigGame.STATE_NEXTFLOOR;
         nextFloorPopup.InitInfo();
         nextFloorPopup.gameObject.SetActive(true);
         Time.timeScale = 0;
@@ -1432,13 +1432,13 @@ public class GameScreen : MonoBehaviour
     public void TouchNextFloorPopup(){
         isShowAds_NextFloor = false;
         nextFloorPopup.gameObject.SetActive(false);
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
         currTower = indexNextFloor;
         Time.timeScale = 1;
         SpawnEnemyCheckPointWay( _currentCheckPoint,  creepWay,  checkPointX);
     }
     public void ShowFinishFloorPopup(){
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         Time.timeScale = 0;
         finishFloorPopup.InitInfo(currTower);
         finishFloorPopup.gameObject.SetActive(true);
@@ -1458,7 +1458,7 @@ public class GameScreen : MonoBehaviour
     public void ShowPre_FinishPvPPopup(bool isWin)
     {
         UnityEngine.Debug.Log("ShowPre_FinishPvPPopupShowPre_FinishPvPPopupShowPre_FinishPvPPopup:"+isWin);
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         if (Config.opponentHero.baseId == 1022)
         {
             this._enemyPvPPlayer.GetComponent<HeroBase>().SetAI_PLayerController(false);
