@@ -1073,22 +1073,22 @@ public class GameScreen : MonoBehaviour
     }
     public void SetEffect_Effup(int indexEffectType)
     {
-        if (indexEffectType == 0)
+        if (indexEffectType == ConfigGame.TYPE_EFFECT_PLAYER)
         {
             isShowEffect_Effup_Player = false;
         }
-        else if (indexEffectType == 1)
+        else if (indexEffectType == ConfigGame.TYPE_EFFECT_ENEMY)
         {
             isShowEffect_Effup_Enemy = false;
         }
     }
     public void ResetEffect_Effup(int indexEffectType)
     {
-        if (indexEffectType == 0)
+        if (indexEffectType == ConfigGame.TYPE_EFFECT_PLAYER)
         {
             isShowEffect_Effup_Player = true;
         }
-        else if (indexEffectType == 1)
+        else if (indexEffectType == ConfigGame.TYPE_EFFECT_ENEMY)
         {
             isShowEffect_Effup_Enemy = true;
         }
