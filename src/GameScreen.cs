@@ -1253,7 +1253,7 @@ public class GameScreen : MonoBehaviour
 
                     if (!CheckListItemReward(listRewardItems, infoRewards[i].item))
                     {
-                        MMItemReward itemDame = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity) as MMItemReward;
+                        MMItemReward itemDame = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
                         itemDame.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
                         itemDame.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
                         itemDame.InitReward(infoRewards[i]);
@@ -1288,7 +1288,7 @@ public class GameScreen : MonoBehaviour
                 }
             }
 
-            MMItemReward itemDameBox = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity) as MMItemReward;
+            MMItemReward itemDameBox = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
             itemDameBox.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             itemDameBox.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
             itemDameBox.InitReward(tItemReward);
@@ -1348,7 +1348,7 @@ public class GameScreen : MonoBehaviour
     public void SetBoss_Die()
     {
         if(bossObject != null){
-            CoinExplosion coinExp = (CoinExplosion)UnityEngine.GameObject.Instantiate(Resources.Load("Effect/Coin_Explosion2", typeof(CoinExplosion)), Vector3.zero, Quaternion.identity) as CoinExplosion;
+            CoinExplosion coinExp = (CoinExplosion)UnityEngine.GameObject.Instantiate(Resources.Load("Effect/Coin_Explosion2", typeof(CoinExplosion)), Vector3.zero, Quaternion.identity);
             coinExp.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             coinExp.gameObject.transform.localPosition = new Vector3(bossObject.gameObject.transform.position.x, bossObject.gameObject.transform.position.y + 1f, 0);
         }
