@@ -1253,10 +1253,10 @@ public class GameScreen : MonoBehaviour
 
                     if (!CheckListItemReward(listRewardItems, infoRewards[i].item))
                     {
-                        MMItemReward itemDame = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
-                        itemDame.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-                        itemDame.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
-                        itemDame.InitReward(infoRewards[i]);
+                        MMItemReward itemReward = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
+                        itemReward.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+                        itemReward.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
+                        itemReward.InitReward(infoRewards[i]);
                         GameScreen.Instance.AddReward(infoRewards[i].item);
                     }
                 }
@@ -1288,10 +1288,10 @@ public class GameScreen : MonoBehaviour
                 }
             }
 
-            MMItemReward itemDameBox = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
-            itemDameBox.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            itemDameBox.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
-            itemDameBox.InitReward(tItemReward);
+            MMItemReward itemRewardBox = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
+            itemRewardBox.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            itemRewardBox.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
+            itemRewardBox.InitReward(tItemReward);
             GameScreen.Instance.AddReward(tItemReward.item);
         }
     }
