@@ -1369,12 +1369,12 @@ public class GameScreen : MonoBehaviour
     /// </summary>
     public int GetPercentSubHPPlayer()
     {
-        int result = (int)(_kungfu_mmHPPlayer.GetHP() * 100f / _kungfu_mmHPPlayer.MAXHP);
+        int hpPercent = (int)(_kungfu_mmHPPlayer.GetHP() * 100f / _kungfu_mmHPPlayer.MAXHP);
         if (isUseSaveMe)
         {
-            result += 100;
+            hpPercent += 100;
         }
-        return result;
+        return hpPercent;
     }
 
     public void ShowAdsFinishedGame()
