@@ -128,7 +128,7 @@ public class Story1Screen : MonoBehaviour
         // star must hold at least listChapterLock.Length + 1 entries.
         for (int i = 0; i < listChapterLock.Length; i++)
         {
-            chapter = GetDataSaveChapter("Normal", i + 1);
+            chapter = GetDataSaveChapter(Config.CURRENT_DIFFICULT_NORMAL, i + 1);
             if (!chapter.listPage[chapter.listPage.Length - 1].unlock)
             {
                 listChapterLock[i].color = Color.black;
@@ -262,7 +262,7 @@ public class Story1Screen : MonoBehaviour
     {
         if (index > 1)
         {
-            Chapter chapter = GetDataSaveChapter("Normal", index - 1);
+            Chapter chapter = GetDataSaveChapter(Config.CURRENT_DIFFICULT_NORMAL, index - 1);
             if (!chapter.listPage[chapter.listPage.Length - 1].unlock)
             {
                 ThongBao.Instance.ShowInfo(string.Format(LanguageManager.GetText("UnlockMap"), (index - 1)));
