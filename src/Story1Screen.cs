@@ -137,25 +137,25 @@ public class Story1Screen : MonoBehaviour
             }
         }
 
-        int temp = 0;
-        int all = 0;
+        int starCount = 0;
+        int maxStarCount = 0;
         // Star totals add every stage over all four difficulties, for example 4 difficulties of 10
         // stages with 3 max stars each gives "x/120".
         for (int i = 0; i < star.Length; i++)
         {
-            temp = 0;
-            all = 0;
+            starCount = 0;
+            maxStarCount = 0;
             for (int j = 0; j < 4; j++)
             {
                 chapter = GetDataSaveChapter(Config.GetCurrentStringDifficult(j), i + 1);
                 for (int k = 0; k < chapter.listPage.Length; k++)
                 {
-                    temp += chapter.listPage[k].star;
-                    all += chapter.listPage[k].maxStar;
+                    starCount += chapter.listPage[k].star;
+                    maxStarCount += chapter.listPage[k].maxStar;
                 }
             }
 
-            star[i].text = temp + "/" + all;
+            star[i].text = starCount + "/" + maxStarCount;
         }
 
         if (clickStory2)
