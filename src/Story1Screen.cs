@@ -426,8 +426,8 @@ public class Story1Screen : MonoBehaviour
         // claimed it shows the unlock sprite. Claims are stored per difficulty and chapter.
         if (star >= chapter.maxLootBox1)
         {
-            int temp = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox1", 0);
-            if (temp == 0)
+            int claimed = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox1", 0);
+            if (claimed == 0)
             {
                 lootBox1Icon.overrideSprite = lootBox1Lock;
 
@@ -455,8 +455,8 @@ public class Story1Screen : MonoBehaviour
 
         if (star >= chapter.maxLootBox2)
         {
-            int temp = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox2", 0);
-            if (temp == 0)
+            int claimed = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox2", 0);
+            if (claimed == 0)
             {
                 lootBox2Icon.overrideSprite = lootBox2Lock;
 
@@ -484,8 +484,8 @@ public class Story1Screen : MonoBehaviour
 
         if (star >= chapter.maxLootBox3)
         {
-            int temp = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox3", 0);
-            if (temp == 0)
+            int claimed = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox3", 0);
+            if (claimed == 0)
             {
                 lootBox3Icon.overrideSprite = lootBox3Lock;
 
