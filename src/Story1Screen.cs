@@ -206,11 +206,11 @@ public class Story1Screen : MonoBehaviour
 
         gem.text = Config.GEM + "";
 
-        int textureCur = Config.CURRENT_HERO;
+        int heroId = Config.CURRENT_HERO;
 
         // Avatar sprites are looked up by hero index, so a hero without a matching head_ sprite
         // shows a null override.
-        avatar.overrideSprite = Resources.Load<Sprite>("avatar/head_" + textureCur); ;
+        avatar.overrideSprite = Resources.Load<Sprite>("avatar/head_" + heroId); ;
 
         InfoCharacter info = Config.GetInfoCharacter();
 
@@ -228,7 +228,7 @@ public class Story1Screen : MonoBehaviour
 
         lv.text = string.Empty + level;
 
-        combatText.text = Config.GetCombatPointHero(textureCur) + "";
+        combatText.text = Config.GetCombatPointHero(heroId) + "";
     }
 
     public void UpdateBalance()
