@@ -687,14 +687,14 @@ public class Story1Screen : MonoBehaviour
     /// </summary>
     public static Chapter GetDataSaveChapter(string difficult, int index)
     {
-        string text = string.Empty;
+        string textNew = string.Empty;
         if (Config.assetBundle != null)
         {
-            text = Config.assetBundle.LoadAsset<TextAsset>("Assets/Kungfu/Bundle/Resources/data/Chapter/" + index + ".json").text;
+            textNew = Config.assetBundle.LoadAsset<TextAsset>("Assets/Kungfu/Bundle/Resources/data/Chapter/" + index + ".json").text;
         }
         else
         {
-            text = Resources.Load<TextAsset>("data/Chapter/" + index + "").text;
+            textNew = Resources.Load<TextAsset>("data/Chapter/" + index + "").text;
         }
 
         string textOld = PlayerPrefs.GetString(difficult + "Chapter" + index);
@@ -702,11 +702,11 @@ public class Story1Screen : MonoBehaviour
         Chapter chapter;
         if (textOld.Equals(string.Empty))
         {
-            chapter = JsonUtility.FromJson<Chapter>(text);
+            chapter = JsonUtility.FromJson<Chapter>(textNew);
         }
         else
         {
-            Chapter chapterNew = JsonUtility.FromJson<Chapter>(text);
+            Chapter chapterNew = JsonUtility.FromJson<Chapter>(textNew);
             chapter = JsonUtility.FromJson<Chapter>(textOld);
 
 
