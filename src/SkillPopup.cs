@@ -124,14 +124,14 @@ public class SkillPopup : MonoBehaviour
             updateAll.SetActive(true);
         }
         //Lv sau
-        int ii = currentLevel[i] + 1;
+        int nextLevel = currentLevel[i] + 1;
         // The preview shows the next level, current + 1. A capped stat shows MAX instead of its
         // value.
-        lvAfter.text = "Lv."+ii;
+        lvAfter.text = "Lv."+nextLevel;
         //Chi so sau
         if (percent < characterSkillUpdate.listSkill[i].percentMax)
         {
-            infoAfter.text = "+" + characterSkillUpdate.listSkill[i].percent * ii + "%";
+            infoAfter.text = "+" + characterSkillUpdate.listSkill[i].percent * nextLevel + "%";
         }
         else
         {
@@ -142,7 +142,7 @@ public class SkillPopup : MonoBehaviour
 
         if (dame < characterSkillUpdate.listSkill[i].dameMax)
         {
-            infoAfter.text += "\n+" + characterSkillUpdate.listSkill[i].dame * ii;
+            infoAfter.text += "\n+" + characterSkillUpdate.listSkill[i].dame * nextLevel;
         }
         else
         {
@@ -154,7 +154,7 @@ public class SkillPopup : MonoBehaviour
         {
             if (lastHit < characterSkillUpdate.listSkill[i].lastHitMax)
             {
-                infoAfter.text += "\n" + (10 + characterSkillUpdate.listSkill[i].lastHit * ii) + "%";
+                infoAfter.text += "\n" + (10 + characterSkillUpdate.listSkill[i].lastHit * nextLevel) + "%";
             }
             else
             {
@@ -166,7 +166,7 @@ public class SkillPopup : MonoBehaviour
         {
             if (cooldown < characterSkillUpdate.listSkill[i].cooldownMax)
             {
-                infoAfter.text += "\n" + characterSkillUpdate.listSkill[i].cooldown * ii + "s";
+                infoAfter.text += "\n" + characterSkillUpdate.listSkill[i].cooldown * nextLevel + "s";
             }
             else
             {
