@@ -298,12 +298,12 @@ public class SkillPopup : MonoBehaviour
             return;
         }
         int count = 0;
-        bool[] a = new bool[4];
+        bool[] skillDone = new bool[4];
         // Each pass buys at most one level per skill, so gold spreads evenly instead of going to
         // the first skill. A skill is flagged once it is capped, unaffordable or at the hero
         // level. Gold only falls and levels only rise, so a flag never needs clearing and the loop
         // ends.
-        while (!(a[0] && a[1] && a[2] && a[3]))
+        while (!(skillDone[0] && skillDone[1] && skillDone[2] && skillDone[3]))
         {
             for (int i = 0; i < skill.Length; i++)
             {
@@ -329,7 +329,7 @@ public class SkillPopup : MonoBehaviour
                     && lastHit >= characterSkillUpdate.listSkill[i].lastHitMax
                     ) || Config.GOLD < value || currentLevel[i] >= level)
                 {
-                    a[i] = true;
+                    skillDone[i] = true;
                 }
                 else
                 {
