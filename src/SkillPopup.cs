@@ -346,11 +346,11 @@ public class SkillPopup : MonoBehaviour
 
         foreach (Transform t in skillTab.transform)
         {
-            Toggle b = t.gameObject.GetComponent<Toggle>();
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
             // Toggle object names must match the SkillName strings for the tab to switch.
-            if (b.name.Equals(((SkillName)(count - 1)).ToString()))
+            if (toggle.name.Equals(((SkillName)(count - 1)).ToString()))
             {
-                b.isOn = true;
+                toggle.isOn = true;
             }
         }
         // Levels are saved once here, while gold was already deducted during the loop.
