@@ -167,13 +167,13 @@ public class ChestGame : MonoBehaviour
         string[] listID = chest.listID.Split('-');
         string[] listPercent = chest.listPercent.Split('-');
         int[] listIDPercent = new int[listPercent.Length];
-        int a;
+        int weight;
         int total = 0;
         // Builds cumulative bounds, e.g. weights 50-30-20 give 50, 80, 100.
         for (int i = 0; i < listPercent.Length; i++)
         {
-            a = int.Parse(listPercent[i]);
-            total += a;
+            weight = int.Parse(listPercent[i]);
+            total += weight;
             listIDPercent[i] = total;
         }
 
