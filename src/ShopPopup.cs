@@ -121,7 +121,7 @@ public class ShopPopup : MonoBehaviour {
         {
             for (int i = 0; i < shop.listPack.Length; i++)
             {
-                PackGame g = Instantiate(packGamePrefab) as PackGame;
+                PackGame g = Instantiate(packGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -133,7 +133,7 @@ public class ShopPopup : MonoBehaviour {
         {
             for (int i = 0; i < shop.listChest.Length; i++)
             {
-                ChestGame g = Instantiate(chestGamePrefab) as ChestGame;
+                ChestGame g = Instantiate(chestGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -145,7 +145,7 @@ public class ShopPopup : MonoBehaviour {
         {
             for (int i = 0; i < shop.listGold.Length; i++)
             {
-                IAPGame g = Instantiate(iapGamePrefab) as IAPGame;
+                IAPGame g = Instantiate(iapGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -154,7 +154,7 @@ public class ShopPopup : MonoBehaviour {
             }
             for (int i = 0; i < shop.listGem.Length; i++)
             {
-                IAPGame g = Instantiate(iapGamePrefab) as IAPGame;
+                IAPGame g = Instantiate(iapGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -471,7 +471,7 @@ public class ShopPopup : MonoBehaviour {
     }
     private void UpdateBalance()
     {
-        Story1Screen story = FindObjectOfType<Story1Screen>() as Story1Screen;
+        Story1Screen story = FindObjectOfType<Story1Screen>();
         if (story != null)
         {
             story.SetAvatar();
@@ -481,7 +481,7 @@ public class ShopPopup : MonoBehaviour {
             EquipmentPopup.Instance.UpdateBalance();
         }
 
-        BasicPopup basicPopup = FindObjectOfType<BasicPopup>() as BasicPopup;
+        BasicPopup basicPopup = FindObjectOfType<BasicPopup>();
         if (basicPopup != null)
         {
             basicPopup.UpdateBalance();
