@@ -367,9 +367,9 @@ public class ShopPopup : MonoBehaviour {
 
     private void RefeshTab(int _index)
     {
-        float fl = scrollView.horizontalNormalizedPosition;
+        float scrollPosition = scrollView.horizontalNormalizedPosition;
         ChangeTab(_index);
-        scrollView.horizontalNormalizedPosition = fl;
+        scrollView.horizontalNormalizedPosition = scrollPosition;
     }
 
     public void ShowGoldTab()
