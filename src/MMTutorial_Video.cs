@@ -6,7 +6,7 @@ public class MMTutorial_Video : MonoBehaviour
 {
     public VideoPlayer player;
     public RawImage image;
-    RenderTexture text;
+    RenderTexture renderTexture;
 
     public GameObject obj1;
     public GameObject obj2;
@@ -53,13 +53,13 @@ public class MMTutorial_Video : MonoBehaviour
 
         // The render texture matches the clip's pixel size, so player.clip must be set by this
         // point.
-        if (text != null)
+        if (renderTexture != null)
         {
-            text.Release();
+            renderTexture.Release();
         }
-        text = new RenderTexture((int)player.clip.width, (int)player.clip.height, 0);
-        player.targetTexture = text;
-        image.texture = text;
+        renderTexture = new RenderTexture((int)player.clip.width, (int)player.clip.height, 0);
+        player.targetTexture = renderTexture;
+        image.texture = renderTexture;
 
         // Hands control back to the tutorial after a fixed 23 s, independent of the player's end.
         Invoke("VideoFinished", 23);
