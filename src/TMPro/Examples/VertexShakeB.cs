@@ -38,8 +38,7 @@ namespace TMPro.Examples
 
         void ON_TEXT_CHANGED(Object obj)
         {
-            TMP_Text temp = m_TextComponent;
-            obj = temp;
+            obj = m_TextComponent;
             if (obj)
             {
                 hasTextChanged = true;
