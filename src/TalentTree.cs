@@ -38,8 +38,7 @@ public class TalentTree : MMInfoTalent
         if (currentLevel[0] != -1)
         {
             // Level 0 is not treated as unset, so a stored 0 would index value[-1] and throw.
-            float add =	characterTalent.listTalent [0].value [currentLevel [0] - 1];
-            return add;
+            return characterTalent.listTalent [0].value [currentLevel [0] - 1];
         }
         else
             return base.GetAdd_Attack_A();
@@ -49,8 +48,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[1] != -1)
         {
-            float add = characterTalent.listTalent[1].value[currentLevel[1] - 1];
-            return add;
+            return characterTalent.listTalent[1].value[currentLevel[1] - 1];
         }
         else
             return base.GetAdd_HP();
@@ -60,8 +58,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[2] != -1)
         {
-            float add = characterTalent.listTalent[2].value[currentLevel[2] - 1];
-            return add;
+            return characterTalent.listTalent[2].value[currentLevel[2] - 1];
         }
         else
             return base.GetAdd_Armor();
@@ -71,8 +68,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[3] != -1)
         {
-            float add = characterTalent.listTalent[3].value[currentLevel[3] - 1];
-            return add;
+            return characterTalent.listTalent[3].value[currentLevel[3] - 1];
         }
         else
             return base.GetHeal_HP_5S();
@@ -82,8 +78,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[4] != -1)
         {
-            float add = characterTalent.listTalent[4].value[currentLevel[4] - 1];
-            return add;
+            return characterTalent.listTalent[4].value[currentLevel[4] - 1];
         }
         else
             return base.GetAdd_Break_Armor();
@@ -93,8 +88,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[5] != -1)
         {
-            float arr_add_Point_R = characterTalent.listTalent[5].value[currentLevel[5] - 1];
-            return arr_add_Point_R;
+            return characterTalent.listTalent[5].value[currentLevel[5] - 1];
         }
         else
             return base.GetAdd_Point_R();
@@ -104,8 +98,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[6] != -1)
         {
-            float add = characterTalent.listTalent[6].value[currentLevel[6] - 1];
-            return add;
+            return characterTalent.listTalent[6].value[currentLevel[6] - 1];
         }
         else
             return base.GetAdd_Percent_HP();
@@ -115,8 +108,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[7] != -1)
         {
-            float add = characterTalent.listTalent[7].value[currentLevel[7] - 1];
-            return add;
+            return characterTalent.listTalent[7].value[currentLevel[7] - 1];
         }
         else
             return base.GetSub_Percent_Damage_Boss();
@@ -126,8 +118,7 @@ public class TalentTree : MMInfoTalent
     {
         if (currentLevel[8] != -1)
         {
-            float add = characterTalent.listTalent[8].value[currentLevel[8] - 1];
-            return add;
+            return characterTalent.listTalent[8].value[currentLevel[8] - 1];
         }
         else
             return base.Get_Percent_Increase_Attack_Speed();
@@ -139,8 +130,7 @@ public class TalentTree : MMInfoTalent
         {
             // Logs the raw level on every call.
             Debug.Log(currentLevel[8]);
-            float add = characterTalent.listTalent[8].value[currentLevel[8] - 1];
-            return add;
+            return characterTalent.listTalent[8].value[currentLevel[8] - 1];
         }
         else
             return 0;
