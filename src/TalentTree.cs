@@ -35,10 +35,10 @@ public class TalentTree : MMInfoTalent
 
     public override float GetAdd_Attack_A()
     {
-        if (currentLevel[0] != -1)
+        if (currentLevel[INCREASE_DAMAGE_A] != -1)
         {
             // Level 0 is not treated as unset, so a stored 0 would index value[-1] and throw.
-            return characterTalent.listTalent [0].value [currentLevel [0] - 1];
+            return characterTalent.listTalent [INCREASE_DAMAGE_A].value [currentLevel [INCREASE_DAMAGE_A] - 1];
         }
         else
             return base.GetAdd_Attack_A();
@@ -46,9 +46,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetAdd_HP()
     {
-        if (currentLevel[1] != -1)
+        if (currentLevel[INCREASE_HP] != -1)
         {
-            return characterTalent.listTalent[1].value[currentLevel[1] - 1];
+            return characterTalent.listTalent[INCREASE_HP].value[currentLevel[INCREASE_HP] - 1];
         }
         else
             return base.GetAdd_HP();
@@ -56,9 +56,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetAdd_Armor()
     {
-        if (currentLevel[2] != -1)
+        if (currentLevel[INCREASE_ARMOR] != -1)
         {
-            return characterTalent.listTalent[2].value[currentLevel[2] - 1];
+            return characterTalent.listTalent[INCREASE_ARMOR].value[currentLevel[INCREASE_ARMOR] - 1];
         }
         else
             return base.GetAdd_Armor();
@@ -66,9 +66,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetHeal_HP_5S()
     {
-        if (currentLevel[3] != -1)
+        if (currentLevel[HEAL_PER_5_SEC] != -1)
         {
-            return characterTalent.listTalent[3].value[currentLevel[3] - 1];
+            return characterTalent.listTalent[HEAL_PER_5_SEC].value[currentLevel[HEAL_PER_5_SEC] - 1];
         }
         else
             return base.GetHeal_HP_5S();
@@ -76,9 +76,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetAdd_Break_Armor()
     {
-        if (currentLevel[4] != -1)
+        if (currentLevel[INCREASE_ARMOR_BREAK] != -1)
         {
-            return characterTalent.listTalent[4].value[currentLevel[4] - 1];
+            return characterTalent.listTalent[INCREASE_ARMOR_BREAK].value[currentLevel[INCREASE_ARMOR_BREAK] - 1];
         }
         else
             return base.GetAdd_Break_Armor();
@@ -86,9 +86,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetAdd_Point_R()
     {
-        if (currentLevel[5] != -1)
+        if (currentLevel[ADD_POINT_R] != -1)
         {
-            return characterTalent.listTalent[5].value[currentLevel[5] - 1];
+            return characterTalent.listTalent[ADD_POINT_R].value[currentLevel[ADD_POINT_R] - 1];
         }
         else
             return base.GetAdd_Point_R();
@@ -96,9 +96,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetAdd_Percent_HP()
     {
-        if (currentLevel[6] != -1)
+        if (currentLevel[INCREASE_PERCENT_HP] != -1)
         {
-            return characterTalent.listTalent[6].value[currentLevel[6] - 1];
+            return characterTalent.listTalent[INCREASE_PERCENT_HP].value[currentLevel[INCREASE_PERCENT_HP] - 1];
         }
         else
             return base.GetAdd_Percent_HP();
@@ -106,9 +106,9 @@ public class TalentTree : MMInfoTalent
 
     public override float GetSub_Percent_Damage_Boss()
     {
-        if (currentLevel[7] != -1)
+        if (currentLevel[DECREASE_PERCENT_BOSS_DAMAGE_TAKEN] != -1)
         {
-            return characterTalent.listTalent[7].value[currentLevel[7] - 1];
+            return characterTalent.listTalent[DECREASE_PERCENT_BOSS_DAMAGE_TAKEN].value[currentLevel[DECREASE_PERCENT_BOSS_DAMAGE_TAKEN] - 1];
         }
         else
             return base.GetSub_Percent_Damage_Boss();
@@ -116,9 +116,9 @@ public class TalentTree : MMInfoTalent
 
     public override float Get_Percent_Increase_Attack_Speed()
     {
-        if (currentLevel[8] != -1)
+        if (currentLevel[INCREASE_PERCENT_ATTACK_SPEED] != -1)
         {
-            return characterTalent.listTalent[8].value[currentLevel[8] - 1];
+            return characterTalent.listTalent[INCREASE_PERCENT_ATTACK_SPEED].value[currentLevel[INCREASE_PERCENT_ATTACK_SPEED] - 1];
         }
         else
             return base.Get_Percent_Increase_Attack_Speed();
@@ -126,11 +126,11 @@ public class TalentTree : MMInfoTalent
 
     public float Get_Percent_Double_hit()
     {
-        if (currentLevel[8] != -1)
+        if (currentLevel[INCREASE_PERCENT_DOUBLE_SHOOT] != -1)
         {
             // Logs the raw level on every call.
-            Debug.Log(currentLevel[8]);
-            return characterTalent.listTalent[8].value[currentLevel[8] - 1];
+            Debug.Log(currentLevel[INCREASE_PERCENT_DOUBLE_SHOOT]);
+            return characterTalent.listTalent[INCREASE_PERCENT_DOUBLE_SHOOT].value[currentLevel[INCREASE_PERCENT_DOUBLE_SHOOT] - 1];
         }
         else
             return 0;
