@@ -66,13 +66,13 @@ public class EquipmentPopup : MonoBehaviour
                 equipedSlot[i].Clear();
             }
         }
-        string text = string.Empty;
+        string inventory = string.Empty;
         for (int k = 0; k < items.Count; k++)
         {
             ItemPrototype p = items[k].itemPrototype;
-            text += k + ". " + p.name + " (" + p.type + ", rank " + items[k].rank + ", slot " + p.slot + ")\n";
+            inventory += k + ". " + p.name + " (" + p.type + ", rank " + items[k].rank + ", slot " + p.slot + ")\n";
         }
-        txtInventory.text = text;
+        txtInventory.text = inventory;
     }
 
     void Save()

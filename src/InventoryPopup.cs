@@ -12,13 +12,13 @@ public class InventoryPopup : MonoBehaviour
     {
         string json = PlayerPrefs.GetString("Equipment", Resources.Load<TextAsset>("data/chest").text);
         Item[] items = JsonHelper.FromJsonWrapped<Item>(json);
-        string text = string.Empty;
+        string inventory = string.Empty;
         for (int k = 0; k < items.Length; k++)
         {
             ItemPrototype p = items[k].itemPrototype;
-            text += "<color=" + Config.COLOR_RANK[items[k].rank - 1] + ">" + p.name + "</color> " + p.type + "\n";
+            inventory += "<color=" + Config.COLOR_RANK[items[k].rank - 1] + ">" + p.name + "</color> " + p.type + "\n";
         }
-        txtInventory.text = text;
+        txtInventory.text = inventory;
     }
 
     public void TouchClose()
