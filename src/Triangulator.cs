@@ -34,7 +34,7 @@ class Triangulator
 		
 		int nv = n;
 		int count = 2 * nv;   // error detection
-		int v2 = 0;
+		int triangleCount = 0;
 		
 		for (int m = nv - 1; nv > 2; )
 		{
@@ -62,7 +62,7 @@ class Triangulator
 				indices.Add(V[m]);
 				indices.Add(V[w]);
 				
-				v2++;
+				triangleCount++;
 
 				// remove v[i] from the vertex list
 				int s = m;
