@@ -36,7 +36,7 @@ class Triangulator
 		int count = 2 * nv;   // error detection
 		int triangleCount = 0;
 		
-		for (int m = nv - 1; nv > 2; )
+		for (int v = nv - 1; nv > 2; )
 		{
 			// if we loop, it is probably a non-simple polygon
 			if (0 >= (count--))
@@ -46,27 +46,27 @@ class Triangulator
 			}
 			
 			// three consecutive vertices in current polygon, <u,v,w>
-			int u = m; 
+			int u = v; 
 			if (nv <= u)
 				u = 0;     // previous
-			m = u + 1; 
-			if (nv <= m)
-				m = 0;   // new v    
-			int w = m + 1; 
+			v = u + 1; 
+			if (nv <= v)
+				v = 0;   // new v    
+			int w = v + 1; 
 			if (nv <= w)
 				w = 0;   // next     
 			
-			if (Snip(u, m, w, nv, V))
+			if (Snip(u, v, w, nv, V))
 			{
 				indices.Add(V[u]);
-				indices.Add(V[m]);
+				indices.Add(V[v]);
 				indices.Add(V[w]);
 				
 				triangleCount++;
 
 				// remove v[i] from the vertex list
-				int s = m;
-				for (int q = m + 1; q < nv; q++)
+				int s = v;
+				for (int q = v + 1; q < nv; q++)
 				{
 					V[s] = V[q];
 					s++;
