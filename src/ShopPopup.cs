@@ -112,9 +112,9 @@ public class ShopPopup : MonoBehaviour {
     public void ChangeTab(int _index)
     {
         scrollView.horizontalNormalizedPosition = 0;
-        foreach (Transform g1 in listIapScrollViewPos)
+        foreach (Transform child in listIapScrollViewPos)
         {
-            Destroy(g1.gameObject);
+            Destroy(child.gameObject);
         }
         index = _index;
         if (index == 0)
