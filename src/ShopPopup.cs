@@ -377,10 +377,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("2"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("2"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -389,10 +389,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("2"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("2"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -401,10 +401,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("0"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("0"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -414,10 +414,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("1"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("1"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
