@@ -280,7 +280,7 @@ public class GameScreen : MonoBehaviour
             LoadAllPrefab();
         }
         listRewardItems.Clear();
-        ConfigGame.stateGame = 0;
+        ConfigGame.stateGame = ConfigGame.STATE_START;
 
         SoundManager.Instance.endMusic();
         if (Config.CURRENT_CHAPTER == 0)
@@ -390,7 +390,7 @@ public class GameScreen : MonoBehaviour
 
     public void SetGamePlaying()
     {
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ public class GameScreen : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if(!ConfigGame.isTest && !Config.online) if (ConfigGame.stateGame != 10) CheckPlayerEnterCheckPoint(_currentCheckPoint); 
+        if(!ConfigGame.isTest && !Config.online) if (ConfigGame.stateGame != ConfigGame.STATE_WIN) CheckPlayerEnterCheckPoint(_currentCheckPoint); 
 
         // After a checkpoint is cleared, the camera bounds widen gradually at speed units per
         // second until they reach -6.4 on the left and 100 on the right, instead of jumping open.
@@ -938,7 +938,7 @@ public class GameScreen : MonoBehaviour
     /// </summary>
     public void SetPreGameWin()
     {
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         Time.timeScale = 1.0f;
         ActiveCamera();
         GUIPlayer.SetActive(false);
@@ -957,7 +957,7 @@ public class GameScreen : MonoBehaviour
 
         ActiveCamera();
         Debug.Log("WInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWInWIn");
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         playerController.setWaitting();
         ShowWinPopup();
         ConfigGame.countWin++;
@@ -1073,22 +1073,22 @@ public class GameScreen : MonoBehaviour
     }
     public void SetEffect_Effup(int indexEffectType)
     {
-        if (indexEffectType == 0)
+        if (indexEffectType == ConfigGame.TYPE_EFFECT_PLAYER)
         {
             isShowEffect_Effup_Player = false;
         }
-        else if (indexEffectType == 1)
+        else if (indexEffectType == ConfigGame.TYPE_EFFECT_ENEMY)
         {
             isShowEffect_Effup_Enemy = false;
         }
     }
     public void ResetEffect_Effup(int indexEffectType)
     {
-        if (indexEffectType == 0)
+        if (indexEffectType == ConfigGame.TYPE_EFFECT_PLAYER)
         {
             isShowEffect_Effup_Player = true;
         }
-        else if (indexEffectType == 1)
+        else if (indexEffectType == ConfigGame.TYPE_EFFECT_ENEMY)
         {
             isShowEffect_Effup_Enemy = true;
         }
@@ -1123,12 +1123,12 @@ public class GameScreen : MonoBehaviour
             UnityEngine.Debug.Log("AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA");
             SetEffectDiePvP(this._enemyPvPPlayer);
             // The stateGame guard stops a second PvP finish when one is already running.
-            if(ConfigGame.stateGame != 10)
+            if(ConfigGame.stateGame != ConfigGame.STATE_WIN)
                 ShowPre_FinishPvPPopup(true);
         }
         else
         {
-            ConfigGame.stateGame = 10;
+            ConfigGame.stateGame = ConfigGame.STATE_WIN;
             Config.AddToCurrentHeroEXP(MMDataMission.Instance.expReceive);
             Config.SaveCurrentHeroEXP();
             _kungfu_mmHPPlayer.SetLevel(Config.GetLevelHero());
@@ -1165,7 +1165,7 @@ public class GameScreen : MonoBehaviour
         else if(Config.CURRENT_LEVEL == 1002 && Config.online) {
             UnityEngine.Debug.Log("BBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBBB");
             SetEffectDiePvP(this._kungfuPlayer);
-            if(ConfigGame.stateGame != 10)
+            if(ConfigGame.stateGame != ConfigGame.STATE_WIN)
                 ShowPre_FinishPvPPopup(false);
         }
         else {
@@ -1176,7 +1176,7 @@ public class GameScreen : MonoBehaviour
             else
             {
                 Time.timeScale = 0.0f;
-                ConfigGame.stateGame = 11;
+                ConfigGame.stateGame = ConfigGame.STATE_LOSE;
 
                 losePopup.SetInit(isUseSaveMe);
                 losePopup.gameObject.SetActive(true);
@@ -1192,14 +1192,14 @@ public class GameScreen : MonoBehaviour
     public void ShowPausePopup()
     {
         Time.timeScale = 0.0f;
-        ConfigGame.stateGame = 12;
+        ConfigGame.stateGame = ConfigGame.STATE_PAUSE;
         pausePopup.gameObject.SetActive(true);
     }
 
     public void TouchPausePopup_Continue()
     {
         Time.timeScale = 1.0f;
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
     }
 
     public void AddExp(float _addExp)
@@ -1253,10 +1253,10 @@ public class GameScreen : MonoBehaviour
 
                     if (!CheckListItemReward(listRewardItems, infoRewards[i].item))
                     {
-                        MMItemReward itemDame = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity) as MMItemReward;
-                        itemDame.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-                        itemDame.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
-                        itemDame.InitReward(infoRewards[i]);
+                        MMItemReward itemReward = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
+                        itemReward.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+                        itemReward.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
+                        itemReward.InitReward(infoRewards[i]);
                         GameScreen.Instance.AddReward(infoRewards[i].item);
                     }
                 }
@@ -1288,10 +1288,10 @@ public class GameScreen : MonoBehaviour
                 }
             }
 
-            MMItemReward itemDameBox = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity) as MMItemReward;
-            itemDameBox.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            itemDameBox.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
-            itemDameBox.InitReward(tItemReward);
+            MMItemReward itemRewardBox = (MMItemReward)UnityEngine.GameObject.Instantiate(Resources.Load("Item/ItemReward", typeof(MMItemReward)), Vector3.zero, Quaternion.identity);
+            itemRewardBox.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            itemRewardBox.gameObject.transform.localPosition = new Vector3(mmInfoCharacter.gameObject.transform.position.x, mmInfoCharacter.gameObject.transform.position.y, -5f);
+            itemRewardBox.InitReward(tItemReward);
             GameScreen.Instance.AddReward(tItemReward.item);
         }
     }
@@ -1337,7 +1337,7 @@ public class GameScreen : MonoBehaviour
         isUseSaveMe = true;
 
         Time.timeScale = 1.0f;
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
 
         _kungfu_mmHPPlayer.SavePlayer();
 
@@ -1348,7 +1348,7 @@ public class GameScreen : MonoBehaviour
     public void SetBoss_Die()
     {
         if(bossObject != null){
-            CoinExplosion coinExp = (CoinExplosion)UnityEngine.GameObject.Instantiate(Resources.Load("Effect/Coin_Explosion2", typeof(CoinExplosion)), Vector3.zero, Quaternion.identity) as CoinExplosion;
+            CoinExplosion coinExp = (CoinExplosion)UnityEngine.GameObject.Instantiate(Resources.Load("Effect/Coin_Explosion2", typeof(CoinExplosion)), Vector3.zero, Quaternion.identity);
             coinExp.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
             coinExp.gameObject.transform.localPosition = new Vector3(bossObject.gameObject.transform.position.x, bossObject.gameObject.transform.position.y + 1f, 0);
         }
@@ -1369,12 +1369,12 @@ public class GameScreen : MonoBehaviour
     /// </summary>
     public int GetPercentSubHPPlayer()
     {
-        int result = (int)(_kungfu_mmHPPlayer.GetHP() * 100f / _kungfu_mmHPPlayer.MAXHP);
+        int hpPercent = (int)(_kungfu_mmHPPlayer.GetHP() * 100f / _kungfu_mmHPPlayer.MAXHP);
         if (isUseSaveMe)
         {
-            result += 100;
+            hpPercent += 100;
         }
-        return result;
+        return hpPercent;
     }
 
     public void ShowAdsFinishedGame()
@@ -1424,7 +1424,7 @@ public class GameScreen : MonoBehaviour
             isShowAds_NextFloor = true;
             AdsManager.Instance.ShowInterstitialAd();
         }
-        ConfigGame.stateGame = 13;
+        ConfigGame.stateGame = ConfigGame.STATE_NEXTFLOOR;
         nextFloorPopup.InitInfo();
         nextFloorPopup.gameObject.SetActive(true);
         Time.timeScale = 0;
@@ -1432,13 +1432,13 @@ public class GameScreen : MonoBehaviour
     public void TouchNextFloorPopup(){
         isShowAds_NextFloor = false;
         nextFloorPopup.gameObject.SetActive(false);
-        ConfigGame.stateGame = 1;
+        ConfigGame.stateGame = ConfigGame.STATE_PLAYING;
         currTower = indexNextFloor;
         Time.timeScale = 1;
         SpawnEnemyCheckPointWay( _currentCheckPoint,  creepWay,  checkPointX);
     }
     public void ShowFinishFloorPopup(){
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         Time.timeScale = 0;
         finishFloorPopup.InitInfo(currTower);
         finishFloorPopup.gameObject.SetActive(true);
@@ -1458,7 +1458,7 @@ public class GameScreen : MonoBehaviour
     public void ShowPre_FinishPvPPopup(bool isWin)
     {
         UnityEngine.Debug.Log("ShowPre_FinishPvPPopupShowPre_FinishPvPPopupShowPre_FinishPvPPopup:"+isWin);
-        ConfigGame.stateGame = 10;
+        ConfigGame.stateGame = ConfigGame.STATE_WIN;
         if (Config.opponentHero.baseId == 1022)
         {
             this._enemyPvPPlayer.GetComponent<HeroBase>().SetAI_PLayerController(false);

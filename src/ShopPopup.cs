@@ -112,16 +112,16 @@ public class ShopPopup : MonoBehaviour {
     public void ChangeTab(int _index)
     {
         scrollView.horizontalNormalizedPosition = 0;
-        foreach (Transform g1 in listIapScrollViewPos)
+        foreach (Transform child in listIapScrollViewPos)
         {
-            Destroy(g1.gameObject);
+            Destroy(child.gameObject);
         }
         index = _index;
         if (index == 0)
         {
             for (int i = 0; i < shop.listPack.Length; i++)
             {
-                PackGame g = Instantiate(packGamePrefab) as PackGame;
+                PackGame g = Instantiate(packGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -133,7 +133,7 @@ public class ShopPopup : MonoBehaviour {
         {
             for (int i = 0; i < shop.listChest.Length; i++)
             {
-                ChestGame g = Instantiate(chestGamePrefab) as ChestGame;
+                ChestGame g = Instantiate(chestGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -145,7 +145,7 @@ public class ShopPopup : MonoBehaviour {
         {
             for (int i = 0; i < shop.listGold.Length; i++)
             {
-                IAPGame g = Instantiate(iapGamePrefab) as IAPGame;
+                IAPGame g = Instantiate(iapGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -154,7 +154,7 @@ public class ShopPopup : MonoBehaviour {
             }
             for (int i = 0; i < shop.listGem.Length; i++)
             {
-                IAPGame g = Instantiate(iapGamePrefab) as IAPGame;
+                IAPGame g = Instantiate(iapGamePrefab);
                 g.transform.parent = listIapScrollViewPos;
                 g.transform.localPosition = Vector3.zero;
 				g.transform.localScale = new Vector3 (1, 1, 1);
@@ -367,9 +367,9 @@ public class ShopPopup : MonoBehaviour {
 
     private void RefeshTab(int _index)
     {
-        float fl = scrollView.horizontalNormalizedPosition;
+        float scrollPosition = scrollView.horizontalNormalizedPosition;
         ChangeTab(_index);
-        scrollView.horizontalNormalizedPosition = fl;
+        scrollView.horizontalNormalizedPosition = scrollPosition;
     }
 
     public void ShowGoldTab()
@@ -377,10 +377,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("2"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("2"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -389,10 +389,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("2"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("2"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -401,10 +401,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("0"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("0"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -414,10 +414,10 @@ public class ShopPopup : MonoBehaviour {
         gameObject.SetActive(true);
         foreach (Transform t in listTab.transform)
         {
-            Toggle t1 = t.gameObject.GetComponent<Toggle>();
-            if (t1.name.Equals("1"))
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
+            if (toggle.name.Equals("1"))
             {
-                t1.isOn = true;
+                toggle.isOn = true;
             }
         }
     }
@@ -471,7 +471,7 @@ public class ShopPopup : MonoBehaviour {
     }
     private void UpdateBalance()
     {
-        Story1Screen story = FindObjectOfType<Story1Screen>() as Story1Screen;
+        Story1Screen story = FindObjectOfType<Story1Screen>();
         if (story != null)
         {
             story.SetAvatar();
@@ -481,7 +481,7 @@ public class ShopPopup : MonoBehaviour {
             EquipmentPopup.Instance.UpdateBalance();
         }
 
-        BasicPopup basicPopup = FindObjectOfType<BasicPopup>() as BasicPopup;
+        BasicPopup basicPopup = FindObjectOfType<BasicPopup>();
         if (basicPopup != null)
         {
             basicPopup.UpdateBalance();

@@ -124,14 +124,14 @@ public class SkillPopup : MonoBehaviour
             updateAll.SetActive(true);
         }
         //Lv sau
-        int ii = currentLevel[i] + 1;
+        int nextLevel = currentLevel[i] + 1;
         // The preview shows the next level, current + 1. A capped stat shows MAX instead of its
         // value.
-        lvAfter.text = "Lv."+ii;
+        lvAfter.text = "Lv."+nextLevel;
         //Chi so sau
         if (percent < characterSkillUpdate.listSkill[i].percentMax)
         {
-            infoAfter.text = "+" + characterSkillUpdate.listSkill[i].percent * ii + "%";
+            infoAfter.text = "+" + characterSkillUpdate.listSkill[i].percent * nextLevel + "%";
         }
         else
         {
@@ -142,7 +142,7 @@ public class SkillPopup : MonoBehaviour
 
         if (dame < characterSkillUpdate.listSkill[i].dameMax)
         {
-            infoAfter.text += "\n+" + characterSkillUpdate.listSkill[i].dame * ii;
+            infoAfter.text += "\n+" + characterSkillUpdate.listSkill[i].dame * nextLevel;
         }
         else
         {
@@ -154,7 +154,7 @@ public class SkillPopup : MonoBehaviour
         {
             if (lastHit < characterSkillUpdate.listSkill[i].lastHitMax)
             {
-                infoAfter.text += "\n" + (10 + characterSkillUpdate.listSkill[i].lastHit * ii) + "%";
+                infoAfter.text += "\n" + (10 + characterSkillUpdate.listSkill[i].lastHit * nextLevel) + "%";
             }
             else
             {
@@ -166,7 +166,7 @@ public class SkillPopup : MonoBehaviour
         {
             if (cooldown < characterSkillUpdate.listSkill[i].cooldownMax)
             {
-                infoAfter.text += "\n" + characterSkillUpdate.listSkill[i].cooldown * ii + "s";
+                infoAfter.text += "\n" + characterSkillUpdate.listSkill[i].cooldown * nextLevel + "s";
             }
             else
             {
@@ -298,12 +298,12 @@ public class SkillPopup : MonoBehaviour
             return;
         }
         int count = 0;
-        bool[] a = new bool[4];
+        bool[] skillDone = new bool[4];
         // Each pass buys at most one level per skill, so gold spreads evenly instead of going to
         // the first skill. A skill is flagged once it is capped, unaffordable or at the hero
         // level. Gold only falls and levels only rise, so a flag never needs clearing and the loop
         // ends.
-        while (!(a[0] && a[1] && a[2] && a[3]))
+        while (!(skillDone[0] && skillDone[1] && skillDone[2] && skillDone[3]))
         {
             for (int i = 0; i < skill.Length; i++)
             {
@@ -329,7 +329,7 @@ public class SkillPopup : MonoBehaviour
                     && lastHit >= characterSkillUpdate.listSkill[i].lastHitMax
                     ) || Config.GOLD < value || currentLevel[i] >= level)
                 {
-                    a[i] = true;
+                    skillDone[i] = true;
                 }
                 else
                 {
@@ -346,11 +346,11 @@ public class SkillPopup : MonoBehaviour
 
         foreach (Transform t in skillTab.transform)
         {
-            Toggle b = t.gameObject.GetComponent<Toggle>();
+            Toggle toggle = t.gameObject.GetComponent<Toggle>();
             // Toggle object names must match the SkillName strings for the tab to switch.
-            if (b.name.Equals(((SkillName)(count - 1)).ToString()))
+            if (toggle.name.Equals(((SkillName)(count - 1)).ToString()))
             {
-                b.isOn = true;
+                toggle.isOn = true;
             }
         }
         // Levels are saved once here, while gold was already deducted during the loop.

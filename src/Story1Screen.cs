@@ -128,7 +128,7 @@ public class Story1Screen : MonoBehaviour
         // star must hold at least listChapterLock.Length + 1 entries.
         for (int i = 0; i < listChapterLock.Length; i++)
         {
-            chapter = GetDataSaveChapter("Normal", i + 1);
+            chapter = GetDataSaveChapter(Config.CURRENT_DIFFICULT_NORMAL, i + 1);
             if (!chapter.listPage[chapter.listPage.Length - 1].unlock)
             {
                 listChapterLock[i].color = Color.black;
@@ -137,25 +137,25 @@ public class Story1Screen : MonoBehaviour
             }
         }
 
-        int temp = 0;
-        int all = 0;
+        int starCount = 0;
+        int maxStarCount = 0;
         // Star totals add every stage over all four difficulties, for example 4 difficulties of 10
         // stages with 3 max stars each gives "x/120".
         for (int i = 0; i < star.Length; i++)
         {
-            temp = 0;
-            all = 0;
+            starCount = 0;
+            maxStarCount = 0;
             for (int j = 0; j < 4; j++)
             {
                 chapter = GetDataSaveChapter(Config.GetCurrentStringDifficult(j), i + 1);
                 for (int k = 0; k < chapter.listPage.Length; k++)
                 {
-                    temp += chapter.listPage[k].star;
-                    all += chapter.listPage[k].maxStar;
+                    starCount += chapter.listPage[k].star;
+                    maxStarCount += chapter.listPage[k].maxStar;
                 }
             }
 
-            star[i].text = temp + "/" + all;
+            star[i].text = starCount + "/" + maxStarCount;
         }
 
         if (clickStory2)
@@ -206,11 +206,11 @@ public class Story1Screen : MonoBehaviour
 
         gem.text = Config.GEM + "";
 
-        int textureCur = Config.CURRENT_HERO;
+        int heroId = Config.CURRENT_HERO;
 
         // Avatar sprites are looked up by hero index, so a hero without a matching head_ sprite
         // shows a null override.
-        avatar.overrideSprite = Resources.Load<Sprite>("avatar/head_" + textureCur); ;
+        avatar.overrideSprite = Resources.Load<Sprite>("avatar/head_" + heroId); ;
 
         InfoCharacter info = Config.GetInfoCharacter();
 
@@ -228,7 +228,7 @@ public class Story1Screen : MonoBehaviour
 
         lv.text = string.Empty + level;
 
-        combatText.text = Config.GetCombatPointHero(textureCur) + "";
+        combatText.text = Config.GetCombatPointHero(heroId) + "";
     }
 
     public void UpdateBalance()
@@ -262,7 +262,7 @@ public class Story1Screen : MonoBehaviour
     {
         if (index > 1)
         {
-            Chapter chapter = GetDataSaveChapter("Normal", index - 1);
+            Chapter chapter = GetDataSaveChapter(Config.CURRENT_DIFFICULT_NORMAL, index - 1);
             if (!chapter.listPage[chapter.listPage.Length - 1].unlock)
             {
                 ThongBao.Instance.ShowInfo(string.Format(LanguageManager.GetText("UnlockMap"), (index - 1)));
@@ -426,8 +426,8 @@ public class Story1Screen : MonoBehaviour
         // claimed it shows the unlock sprite. Claims are stored per difficulty and chapter.
         if (star >= chapter.maxLootBox1)
         {
-            int temp = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox1", 0);
-            if (temp == 0)
+            int claimed = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox1", 0);
+            if (claimed == 0)
             {
                 lootBox1Icon.overrideSprite = lootBox1Lock;
 
@@ -455,8 +455,8 @@ public class Story1Screen : MonoBehaviour
 
         if (star >= chapter.maxLootBox2)
         {
-            int temp = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox2", 0);
-            if (temp == 0)
+            int claimed = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox2", 0);
+            if (claimed == 0)
             {
                 lootBox2Icon.overrideSprite = lootBox2Lock;
 
@@ -484,8 +484,8 @@ public class Story1Screen : MonoBehaviour
 
         if (star >= chapter.maxLootBox3)
         {
-            int temp = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox3", 0);
-            if (temp == 0)
+            int claimed = PlayerPrefs.GetInt(Config.CURRENT_DIFFICULT + "Chapter" + index + "LootBox3", 0);
+            if (claimed == 0)
             {
                 lootBox3Icon.overrideSprite = lootBox3Lock;
 
@@ -687,14 +687,14 @@ public class Story1Screen : MonoBehaviour
     /// </summary>
     public static Chapter GetDataSaveChapter(string difficult, int index)
     {
-        string text = string.Empty;
+        string textNew = string.Empty;
         if (Config.assetBundle != null)
         {
-            text = Config.assetBundle.LoadAsset<TextAsset>("Assets/Kungfu/Bundle/Resources/data/Chapter/" + index + ".json").text;
+            textNew = Config.assetBundle.LoadAsset<TextAsset>("Assets/Kungfu/Bundle/Resources/data/Chapter/" + index + ".json").text;
         }
         else
         {
-            text = Resources.Load<TextAsset>("data/Chapter/" + index + "").text;
+            textNew = Resources.Load<TextAsset>("data/Chapter/" + index + "").text;
         }
 
         string textOld = PlayerPrefs.GetString(difficult + "Chapter" + index);
@@ -702,11 +702,11 @@ public class Story1Screen : MonoBehaviour
         Chapter chapter;
         if (textOld.Equals(string.Empty))
         {
-            chapter = JsonUtility.FromJson<Chapter>(text);
+            chapter = JsonUtility.FromJson<Chapter>(textNew);
         }
         else
         {
-            Chapter chapterNew = JsonUtility.FromJson<Chapter>(text);
+            Chapter chapterNew = JsonUtility.FromJson<Chapter>(textNew);
             chapter = JsonUtility.FromJson<Chapter>(textOld);
 
 
