@@ -291,11 +291,11 @@ public class WinPopup : MonoBehaviour
 
             if (Config.CURRENT_LEVEL == 1001)
             {
-                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_STEEL, randomxReward, 1, GetSteelReward());
+                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_STEEL, randomxReward, XRewardPopup.BTN_NO_TOUCH_REPLAY, GetSteelReward());
             }
             else
             {
-                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_GOLD, randomxReward, 1, goldReceive);
+                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_GOLD, randomxReward, XRewardPopup.BTN_NO_TOUCH_REPLAY, goldReceive);
             }
         }
         else
@@ -334,11 +334,11 @@ public class WinPopup : MonoBehaviour
             xRewardPopup.gameObject.SetActive(true);
             if (Config.CURRENT_LEVEL == 1001)
             {
-                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_STEEL, randomxReward, 0, GetSteelReward());
+                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_STEEL, randomxReward, XRewardPopup.BTN_NO_TOUCH_NEXT, GetSteelReward());
             }
             else
             {
-                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_GOLD, randomxReward, 0, goldReceive);
+                xRewardPopup.InitInfo(XRewardPopup.TYPE_REWARD_GOLD, randomxReward, XRewardPopup.BTN_NO_TOUCH_NEXT, goldReceive);
             }
         }
         else
