@@ -85,12 +85,12 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 			isDelaySkill = true;
 			// A negative draw is clamped to 0. As a result, about one third of attacks fire at
 			// once and the rest wait up to 1 second.
-			float num = UnityEngine.Random.Range(-0.5f, 1f);
-			if (num < 0f)
+			float timeDelay = UnityEngine.Random.Range(-0.5f, 1f);
+			if (timeDelay < 0f)
 			{
-				num = 0f;
+				timeDelay = 0f;
 			}
-			Invoke("AI_Player_Attack_Delay", num);
+			Invoke("AI_Player_Attack_Delay", timeDelay);
 			AI_Player_Run();
 		}
 	}
@@ -201,12 +201,12 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 		if (isUsingSkill)
 		{
 			isDelaySkill = true;
-			float num = UnityEngine.Random.Range(-0.3f, 0.8f);
-			if (num < 0f)
+			float timeDelay = UnityEngine.Random.Range(-0.3f, 0.8f);
+			if (timeDelay < 0f)
 			{
-				num = 0f;
+				timeDelay = 0f;
 			}
-			Invoke("AI_Player_Attack_2", num);
+			Invoke("AI_Player_Attack_2", timeDelay);
 			AI_Player_Run();
 		}
 	}
@@ -377,14 +377,14 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 	{
 		// Enemies 100 or more units away are never picked, and null is returned when none is
 		// closer.
-		float num = 100f;
+		float minDistance = 100f;
 		Transform result = null;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			if (DistanceToEnemy(item) < num)
+			if (DistanceToEnemy(enemy) < minDistance)
 			{
-				num = DistanceToEnemy(item);
-				result = item;
+				minDistance = DistanceToEnemy(enemy);
+				result = enemy;
 			}
 		}
 		return result;
@@ -395,23 +395,23 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 	/// </summary>
 	public bool CheckRunDirectionPlayer()
 	{
-		int num = 0;
-		int num2 = 0;
+		int enemyLeft = 0;
+		int enemyRight = 0;
 		if (GameScreen.Instance.enemysTranform.childCount > 0 || Config.online)
 		{
-			foreach (Transform item in GameScreen.Instance.enemysTranform)
+			foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		if (num < num2)
+		if (enemyRight < enemyLeft)
 		{
 			return false;
 		}
@@ -420,33 +420,33 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckUseSkill_R_Avaiable()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			MMHPPlayer component = item.gameObject.GetComponent<MMHPPlayer>();
+			MMHPPlayer hpPlayer = enemy.gameObject.GetComponent<MMHPPlayer>();
 			// Only enemies above 20% HP count, so R is not wasted on ones that are nearly dead.
-			if (DistanceToEnemy(item) < rangeAttack_R && component.curHP / component.MAXHP > 0.2f)
+			if (DistanceToEnemy(enemy) < rangeAttack_R && hpPlayer.curHP / hpPlayer.MAXHP > 0.2f)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
-				Debug.Log(item.transform);
+				Debug.Log(enemy.transform);
 			}
 		}
-		int num3 = num;
-		if (num < num2)
+		int enemyLargerSide = enemyRight;
+		if (enemyRight < enemyLeft)
 		{
-			num3 = num2;
+			enemyLargerSide = enemyLeft;
 		}
 		// R counts only the more crowded side. It is allowed with 3 or more enemies there, or with
 		// at least one and at least half the total (integer division: 5 enemies need 2).
-		if (num3 >= 3 || (num3 >= GameScreen.Instance.enemysTranform.childCount / 2 && num3 >= 1))
+		if (enemyLargerSide >= 3 || (enemyLargerSide >= GameScreen.Instance.enemysTranform.childCount / 2 && enemyLargerSide >= 1))
 		{
 			return true;
 		}
@@ -455,24 +455,24 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckDirectionPlayer_Skill_R()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			MMHPPlayer component = item.gameObject.GetComponent<MMHPPlayer>();
-			if (DistanceToEnemy(item) < rangeAttack_R && component.curHP / component.MAXHP > 0.2f)
+			MMHPPlayer hpPlayer = enemy.gameObject.GetComponent<MMHPPlayer>();
+			if (DistanceToEnemy(enemy) < rangeAttack_R && hpPlayer.curHP / hpPlayer.MAXHP > 0.2f)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		if (num < num2)
+		if (enemyRight < enemyLeft)
 		{
 			return false;
 		}
@@ -481,29 +481,29 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckUseSkill_W_Avaiable()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			MMHPPlayer component = item.gameObject.GetComponent<MMHPPlayer>();
-			if (DistanceToEnemy(item) < rangeAttack_W && component.curHP / component.MAXHP > 0.2f)
+			MMHPPlayer hpPlayer = enemy.gameObject.GetComponent<MMHPPlayer>();
+			if (DistanceToEnemy(enemy) < rangeAttack_W && hpPlayer.curHP / hpPlayer.MAXHP > 0.2f)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		int num3 = num;
-		if (num < num2)
+		int enemyLargerSide = enemyRight;
+		if (enemyRight < enemyLeft)
 		{
-			num3 = num2;
+			enemyLargerSide = enemyLeft;
 		}
-		if (num3 >= 1)
+		if (enemyLargerSide >= 1)
 		{
 			return true;
 		}
@@ -512,25 +512,25 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckDirectionPlayer_Skill_W()
 	{
-		int num = 0;
-		int num2 = 0;
+		int enemyLeft = 0;
+		int enemyRight = 0;
 		// Unlike the matching availability check, the facing checks ignore HP, so a nearly dead
 		// enemy can still decide which way the fighter turns.
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			if (DistanceToEnemy(item) < rangeAttack_W)
+			if (DistanceToEnemy(enemy) < rangeAttack_W)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		if (num < num2)
+		if (enemyRight < enemyLeft)
 		{
 			return false;
 		}
@@ -539,29 +539,29 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckUseSkill_E_Avaiable()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			MMHPPlayer component = item.gameObject.GetComponent<MMHPPlayer>();
-			if (DistanceToEnemy(item) < rangeAttack_E && component.curHP / component.MAXHP > 0.2f)
+			MMHPPlayer hpPlayer = enemy.gameObject.GetComponent<MMHPPlayer>();
+			if (DistanceToEnemy(enemy) < rangeAttack_E && hpPlayer.curHP / hpPlayer.MAXHP > 0.2f)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		int num3 = num;
-		if (num < num2)
+		int enemyLargerSide = enemyRight;
+		if (enemyRight < enemyLeft)
 		{
-			num3 = num2;
+			enemyLargerSide = enemyLeft;
 		}
-		if (num3 >= 1)
+		if (enemyLargerSide >= 1)
 		{
 			return true;
 		}
@@ -570,23 +570,23 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckDirectionPlayer_Skill_E()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			if (DistanceToEnemy(item) < rangeAttack_E)
+			if (DistanceToEnemy(enemy) < rangeAttack_E)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		if (num < num2)
+		if (enemyRight < enemyLeft)
 		{
 			return false;
 		}
@@ -595,29 +595,29 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckUseSkill_Q_Avaiable()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			MMHPPlayer component = item.gameObject.GetComponent<MMHPPlayer>();
-			if (DistanceToEnemy(item) < rangeAttack_Q && component.curHP / component.MAXHP > 0.2f)
+			MMHPPlayer hpPlayer = enemy.gameObject.GetComponent<MMHPPlayer>();
+			if (DistanceToEnemy(enemy) < rangeAttack_Q && hpPlayer.curHP / hpPlayer.MAXHP > 0.2f)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		int num3 = num;
-		if (num < num2)
+		int enemyLargerSide = enemyRight;
+		if (enemyRight < enemyLeft)
 		{
-			num3 = num2;
+			enemyLargerSide = enemyLeft;
 		}
-		if (num3 >= 1)
+		if (enemyLargerSide >= 1)
 		{
 			return true;
 		}
@@ -626,23 +626,23 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 
 	public bool CheckDirectionPlayer_Skill_Q()
 	{
-		int num = 0;
-		int num2 = 0;
-		foreach (Transform item in GameScreen.Instance.enemysTranform)
+		int enemyLeft = 0;
+		int enemyRight = 0;
+		foreach (Transform enemy in GameScreen.Instance.enemysTranform)
 		{
-			if (DistanceToEnemy(item) < rangeAttack_Q)
+			if (DistanceToEnemy(enemy) < rangeAttack_Q)
 			{
-				if (item.position.x < base.gameObject.transform.position.x)
+				if (enemy.position.x < base.gameObject.transform.position.x)
 				{
-					num2++;
+					enemyLeft++;
 				}
 				else
 				{
-					num++;
+					enemyRight++;
 				}
 			}
 		}
-		if (num < num2)
+		if (enemyRight < enemyLeft)
 		{
 			return false;
 		}
