@@ -446,29 +446,26 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
 
     public bool CheckRunDirectionPlayer()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         if (GameScreen.Instance.enemysTranform.childCount > 0 || Config.online)
         {
             foreach (Transform enemy in GameScreen.Instance.enemysTranform)
             {
-                // The counter named right collects enemies whose x is smaller than this fighter's,
-                // and left collects the rest. Returning false here therefore means more enemies
-                // lie at smaller x. The same naming runs through every direction and skill check
-                // below.
+                // An enemy at exactly the same x counts as being on the right.
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
 
         }
         // Ties, including zero enemies, fall through to running toward larger x.
-        if (left < right)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -479,8 +476,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
     //Skill R
     public bool CheckUseSkill_R_Avaiable()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             MMHPPlayer hpPlayerController = enemy.gameObject.GetComponent<MMHPPlayer>();
@@ -491,24 +488,24 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
                 Debug.Log(enemy.transform);
             }
         }
-        int number = left;
-        if (left < right)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            number = right;
+            enemyLargerSide = enemyLeft;
         }
         // Because && binds tighter than ||, this reads as "at least 5 targets, or at least one
         // target and at least half the enemy count". The half uses integer division, so with 3
         // enemies the bar is 1 and with 7 it is 3.
-        if (number >= 5 || (number >= (GameScreen.Instance.enemysTranform.childCount / 2)) && number >= 1)
+        if (enemyLargerSide >= 5 || (enemyLargerSide >= (GameScreen.Instance.enemysTranform.childCount / 2)) && enemyLargerSide >= 1)
         {
             return true;
         }
@@ -517,8 +514,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
 
     public bool CheckDirectionPlayer_Skill_R()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             MMHPPlayer hpPlayerController = enemy.gameObject.GetComponent<MMHPPlayer>();
@@ -526,15 +523,15 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        if (left < right)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -545,8 +542,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
     //Skill W
     public bool CheckUseSkill_W_Avaiable()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             MMHPPlayer hpPlayerController = enemy.gameObject.GetComponent<MMHPPlayer>();
@@ -554,21 +551,21 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        int number = left;
-        if (left < right)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            number = right;
+            enemyLargerSide = enemyLeft;
         }
         // One valid target on either side is enough for W.
-        if (number >= 1)
+        if (enemyLargerSide >= 1)
         {
             return true;
         }
@@ -578,8 +575,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
 
     public bool CheckDirectionPlayer_Skill_W()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             // The turn check for W skips the HP filter used when deciding W is available. It can
@@ -588,15 +585,15 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        if (left < right)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -607,8 +604,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
     //Skill E
     public bool CheckUseSkill_E_Avaiable()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             MMHPPlayer hpPlayerController = enemy.gameObject.GetComponent<MMHPPlayer>();
@@ -616,20 +613,20 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        int number = left;
-        if (left < right)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            number = right;
+            enemyLargerSide = enemyLeft;
         }
-        if (number >= 1)
+        if (enemyLargerSide >= 1)
         {
             return true;
         }
@@ -639,8 +636,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
 
     public bool CheckDirectionPlayer_Skill_E()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             // Same as W: the E turn check ignores enemy HP.
@@ -648,15 +645,15 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        if (left < right)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -667,8 +664,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
     //skill Q
     public bool CheckUseSkill_Q_Avaiable()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             MMHPPlayer hpPlayerController = enemy.gameObject.GetComponent<MMHPPlayer>();
@@ -678,20 +675,20 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        int number = left;
-        if (left < right)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            number = right;
+            enemyLargerSide = enemyLeft;
         }
-        if (number >= 1)
+        if (enemyLargerSide >= 1)
         {
             return true;
         }
@@ -700,8 +697,8 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
 
     public bool CheckDirectionPlayer_Skill_Q()
     {
-        int left = 0;
-        int right = 0;
+        int enemyLeft = 0;
+        int enemyRight = 0;
         foreach (Transform enemy in GameScreen.Instance.enemysTranform)
         {
             // Same as W and E: the Q turn check ignores enemy HP.
@@ -709,15 +706,15 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < gameObject.transform.position.x)
                 {
-                    right++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    left++;
+                    enemyRight++;
                 }
             }
         }
-        if (left < right)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
