@@ -497,21 +497,20 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
 
             foreach (Transform enemy in GameScreen.Instance.enemysTranform)
             {
-                // The counter named enemyRight counts enemies at smaller x, and enemyLeft counts
-                // those at greater or equal x.
+                // An enemy at exactly the same x counts as being on the right.
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    enemyLeft++;
+                    enemyRight++;
                 }
             }
 
         }
 
-        if (enemyLeft < enemyRight)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -538,25 +537,25 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
-                    enemyLeft++;
+                    enemyRight++;
                 }
                 Debug.Log(enemy.transform);
             }
         }
 
-        int totalEnemy = enemyLeft;
-        if (enemyLeft < enemyRight)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            totalEnemy = enemyRight;
+            enemyLargerSide = enemyLeft;
         }
         // R is usable when one side has at least 5 targets, or at least half of all enemies with a
         // minimum of 1. Integer division is used: with 7 enemies, 7/2 = 3, so 3 on one side is
         // enough.
-        if (totalEnemy >= 5 || (totalEnemy >= (GameScreen.Instance.enemysTranform.childCount / 2) && totalEnemy >= 1))
+        if (enemyLargerSide >= 5 || (enemyLargerSide >= (GameScreen.Instance.enemysTranform.childCount / 2) && enemyLargerSide >= 1))
         {
             return true;
         }
@@ -581,18 +580,18 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
             }
         }
 
-        if (enemyLeft < enemyRight)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -616,23 +615,23 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
             }
         }
 
-        int totalEnemy = enemyLeft;
-        if (enemyLeft < enemyRight)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            totalEnemy = enemyRight;
+            enemyLargerSide = enemyLeft;
         }
-        if (totalEnemy >= 1)
+        if (enemyLargerSide >= 1)
         {
             return true;
         }
@@ -655,19 +654,19 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
 
 
             }
         }
-        if (enemyLeft < enemyRight)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -691,24 +690,24 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
             }
         }
 
-        int totalEnemy = enemyLeft;
-        if (enemyLeft < enemyRight)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            totalEnemy = enemyRight;
+            enemyLargerSide = enemyLeft;
         }
 
-        if (totalEnemy >= 1)
+        if (enemyLargerSide >= 1)
         {
             return true;
         }
@@ -730,18 +729,18 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
 
             }
         }
-        if (enemyLeft < enemyRight)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
@@ -766,23 +765,23 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
             }
         }
 
-        int totalEnemy = enemyLeft;
-        if (enemyLeft < enemyRight)
+        int enemyLargerSide = enemyRight;
+        if (enemyRight < enemyLeft)
         {
-            totalEnemy = enemyRight;
+            enemyLargerSide = enemyLeft;
         }
-        if (totalEnemy >= 1)
+        if (enemyLargerSide >= 1)
         {
             return true;
         }
@@ -804,19 +803,19 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
             {
                 if (enemy.position.x < this.gameObject.transform.position.x)
                 {
-                    enemyRight++;
+                    enemyLeft++;
                 }
                 else
                 {
                     {
-                        enemyLeft++;
+                        enemyRight++;
                     }
                 }
 
 
             }
         }
-        if (enemyLeft < enemyRight)
+        if (enemyRight < enemyLeft)
         {
             return false;
         }
