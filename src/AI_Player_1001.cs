@@ -54,7 +54,7 @@ public class AI_Player_1001 : MonoBehaviour, IAI_PlayerController
             isPlayer_FaceRight = false;
 
         }
-        if (ConfigGame.stateGame == 1 && isAIPlayer)
+        if (ConfigGame.stateGame == ConfigGame.STATE_PLAYING && isAIPlayer)
         {
             // reset state for skill
             if (kungfuPlayer.animtorState == Player_Animator.ANIMATOR_FAIL)

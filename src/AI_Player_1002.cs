@@ -52,7 +52,7 @@ public class AI_Player_1002 : MonoBehaviour, IAI_PlayerController
 			isPlayer_FaceRight = false;
 		}
 		// The AI acts only while stateGame is 1 and the AI is switched on.
-		if (ConfigGame.stateGame != 1 || !isAIPlayer)
+		if (ConfigGame.stateGame != ConfigGame.STATE_PLAYING || !isAIPlayer)
 		{
 			return;
 		}

@@ -55,7 +55,7 @@ public class AI_Player_1023 : MonoBehaviour, IAI_PlayerController
         }
         // Only acts while stateGame is 1 and this fighter is AI-driven; otherwise Update just
         // refreshes the facing flag.
-        if (ConfigGame.stateGame == 1 && isAIPlayer)
+        if (ConfigGame.stateGame == ConfigGame.STATE_PLAYING && isAIPlayer)
         {
             // After the fail animation, the skill-repeat loop is released so a new attack can be
             // chosen. An Invoke that is already pending still fires.
