@@ -1045,7 +1045,7 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
         }
         else
         {
-            if (ConfigGame.stateGame == 10)
+            if (ConfigGame.stateGame == ConfigGame.STATE_WIN)
             {
                 isTouchPressA = false;
                 isRunning = false;

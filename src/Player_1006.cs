@@ -1165,7 +1165,7 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 		{
 			// With no enemies left the hero stands still when the game state is 10, otherwise it
 			// walks right.
-			if (ConfigGame.stateGame == 10)
+			if (ConfigGame.stateGame == ConfigGame.STATE_WIN)
 			{
 				isTouchPressA = false;
 				isRunning = false;
