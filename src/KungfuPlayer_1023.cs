@@ -487,12 +487,12 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
             vec.x = gameObject.transform.position.x + range_x_position;
             vec.y = gameObject.transform.position.y + range_y_position;
 
-            KungfuPlayer_1023_Bullet bullet_Q2_1 = Instantiate(bullet_1023_Prefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
+            KungfuPlayer_1023_Bullet bulletR = Instantiate(bullet_1023_Prefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
             if (transform.tag.Equals("Enemy")) {
-                Config.AddTagRecursively(bullet_Q2_1.transform, "AttackEnemy", 21);
+                Config.AddTagRecursively(bulletR.transform, "AttackEnemy", 21);
             }
-            UnityEngine.Vector3 vec2 = new UnityEngine.Vector3(0.5f, 0.5f, 1);
-            bullet_Q2_1.gameObject.transform.localScale = vec2;
+            UnityEngine.Vector3 vecScaleBullet = new UnityEngine.Vector3(0.5f, 0.5f, 1);
+            bulletR.gameObject.transform.localScale = vecScaleBullet;
 
             bool isRight = true;
             if (transform.localScale.x < 0) {
@@ -500,15 +500,15 @@ public class KungfuPlayer_1023 : MMPlayer, ICanTakeDamage, IPlayerController {
                 vec.x = gameObject.transform.position.x - range_x_position;
             }
 
-            float xxx = UnityEngine.Random.Range(0.3f, 0.5f);
+            float timeShow = UnityEngine.Random.Range(0.3f, 0.5f);
             // Range arguments are given high to low; Unity returns a value between them either
             // way, here -20..-15.
-            float yyy = UnityEngine.Random.Range(-15f, -20f);
-            float zzz = UnityEngine.Random.Range(0, 0.5f);
-            float www = UnityEngine.Random.Range(0.6f, 1.5f);
-            bullet_Q2_1.SetInitInfoBullet(SkillType.SKILL_R_1, isRight, 1.3f, 1.2f, yyy, 0.6f, xxx, zzz, www);
-            bullet_Q2_1.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-            bullet_Q2_1.gameObject.transform.localPosition = vec;
+            float rotateZ = UnityEngine.Random.Range(-15f, -20f);
+            float timeDelayShow = UnityEngine.Random.Range(0, 0.5f);
+            float timeDelayStart = UnityEngine.Random.Range(0.6f, 1.5f);
+            bulletR.SetInitInfoBullet(SkillType.SKILL_R_1, isRight, 1.3f, 1.2f, rotateZ, 0.6f, timeShow, timeDelayShow, timeDelayStart);
+            bulletR.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+            bulletR.gameObject.transform.localPosition = vec;
         }
     }
 
