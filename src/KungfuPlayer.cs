@@ -610,8 +610,8 @@ public class KungfuPlayer : MMPlayer, ICanTakeDamage, IPlayerController {
             // below the leading bottom corner, and the speed combines that distance with gravity
             // over 0.33 s.
             animtorState = Player_Animator.ANIMATOR_ATTACK_JUMP;
-            float directionY = controller.collisions.faceDir;
-            Vector2 raycastOrigion = (directionY == -1) ? controller.raycastOrigins.bottomLeft : controller.raycastOrigins.bottomRight;
+            float faceDir = controller.collisions.faceDir;
+            Vector2 raycastOrigion = (faceDir == -1) ? controller.raycastOrigins.bottomLeft : controller.raycastOrigins.bottomRight;
             RaycastHit2D hit = Physics2D.Raycast(raycastOrigion, Vector2.down, 5f, controller.collisionMask);
             float _speedY = hit.distance - 0.5f * gravity * 0.33f * 0.33f;
             velocity.y = -_speedY;
