@@ -498,10 +498,10 @@ public class Control_1001 : MMPlayer, ICanTakeDamage, IPlayerController {
       // Talent reduction rounds up, so a hit that deals any damage is never reduced to zero: 10
       // damage with a 25 percent cut gives CeilToInt(7.5) = 8. A talent value of 100 gives 0, and
       // one above 100 makes the damage negative.
-      _infoDamage.damage = (int)Mathf.CeilToInt(_infoDamage.damage * (1 - _subDamage_bossPercent / 100f));
+      _infoDamage.damage = Mathf.CeilToInt(_infoDamage.damage * (1 - _subDamage_bossPercent / 100f));
     } else {
       float _subMonsterPercent = mmInfoTalent.GetSub_Percent_Damage_Enemy();
-      _infoDamage.damage = (int)Mathf.CeilToInt(_infoDamage.damage * (1 - _subMonsterPercent / 100f));
+      _infoDamage.damage = Mathf.CeilToInt(_infoDamage.damage * (1 - _subMonsterPercent / 100f));
     }
 
 
