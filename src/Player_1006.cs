@@ -1199,7 +1199,7 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 		// Only horizontal distance counts; the start value 1000 means enemies further away than
 		// that are ignored.
 		float distance = 1000;
-		bool value = false;
+		bool isRightHand = false;
 		for (int i = 0; i < GameScreen.Instance.enemysTranform.childCount; i++)
 		{
 
@@ -1208,14 +1208,14 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 				distance = Vector2.Distance(new Vector2(GameScreen.Instance.enemysTranform.GetChild(i).position.x, 0), new Vector2(this.transform.position.x, 0));
 				if (GameScreen.Instance.enemysTranform.GetChild(i).position.x >= this.transform.position.x)
 				{
-					value = true;
+					isRightHand = true;
 				}
 				else
 				{
-					value = false;
+					isRightHand = false;
 				}
 			}
 		}
-		return value;
+		return isRightHand;
 	}
 }
