@@ -1026,8 +1026,7 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
                     {
                         // Inside the normal attack chain (states 7 to 12) the AI just moves on to
                         // the next state.
-                        int _status = state + 1;
-                        setState(_status);
+                        setState(state + 1);
                         
                     }
                 }

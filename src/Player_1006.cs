@@ -993,8 +993,7 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 				}
 				else
 				{
-					int _state = state + 1;
-					setState(_state);
+					setState(state + 1);
 				}
 			}
 		}
@@ -1114,7 +1113,7 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 					if (state == 10)
 					{
 						float value_rate = Random.Range(0f, 100f);
-						if (value_rate / (float)100 <= rateNormalAtkAI)
+						if (value_rate / 100f <= rateNormalAtkAI)
 						{
 							setState(6);
 						}
@@ -1152,8 +1151,7 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 					}
 					else
 					{
-						int _state = state + 1;
-						setState(_state);
+						setState(state + 1);
 					}
 				}
 				return;
