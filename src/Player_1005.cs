@@ -771,16 +771,16 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
         InfoDamage dataDamage = ConfigGame.GetDamageAttack_Character_Player(_skillType, _attackDamge, GetComponent<MMDamage>().damage, _attackObject, gameObject);
         if (_attackObject.GetIsBoss())
         {        
-            float realDamge = mmInfoTalent.GetSub_Percent_Damage_Boss();
+            float subPercent = mmInfoTalent.GetSub_Percent_Damage_Boss();
             // Talent reduction is a percentage and rounds up, e.g. 100 damage with 20 gives 80,
             // and 7 damage with 15 gives ceil(5.95) = 6. A reduction of 100 or more gives zero or
             // negative damage.
-            dataDamage.damage = Mathf.CeilToInt(dataDamage.damage * (1f - realDamge / 100));
+            dataDamage.damage = Mathf.CeilToInt(dataDamage.damage * (1f - subPercent / 100));
         }
         else
         {
-            float realDamge = mmInfoTalent.GetSub_Percent_Damage_Enemy();
-            dataDamage.damage = Mathf.CeilToInt(dataDamage.damage * (1f - realDamge / 100));
+            float subPercent = mmInfoTalent.GetSub_Percent_Damage_Enemy();
+            dataDamage.damage = Mathf.CeilToInt(dataDamage.damage * (1f - subPercent / 100));
         }
 
         Vector3 pos = Vector3.zero;
@@ -799,10 +799,10 @@ public class Player_1005 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
         pos.x = gameObject.transform.localPosition.x + Random.Range(-sizeCollHero.x / 4, sizeCollHero.x / 4);
         pos.y = gameObject.transform.localPosition.y + Random.Range(-sizeCollHero.y / 2, sizeCollHero.y / 2);
 
-        SubHPEffect obj = (SubHPEffect)Instantiate(Resources.Load("Effect/SubHPEffect_HeroHit", typeof(SubHPEffect)), Vector3.zero, Quaternion.identity);
-        obj.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
-        obj.gameObject.transform.localPosition = pos;
-        obj.InitSubHP(dataDamage.damage);
+        SubHPEffect subHPEffect = (SubHPEffect)Instantiate(Resources.Load("Effect/SubHPEffect_HeroHit", typeof(SubHPEffect)), Vector3.zero, Quaternion.identity);
+        subHPEffect.gameObject.transform.parent = GameScreen.Instance.EffectTransform;
+        subHPEffect.gameObject.transform.localPosition = pos;
+        subHPEffect.InitSubHP(dataDamage.damage);
 
         if (GameScreen.Instance.isShowEffect_Effup_Player)
         {
