@@ -920,19 +920,19 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 	{
 		int scale = this.gameObject.transform.localScale.x <= 0 ? -1 : 1;
 
-		var obj = Instantiate(skillRObj) as GameObject;
+		var shadowClone = Instantiate(skillRObj) as GameObject;
 		if (transform.tag.Equals("Enemy"))
 		{
 			// A copy used as the opponent tags its projectiles so they hit the player instead.
-			Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
+			Config.AddTagRecursively(shadowClone.transform, "AttackEnemy", 21);
 		}
-		obj.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 550);
-		obj.transform.localScale = new Vector3(scale, 1, 1);
+		shadowClone.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 550);
+		shadowClone.transform.localScale = new Vector3(scale, 1, 1);
 	}
 	private void delete()
 	{
-		var obj = GameObject.Find("ulti_1006(Clone)");
-		Destroy(obj);
+		var clone = GameObject.Find("ulti_1006(Clone)");
+		Destroy(clone);
 	}
 
 	private void addForceE()
@@ -943,12 +943,12 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 	private void useSkillE()
 	{
 		int scale = this.gameObject.transform.localScale.x <= 0 ? -1 : 1;
-		var obj = Instantiate(skillEObj) as GameObject;
+		var clone = Instantiate(skillEObj) as GameObject;
 		if (transform.tag.Equals("Enemy"))
 		{
-			Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
+			Config.AddTagRecursively(clone.transform, "AttackEnemy", 21);
 		}
-		obj.transform.position = new Vector3(this.transform.position.x + 3.5f * scale, this.transform.position.y - 2.9f, 550);
+		clone.transform.position = new Vector3(this.transform.position.x + 3.5f * scale, this.transform.position.y - 2.9f, 550);
 	}
 	private int _card;
 	private void setStateSkill_W(int _state)
@@ -957,13 +957,13 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 	}
 	private void shoot_W()
 	{
-		var obj = Instantiate(W_bullets[_card]);
+		var bullet = Instantiate(W_bullets[_card]);
 		if (transform.tag.Equals("Enemy"))
 		{
-			Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
+			Config.AddTagRecursively(bullet.transform, "AttackEnemy", 21);
 		}
-		obj.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y, 510);
-		obj.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(this.gameObject.transform.localScale.x <= 0 ? -1000 : 1000, 0));
+		bullet.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y, 510);
+		bullet.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(this.gameObject.transform.localScale.x <= 0 ? -1000 : 1000, 0));
 	}
 
 	public GameObject skillFObject;
@@ -1010,27 +1010,27 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 		int scale = this.gameObject.transform.localScale.x <= 0 ? -1 : 1;
 		for (int i = 0; i < 3; i++)
 		{
-			var obj = Instantiate(Q_bullet);
+			var bullet = Instantiate(Q_bullet);
 			if (transform.tag.Equals("Enemy"))
 			{
-				Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
+				Config.AddTagRecursively(bullet.transform, "AttackEnemy", 21);
 			}
 			// Three bullets fan out: i = 0, 1, 2 give vertical offsets of -0.2, 0, +0.2 and upward
 			// forces of 300, 0, -300 whichever way the hero faces.
-			obj.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y - 0.2f * (1 - i), 510);
-			obj.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(scale * 800, 300 * (1 - i)));
+			bullet.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y - 0.2f * (1 - i), 510);
+			bullet.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(scale * 800, 300 * (1 - i)));
 		}
 	}
 
 	private void shoot_A1()
 	{
-		var obj = Instantiate(bullet_A_1);
+		var bullet = Instantiate(bullet_A_1);
 		if (transform.tag.Equals("Enemy"))
 		{
-			Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
+			Config.AddTagRecursively(bullet.transform, "AttackEnemy", 21);
 		}
-		obj.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y, 510);
-		obj.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(this.gameObject.transform.localScale.x <= 0 ? -1500 : 1500, 0));
+		bullet.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y, 510);
+		bullet.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(this.gameObject.transform.localScale.x <= 0 ? -1500 : 1500, 0));
 	}
 	public float defaultX_bulletA5 = 3.71f;
 	private GameObject currentA5;
@@ -1059,16 +1059,16 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 
 	private void shootJumpAttack()
 	{
-		var obj = Instantiate(bullet_A_1);
+		var bullet = Instantiate(bullet_A_1);
 		if (transform.tag.Equals("Enemy"))
 		{
-			Config.AddTagRecursively(obj.transform, "AttackEnemy", 21);
+			Config.AddTagRecursively(bullet.transform, "AttackEnemy", 21);
 		}
 		int scale = this.gameObject.transform.localScale.x <= 0 ? -1 : 1;
-		obj.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y, 510);
-		obj.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(this.gameObject.transform.localScale.x <= 0 ? -1500 : 1500, -1000));
-		obj.transform.localScale = new Vector3(scale, 1, 1);
-		obj.transform.localEulerAngles = new Vector3(0, 0, -36 * scale);
+		bullet.transform.position = new Vector3(bulletContain.transform.position.x, bulletContain.transform.position.y, 510);
+		bullet.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(this.gameObject.transform.localScale.x <= 0 ? -1500 : 1500, -1000));
+		bullet.transform.localScale = new Vector3(scale, 1, 1);
+		bullet.transform.localEulerAngles = new Vector3(0, 0, -36 * scale);
 	}
 	#endregion
 	public bool isTouchPressA;
