@@ -211,7 +211,7 @@ public class MMPlayer : MonoBehaviour
 
         moveSpeed = speedRun;
         // "state" values match the Player_Animator enum numbers. Keep both in step.
-        _animator.SetInteger("state", 1);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_RUN);
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_RUN;
 
         isRunning = true;
@@ -247,7 +247,7 @@ public class MMPlayer : MonoBehaviour
 
     public void MM_setWaitting()
     {
-        _animator.SetInteger("state", 0);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_IDLE);
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_IDLE;
         isRunning = false;
     }
@@ -268,7 +268,7 @@ public class MMPlayer : MonoBehaviour
     {
         MM_resetMovingBoy();
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_IDLE;
-        _animator.SetInteger("state", 0);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_IDLE);
         _animator.SetInteger("attack_A", 0);
     }
 
@@ -276,7 +276,7 @@ public class MMPlayer : MonoBehaviour
     {
         MM_resetMovingBoy();
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_RUN;
-        _animator.SetInteger("state", 1);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_RUN);
         _animator.SetInteger("attack_A", 0);
     }
 
@@ -303,7 +303,7 @@ public class MMPlayer : MonoBehaviour
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_A;
         _animator.SetInteger("attack_A", 1);
-        _animator.SetInteger("state", 4);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_A);
     }
 
     public void MM_resetAttack_A()
@@ -321,7 +321,7 @@ public class MMPlayer : MonoBehaviour
 
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_Q;
         _animator.SetInteger("attack_Q", countAttack);
-        _animator.SetInteger("state", 5);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_Q);
     }
 
     public void MM_resetAttack_Q()
@@ -336,7 +336,7 @@ public class MMPlayer : MonoBehaviour
     public void MM_setAttack_W()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_W;
-        _animator.SetInteger("state", 6);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_W);
     }
 
     public void MM_setAttack_W(int countAttack)
@@ -348,7 +348,7 @@ public class MMPlayer : MonoBehaviour
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_W;
         _animator.SetInteger("attack_W", countAttack);
-        _animator.SetInteger("state", 6);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_W);
     }
 
     public void MM_resetAttack_W()
@@ -359,7 +359,7 @@ public class MMPlayer : MonoBehaviour
     public void MM_setAttack_E()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_E;
-        _animator.SetInteger("state", 7);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_E);
     }
 
     public void MM_setAttack_E(int countAttack)
@@ -371,7 +371,7 @@ public class MMPlayer : MonoBehaviour
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_E;
         _animator.SetInteger("attack_E", countAttack);
-        _animator.SetInteger("state", 7);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_E);
     }
 
     public void MM_resetAttack_E()
@@ -382,19 +382,19 @@ public class MMPlayer : MonoBehaviour
     public void MM_setAttack_R()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_R;
-        _animator.SetInteger("state", 8);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_R);
     }
 
     public void MM_setAttack_F()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_F;
-        _animator.SetInteger("state", 2);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_F);
     }
 
     public void MM_setJump()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_JUMP;
-        _animator.SetInteger("state", 3);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_JUMP);
     }
 
     /// <summary>
@@ -415,7 +415,7 @@ public class MMPlayer : MonoBehaviour
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_JUMP;
         _animator.SetInteger("attack_Jump", countAttackJump);
-        _animator.SetInteger("state", 9);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_ATTACK_JUMP);
     }
 
     public void MM_resetAttack_Jump()
@@ -449,7 +449,7 @@ public class MMPlayer : MonoBehaviour
     public void MM_setBeHit()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_BEATTACK;
-        _animator.SetInteger("state", 10);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_BEATTACK);
         // beHit is -1 for a hit from the left and 1 for a hit from the right.
         _animator.SetInteger("beHit", beHit);
     }
@@ -457,7 +457,7 @@ public class MMPlayer : MonoBehaviour
     public void MM_setFail()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_FAIL;
-        _animator.SetInteger("state", 11);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_FAIL);
     }
 
     /// <summary>
@@ -493,7 +493,7 @@ public class MMPlayer : MonoBehaviour
     public void MM_setGetUp()
     {
         animtorState = MMPlayer_Animation.Player_Animator.ANIMATOR_GETUP;
-        _animator.SetInteger("state", 12);
+        _animator.SetInteger("state", (int)MMPlayer_Animation.Player_Animator.ANIMATOR_GETUP);
     }
 
 
