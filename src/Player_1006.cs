@@ -755,16 +755,16 @@ public class Player_1006 : MonoBehaviour, ICanTakeDamage, IPlayerController, IAI
 
 		if (_attackObject.GetIsBoss())
 		{
-			float boss = mmInfoTalent.GetSub_Percent_Damage_Boss();
+			float subPercent = mmInfoTalent.GetSub_Percent_Damage_Boss();
 			// Talent resistance lowers damage by a percentage and rounds up, so 100 damage with 15
 			// percent resistance gives 85, and 1 damage always stays 1.
-			infoDamage.damage = (int)Mathf.Ceil(infoDamage.damage * (1 - boss / 100f));
+			infoDamage.damage = (int)Mathf.Ceil(infoDamage.damage * (1 - subPercent / 100f));
 
 		}
 		else
 		{
-			float enemy = mmInfoTalent.GetSub_Percent_Damage_Enemy();
-			infoDamage.damage = (int)Mathf.Ceil(infoDamage.damage * (1 - enemy / 100f));
+			float subPercent = mmInfoTalent.GetSub_Percent_Damage_Enemy();
+			infoDamage.damage = (int)Mathf.Ceil(infoDamage.damage * (1 - subPercent / 100f));
 
 		}
 
